@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+//this script is for creating a set of DialogueNodes (all known dialogues)
+[System.Serializable]
+public struct DialogueNodeSet
+{
+    List<DialogueNode> dialogueNodes;
+}

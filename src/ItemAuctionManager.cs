@@ -1,0 +1,271 @@
+using System.Collections.Generic;
+using System.Collections;
+using UnityEngine;
+using UnityEngine.Networking;
+
+public class ItemAuctionManager : MonoBehaviour
+{
+    public List<AuctionWeapon> userInboxAuctionWeapons = new List<AuctionWeapon>();
+    public List<AuctionWeapon> userAuctionWeapons = new List<AuctionWeapon>();
+    public List<AuctionWeapon> allAuctionWeapons = new List<AuctionWeapon>();
+
+    public string dbUsername;
+    public string dbPassword = "DB_PASSWORD_PLACEHOLDER";
+    public bool dbReadComplete;
+
+    private static ItemAuctionManager _instance;
+
+    public static ItemAuctionManager Instance
+    {
+        get
+        {
+            if (_instance == null) _instance = FindObjectOfType<ItemAuctionManager>();
+            return _instance;
+        }
+    }
+
+    void Start()
+    {
+    }
+
+    public void LoadServerMessage()
+    {
+        dbReadComplete = false;
+        StartCoroutine(HandleWWWServerMessage("http://game-server.example/Main/ServerMessage.php"));
+    }
+
+    private IEnumerator HandleWWWServerMessage(string url)
+    {
+        WWW www = new WWW(url);
+        yield return www;
+
+        dbReadComplete = true;
+        Debug.Log("ServerText Loaded:" + www.text);
+        GameManager.Instance.serverMessage = www.text;
+        EventManager.Instance.CallServerMessageLoaded();
+    }
+
+    public void VerifyLatestVersion()
+    {
+        dbReadComplete = false;
+        StartCoroutine(HandleWWWGETLatestVersion("http://game-server.example/Main/GetLatestVersion.php"));
+    }
+
+    private IEnumerator HandleWWWGETLatestVersion(string url)
+    {
+        WWW www = new WWW(url);
+        yield return www;
+
+        dbReadComplete = true;
+        Debug.Log("LatestVersion:" + www.text);
+        GameManager.Instance.latestVersionNumberAvailable = www.text;
+        if(GameManager.Instance.latestVersionNumberAvailable == GameManager.Instance.versionNumber)
+        {
+            GameManager.Instance.isVersionCurrent = true;
+        }
+        else
+        {
+            GameManager.Instance.isVersionCurrent = false;
+        }
+    }
+
+
+    public void CancelItem(string uniqueID)
+    {
+        BazaarCanvasController.Instance.ToggleLoadingGear(true);
+
+        string query = "?uniqueid=" + uniqueID;
+
+        dbReadComplete = false;
+        StartCoroutine(HandleWWWCancelAuctionItem("http://game-server.example/Main/CancelAuctionItem.php" + query));
+    }
+
+    private IEnumerator HandleWWWCancelAuctionItem(string url)
+    {
+        WWW www = new WWW(url);
+        yield return www;
+
+        dbReadComplete = true;
+        string JsonImport = www.text;
+        AuctionWeapon auctionWeaponBought = ParseAuctionWeaponFromJson(www.text);
+        InventoryManager.Instance.addItem(auctionWeaponBought.CreateWeapon(auctionWeaponBought), true);
+        BazaarCanvasController.Instance.SellClicked();
+    }
+
+    public void BuyItem(int uniqueID)
+    {
+        string query = "?uniqueid=" + uniqueID;
+
+        dbReadComplete = false;
+        StartCoroutine(HandleWWWBuyItem("http://game-server.example/Main/BuyItem.php" + query));
+
+        BazaarCanvasController.Instance.ToggleLoadingGear(true);
+    }
+
+    private IEnumerator HandleWWWBuyItem(string url)
+    {
+        WWW www = new WWW(url);
+        yield return www;
+
+        dbReadComplete = true;
+        string JsonImport = www.text;
+        AuctionWeapon auctionWeaponBought = ParseAuctionWeaponFromJson(www.text);
+        GameManager.Instance.incPesos(-auctionWeaponBought.cost);
+        Weapon newWeapon = auctionWeaponBought.CreateWeapon(auctionWeaponBought);
+        InboxController.Instance.AddSimpleItemIcon(newWeapon);
+        InboxController.Instance.weaponInbox.Add(newWeapon);
+       Debug.Log("Item bought officially!");
+
+        BazaarCanvasController.Instance.LoadNewPage(BazaarCanvasController.Instance.pageNumber);
+    }
+
+    public void GetItems(bool isAllRows,int start,int end)
+    {
+        string query = string.Empty;
+
+        if (!isAllRows)
+        {
+            query = "?start=" + start + "&end=" + end;
+        }
+
+        dbReadComplete = false;
+        StartCoroutine(HandleWWWGETPagedItems("http://game-server.example/Main/GetAllBazaarItems.php" + query));
+    }
+
+
+    public void GetItemsByUser(string userName)
+    {
+        string query = "?username=" + userName;
+
+        dbReadComplete = false;
+        StartCoroutine(HandleWWWGETItems("http://game-server.example/Main/GetAllBazaarItems.php" + query));
+    }
+
+    public void GetItemsFromInbox()
+    {
+        string query = "?username=" +  GameManager.Instance.steamUserName;
+
+        dbReadComplete = false;
+        StartCoroutine(HandleWWWGETAllInboxWeapons("http://game-server.example/Main/GetAllInboxWeapons.php" + query));
+    }
+
+    private IEnumerator HandleWWWGETItems(string url)
+    {
+        WWW www = new WWW(url);
+        yield return www;
+
+        dbReadComplete = true;
+        string JsonImport = www.text;
+        userAuctionWeapons = ParseAuctionWeaponsFromJson(JsonImport);
+        EventManager.Instance.CallUserAuctionWeaponsLoaded();
+    }
+
+    private IEnumerator HandleWWWGETAllInboxWeapons(string url)
+    {
+        WWW www = new WWW(url);
+        yield return www;
+
+        dbReadComplete = true;
+        string JsonImport = www.text;
+        userInboxAuctionWeapons = ParseAuctionWeaponsFromJson(JsonImport);
+        EventManager.Instance.CallInboxWeaponsLoaded();
+        Debug.Log("JsonImport:" + www.text);
+    }
+
+    private IEnumerator HandleWWWGETPagedItems(string url)
+    {
+        WWW www = new WWW(url);
+        yield return www;
+
+        dbReadComplete = true;
+        string JsonImport = www.text;
+        allAuctionWeapons = ParseAuctionWeaponsFromJson(JsonImport);
+        EventManager.Instance.CallAuctionWeaponsLoaded();
+    }
+
+    private List<AuctionWeapon> ParseAuctionWeaponsFromJson(string source)
+    {
+        List<AuctionWeapon> returnList = new List<AuctionWeapon>();
+        
+        string[] jsonString = source.Split('{');
+        for (int i = 1; i  < jsonString.Length; i++)
+        {
+            AuctionWeapon auctionWeapon = JsonUtility.FromJson<AuctionWeapon>("{" + jsonString[i]);
+            returnList.Add(auctionWeapon);
+        }
+
+        return returnList;
+    }
+
+    
+    public List<InboxPesos> ParseInboxPesosFromJson(string source)
+    {
+        List<InboxPesos> returnList = new List<InboxPesos>();
+
+        string[] jsonString = source.Split('{');
+        for (int i = 1; i < jsonString.Length; i++)
+        {
+            InboxPesos inboxPesos = JsonUtility.FromJson<InboxPesos>("{" + jsonString[i]);
+            returnList.Add(inboxPesos);
+        }
+
+        return returnList;
+    }
+    
+    private AuctionWeapon ParseAuctionWeaponFromJson(string source)
+    {
+        Debug.Log(source);
+        AuctionWeapon auctionWeapon = JsonUtility.FromJson<AuctionWeapon>(source);
+
+        return auctionWeapon;
+    }
+
+    public void ClearItems()
+    {
+        Dictionary<string, string> post = new Dictionary<string, string>();
+
+        post.Add("Password", "CLEAR_PASSWORD_PLACEHOLDER");
+        StartCoroutine(HandleWWWClearItems("http://game-server.example/Main/ClearBazaar.php", post));
+    }
+
+    private IEnumerator HandleWWWClearItems(string url, Dictionary<string, string> post)
+    {
+        Debug.Log("HandleWWWClearItems");
+        WWWForm form = new WWWForm();
+        foreach (KeyValuePair<string, string> post_arg in post)
+        {
+            form.AddField(post_arg.Key, post_arg.Value);
+        }
+
+        WWW www = new WWW(url, form);
+
+        yield return www;
+
+        Debug.Log("Clear success - www:" + www.text);
+    }
+
+    public void PostItem(AuctionWeapon auctionWeapon)
+    {      
+        string jsonString = JsonUtility.ToJson(auctionWeapon);
+
+        Dictionary<string, string> post = new Dictionary<string, string>();
+        post.Add("JsonData", jsonString);
+        Debug.Log("In Unity JsonData:" + jsonString.ToString());
+        StartCoroutine(HandleWWWPOSTItems("http://game-server.example/Main/PostBazaarItems.php", post));
+    }
+
+    private IEnumerator HandleWWWPOSTItems(string url, Dictionary<string, string> post)
+    {
+        Debug.Log("HandleWWWPOSTItems");
+        WWWForm form = new WWWForm();
+        foreach (KeyValuePair<string, string> post_arg in post)
+        {
+            form.AddField(post_arg.Key, post_arg.Value);
+        }
+
+        WWW www = new WWW(url, form);
+
+        yield return www;
+        GameObject registeredItemCanvas = (GameObject)Instantiate(Resources.Load("ItemRegisteredCanvas"));
+    }
+}

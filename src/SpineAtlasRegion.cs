@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// This marker attribute has no settings; only its type carries meaning.
+/// </summary>
+public class SpineAtlasRegion : PropertyAttribute {
+}

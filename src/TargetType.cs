@@ -1,0 +1,7 @@
+public enum TargetType{
+	/// <summary>
+	/// enemy is zero here, the opposite of EntityType.
+	/// </summary>
+	enemy,
+	adventurer
+}
