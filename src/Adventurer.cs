@@ -557,7 +557,7 @@ public class Adventurer : MonoBehaviour
         //above puts camera emphasis on this adventurer until attacks are finished.
 
         //Who is our target?
-        if(_target.targetType == TargetType.Enemy)
+        if(_target.targetType == TargetType.enemy)
         {
             targettedEnemy = _target.targetObject.GetComponent<Enemy>();
         }

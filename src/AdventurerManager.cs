@@ -269,26 +269,26 @@ public class AdventurerManager : MonoBehaviour {
         // adventurer2 and adventurer3.
         if (GameManager.Instance.adventurerSlotOccupied[0] == 1 && GameManager.Instance.adventurer.adventurerType == advType)
         {
-            return GameManager.Instance.adventurer.baseStats.xpLevel;
+            return (int)GameManager.Instance.adventurer.baseStats.xpLevel;
         }
         if (GameManager.Instance.adventurerSlotOccupied[1] == 1 && GameManager.Instance.adventurer1.adventurerType == advType)
         {
-            return GameManager.Instance.adventurer1.baseStats.xpLevel;
+            return (int)GameManager.Instance.adventurer1.baseStats.xpLevel;
         }
         if (GameManager.Instance.adventurerSlotOccupied[2] == 1 && GameManager.Instance.adventurer2.adventurerType == advType)
         {
-            return GameManager.Instance.adventurer2.baseStats.xpLevel;
+            return (int)GameManager.Instance.adventurer2.baseStats.xpLevel;
         }
         if (GameManager.Instance.adventurerSlotOccupied[3] == 1 && GameManager.Instance.adventurer3.adventurerType == advType)
         {
-            return GameManager.Instance.adventurer3.baseStats.xpLevel;
+            return (int)GameManager.Instance.adventurer3.baseStats.xpLevel;
         }
 
         for (int i = 0; i < adventurerTemplates.Count; i++)
         {
             if (adventurerTemplates[i].adventurerType == advType)
             {
-                return adventurerTemplates[i].baseStats.xpLevel;
+                return (int)adventurerTemplates[i].baseStats.xpLevel;
             }
         }
         return 1;
@@ -329,28 +329,28 @@ public class AdventurerManager : MonoBehaviour {
         int current = 0;
         if (GameManager.Instance.adventurerSlotOccupied[0] == 1)
         {
-            current = GameManager.Instance.adventurer.baseStats.xpLevel;
+            current = (int)GameManager.Instance.adventurer.baseStats.xpLevel;
         }
         if (current > highest)
             highest = current;
 
         if (GameManager.Instance.adventurerSlotOccupied[1] == 1)
         {
-            current = GameManager.Instance.adventurer1.baseStats.xpLevel;
+            current = (int)GameManager.Instance.adventurer1.baseStats.xpLevel;
         }
         if (current > highest)
             highest = current;
 
         if (GameManager.Instance.adventurerSlotOccupied[2] == 1)
         {
-            current = GameManager.Instance.adventurer2.baseStats.xpLevel;
+            current = (int)GameManager.Instance.adventurer2.baseStats.xpLevel;
         }
         if (current > highest)
             highest = current;
 
         if (GameManager.Instance.adventurerSlotOccupied[3] == 1)
         {
-            current = GameManager.Instance.adventurer3.baseStats.xpLevel;
+            current = (int)GameManager.Instance.adventurer3.baseStats.xpLevel;
         }
         if (current > highest)
             highest = current;

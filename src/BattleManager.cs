@@ -473,7 +473,7 @@ public class BattleManager : MonoBehaviour {
                 expiredBuffs.Add(b);
             }
             switch (b.effectType) {
-                case EffectType.damage:
+                case EffectType.DamagePerTurn:
 
                     BuffDamagePerTurn(b);
 

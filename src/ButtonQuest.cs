@@ -35,7 +35,7 @@ public class ButtonQuest : MonoBehaviour {
 		QuestStatus status = NPCManager.Instance.CheckQuestStatus(NPCManager.Instance.currentNPC.title, questID);
 
 		
-		if (status == QuestStatus.Unassigned){
+		if (status == QuestStatus.NotStarted){
 			// The flags pick the opening dialogue; a complete InProgress quest passes the reverse
 			// pair for the turn-in dialogue.
 			NPCManager.Instance.StartQuestsDialogue(this.questID, true, false);

@@ -39,7 +39,7 @@ public class Draggable : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDra
             return;
         }
         // A click only unequips from equipment slots, returning the item to the general inventory.
-        if(inventorySlot.invSlotType == InvSlotType.General)
+        if(inventorySlot.invSlotType == InvSlotType.Inventory)
         {
             return;
         }
@@ -95,7 +95,7 @@ public class Draggable : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDra
             this.isDraggable = false;
             EquipmentController.Instance.SetCanvasSorting(100);
         }
-        if(this.inventorySlot.invSlotType == InvSlotType.General)
+        if(this.inventorySlot.invSlotType == InvSlotType.Inventory)
         {
             InventoryController.Instance.SetCanvasSorting(100);
         }
@@ -120,7 +120,7 @@ public class Draggable : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDra
         {
             EquipmentController.Instance.SetCanvasSorting(0);
         }
-        if(this.inventorySlot.invSlotType == InvSlotType.General)
+        if(this.inventorySlot.invSlotType == InvSlotType.Inventory)
         {
             InventoryController.Instance.SetCanvasSorting(0);
         }
@@ -146,7 +146,7 @@ public class Draggable : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDra
             if (ray.gameObject.name.Contains("slot") & ray.gameObject.name != gameObject.name)
             {
                 InventorySlot newInvSlot = ray.gameObject.GetComponent<InventorySlot>();
-                if (newInvSlot.slotState != SlotState.lockedAlways)
+                if (newInvSlot.slotState != SlotState.locked)
                 {
                     if (newInvSlot.slotState == SlotState.empty)
                     {

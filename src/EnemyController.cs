@@ -59,7 +59,7 @@ public class EnemyController : AnimationController {
     void Update()
     {
         // Hover and click checks only run during the player's turn.
-        if (BattleManager.Instance.turnState == TurnState.playerTurn)
+        if (BattleManager.Instance.turnState == TurnState.PLAYERINPUT)
         {
             raycasts();
         }

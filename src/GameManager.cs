@@ -4,42 +4,6 @@ using System.Collections.Generic;
 using System;
 
 
-public enum BattleMap : int {
-	TomatoBattlefield = 0,
-	RailroadJunction =1,
-	BlueberryGardens = 2,
-	BloodboundPathway = 3,
-	ShrineOfBones = 4,
-	TravelersShortcut = 5,
-	FearedOblivion = 6,
-	SpikedOutskirts = 7,
-	ChiefsTent = 8,
-	StrangeSwamp = 9,
-	LurkingSwamp = 10,
-	ToadKingdomEntrance = 11
-}
-
-public enum TownMap : int {
-	EternalFarmland = 0,
-    TravelersRoad =1,
-	Ranalong = 2,
-	BellyOfTheBeast = 3,
-	ImperialPalace = 4
-}
-
-public enum WeatherType: int {
-	Sunny = 1,
-	Rainy = 2,
-	Lunar = 3,
-	Dark = 4
-}
-
-public enum AdventurerPosition: int {
-	zero = 0,
-	one = 1,
-	two = 2,
-	three = 3
-}
 
 [Serializable] 
 public class SessionData  {

@@ -59,7 +59,7 @@ public class InventorySlot : MonoBehaviour, IPointerEnterHandler, IPointerExitHa
     /// </summary>
     public void checkSecondWeaponSlot() {
         if (ep != null) {
-            if (ep.adventurer.baseStats.weaponType == WeaponType.twohanded) {
+            if (ep.adventurer.baseStats.weaponType == WeaponType.twohander) {
                 changeState(SlotState.locked);
             }
         }

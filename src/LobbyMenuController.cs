@@ -136,7 +136,7 @@ public class LobbyMenuController : MonoBehaviour
     {
         print("adventurer type:" + _adventurerType);
         // Returning here leaves any existing dummy in the slot.
-        if (_adventurerType == AdventurerType.none)
+        if (_adventurerType == AdventurerType.Empty)
         {
             return;
         }

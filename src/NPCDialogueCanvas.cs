@@ -417,6 +417,15 @@ public class NPCDialogueCanvas : MonoBehaviour
         Invoke("SelfDestruct", .25f);
     }
 
+    /// <summary>
+    /// Removes the closed canvas. The rest of leaving (townsperson, camera, input, menu bar,
+    /// followers, quest marks) was already undone by Leave and NPCManager.CloseDialogueCanvas.
+    /// </summary>
+    private void SelfDestruct()
+    {
+        Destroy(gameObject);
+    }
+
     public void CallAmityPopUp(int amityChange)
     {
         NPCInformation info = NPCManager.Instance.NPCInformation.Where(x => x.NPCname == npcNameString).FirstOrDefault();

@@ -6,16 +6,6 @@ using System.Linq;
 using UnityEngine;
 
 /// <summary>
-/// Derived from the 0 to 100 amity counter by GetAmityFromInt.
-/// </summary>
-public enum amityLevel
-{
-    friendly,
-    neutral,
-    triggered
-}
-
-/// <summary>
 /// Runs one conversation at a time. currentNode, currentQuestID and isQuestCompleteDialogue are
 /// shared by all the dialogue methods, so starting a new dialogue resets them.
 /// </summary>

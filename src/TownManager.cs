@@ -54,7 +54,7 @@ public class TownManager : MonoBehaviour
 
 		// townMap must hold at least five entries in this enum order. Other maps are not closed
 		// here.
-		if (_townMap == TownMap.VillageOfLybria)
+		if (_townMap == TownMap.EternalFarmland)
 		{
 			townMap[0].SetActive(true);
 		}

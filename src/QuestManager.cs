@@ -1,0 +1,187 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+/// <summary>
+/// Holds the quest database and the player's accepted quests. An accepted quest is a copy of its
+/// questDB entry with lists of its own: each enemy, map or item that counts is moved from its
+/// required list into its progress list, so the journal reads the progress as base minus what is
+/// still required.
+/// </summary>
+public class QuestManager : MonoBehaviour
+{
+    private static QuestManager _instance;
+
+    public List<Quest> questDB = new List<Quest>();
+    public List<Quest> acceptedQuests = new List<Quest>();
+    public List<Quest> availableQuestsPerNPC = new List<Quest>();
+    public List<Quest> availableDialoguesPerNPC = new List<Quest>();
+
+    public static QuestManager Instance
+    {
+        get
+        {
+            if (_instance == null)
+            {
+                _instance = FindObjectOfType<QuestManager>();
+            }
+            return _instance;
+        }
+    }
+
+    /// <summary>
+    /// A quest already accepted is not accepted again.
+    /// </summary>
+    public void AddQuest(int id)
+    {
+        if (acceptedQuests.Any(x => x.questID == id))
+        {
+            return;
+        }
+
+        Quest quest = questDB.Where(x => x.questID == id).FirstOrDefault();
+        quest.questStatus = QuestStatus.InProgress;
+        quest.requiredItems = new List<int>(quest.requiredItems);
+        quest.requiredWeapons = new List<int>(quest.requiredWeapons);
+        quest.requiredEquipment = new List<int>(quest.requiredEquipment);
+        quest.requiredEnemies = new List<int>(quest.requiredEnemies);
+        quest.requiredMapsCompleted = new List<BattleMap>(quest.requiredMapsCompleted);
+        quest.itemsCollected = new List<int>();
+        quest.weaponsCollected = new List<int>();
+        quest.equipmentCollected = new List<int>();
+        quest.enemiesDefeated = new List<int>();
+        quest.mapsCompleted = new List<string>();
+        quest.npcTalkedTo = new List<string>();
+        quest.rewardedItems = new List<int>();
+        quest.rewardedWeapons = new List<int>();
+        quest.rewardedEquipment = new List<int>();
+        acceptedQuests.Add(quest);
+    }
+
+    /// <summary>
+    /// False for a quest that is not accepted. NPCs to talk to count once met.
+    /// </summary>
+    public bool CheckQuestComplete(int id)
+    {
+        if (!acceptedQuests.Any(x => x.questID == id))
+        {
+            return false;
+        }
+
+        Quest quest = acceptedQuests.First(x => x.questID == id);
+        Quest baseQuest = questDB.First(x => x.questID == id);
+        return Collected(baseQuest.requiredItems, quest.itemsCollected)
+            && Collected(baseQuest.requiredWeapons, quest.weaponsCollected)
+            && Collected(baseQuest.requiredEquipment, quest.equipmentCollected)
+            && Collected(baseQuest.requiredEnemies, quest.enemiesDefeated)
+            && Collected(baseQuest.requiredMapsCompleted.ConvertAll(x => x.ToString()), quest.mapsCompleted)
+            && baseQuest.requiredNpcTalkedTo.All(x => NPCManager.Instance.NPCsMet.Contains(x));
+    }
+
+    // Repeated entries are quantities: [3, 3] needs two of 3.
+    private static bool Collected<T>(List<T> required, List<T> progress)
+    {
+        return required.All(r => progress.Count(x => x.Equals(r)) >= required.Count(x => x.Equals(r)));
+    }
+
+    public List<Quest> LoadAllQuestsForJournal()
+    {
+        return acceptedQuests.Where(x => x.questStatus == QuestStatus.InProgress).ToList();
+    }
+
+    public void LoadAllQuestsForNPC()
+    {
+        availableQuestsPerNPC = LoadQuestsForNPC(false);
+    }
+
+    public void LoadAllDialogueQuestsForNPC()
+    {
+        availableDialoguesPerNPC = LoadQuestsForNPC(true);
+    }
+
+    /// <summary>
+    /// The current NPC's quests of one kind whose prerequisites hold. The party level is checked
+    /// later by NPCDialogueCanvas.QuestLoad.
+    /// </summary>
+    private List<Quest> LoadQuestsForNPC(bool dialogueOnly)
+    {
+        string npc = NPCManager.Instance.currentNPC.title;
+        return questDB.Where(x => x.npcOwner == npc
+            && (x.questType == QuestType.DialogueOnly) == dialogueOnly
+            && PrereqsMet(x)).ToList();
+    }
+
+    /// <summary>
+    /// A quest finished once is offered again only if it is repeatable. prereqSlotsAvailable lists
+    /// party slots that must be empty.
+    /// </summary>
+    private bool PrereqsMet(Quest quest)
+    {
+        GameManager gm = GameManager.Instance;
+        InventoryManager im = InventoryManager.Instance;
+        int amity = NPCManager.Instance.currentNPCInformation.amity;
+
+        return (quest.repeatable || !IsCompleted(quest.questID))
+            && amity >= quest.prereqAmityMin && amity <= quest.prereqAmityMax
+            && quest.prereqSlotsAvailable.All(x => gm.adventurerSlotOccupied[x] == 0)
+            && quest.prereqItems.All(x => im.QTYInInventory(ItemType.basic, x) > 0)
+            && quest.prereqWeapons.All(x => im.QTYInInventory(ItemType.weapon, x) > 0)
+            && quest.prereqEquipment.All(x => im.QTYInInventory(ItemType.equipment, x) > 0)
+            && quest.prereqEnemies.All(x => gm.enemyKillCounter.Any(c => c.item == x))
+            && quest.prereqMapsCompleted.All(x => gm.battleCompletedCounter.Any(m => m.ToString() == x))
+            && quest.prereqNpcTalkedTo.All(x => NPCManager.Instance.NPCsMet.Contains(x))
+            && quest.prereqQuests.All(IsCompleted);
+    }
+
+    private bool IsCompleted(int id)
+    {
+        return GameManager.Instance.questCompleteCounter.Any(x => x.item == id);
+    }
+
+    public void ProcessBattleComplete(BattleMap battleMap)
+    {
+        foreach (Quest quest in acceptedQuests)
+        {
+            if (quest.requiredMapsCompleted.Remove(battleMap))
+            {
+                quest.mapsCompleted.Add(battleMap.ToString());
+            }
+        }
+    }
+
+    public void ProcessEnemyDeath(int enemyId)
+    {
+        foreach (Quest quest in acceptedQuests)
+        {
+            Progress(quest.requiredEnemies, quest.enemiesDefeated, enemyId);
+        }
+    }
+
+    public void ProcessQuestItem(ItemType itemType, int id)
+    {
+        foreach (Quest quest in acceptedQuests)
+        {
+            if (itemType == ItemType.weapon)
+            {
+                Progress(quest.requiredWeapons, quest.weaponsCollected, id);
+            }
+            else if (itemType == ItemType.equipment)
+            {
+                Progress(quest.requiredEquipment, quest.equipmentCollected, id);
+            }
+            else
+            {
+                Progress(quest.requiredItems, quest.itemsCollected, id);
+            }
+        }
+    }
+
+    // Counts only while the quest still needs one.
+    private static void Progress(List<int> required, List<int> progress, int id)
+    {
+        if (required.Remove(id))
+        {
+            progress.Add(id);
+        }
+    }
+}

@@ -1,0 +1,224 @@
+// Stand-in of Unity's UI (UnityEngine.UI, UnityEngine.Events, UnityEngine.EventSystems) for running the
+// game outside Unity: not the real engine. Widgets keep the state the player reads; the EventSystem
+// sends pointer and drag events to the handlers of the object the host points at.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+
+namespace UnityEngine.Events {
+	public delegate void UnityAction ();
+	public delegate void UnityAction<T0> (T0 arg0);
+
+	/// <summary>A call set in the inspector: a method by name on an object; Instantiate points it into the copy.</summary>
+	[Serializable]
+	public class PersistentCall {
+		public Object target;
+		public string method;
+		public object argument;
+		internal void Invoke (object arg) {
+			if (target == null) return;
+			MethodInfo m = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+				.First(x => x.Name == method && x.GetParameters().Length <= 1);
+			m.Invoke(target, m.GetParameters().Length == 0 ? null : new[] { argument ?? arg });
+		}
+	}
+
+	public abstract class UnityEventBase {
+		public List<PersistentCall> persistentCalls = new List<PersistentCall>();
+		/// <summary>The host's inspector wiring: call target.method (with argument, if given).</summary>
+		public void AddPersistentListener (Object target, string method, object argument = null) {
+			persistentCalls.Add(new PersistentCall { target = target, method = method, argument = argument });
+		}
+		public void RemoveAllListeners () { Runtime().Clear(); }
+		internal abstract System.Collections.IList Runtime ();
+	}
+
+	public class UnityEvent : UnityEventBase {
+		[NonSerialized] List<UnityAction> listeners = new List<UnityAction>();
+		internal override System.Collections.IList Runtime () { return listeners ?? (listeners = new List<UnityAction>()); }
+		public void AddListener (UnityAction call) { Runtime().Add(call); }
+		public void RemoveListener (UnityAction call) { Runtime().Remove(call); }
+		public void Invoke () {
+			foreach (PersistentCall c in persistentCalls.ToArray()) c.Invoke(null);
+			foreach (UnityAction a in Runtime().Cast<UnityAction>().ToArray()) a();
+		}
+	}
+
+	public class UnityEvent<T0> : UnityEventBase {
+		[NonSerialized] List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
+		internal override System.Collections.IList Runtime () { return listeners ?? (listeners = new List<UnityAction<T0>>()); }
+		public void AddListener (UnityAction<T0> call) { Runtime().Add(call); }
+		public void RemoveListener (UnityAction<T0> call) { Runtime().Remove(call); }
+		public void Invoke (T0 arg) {
+			foreach (PersistentCall c in persistentCalls.ToArray()) c.Invoke(arg);
+			foreach (UnityAction<T0> a in Runtime().Cast<UnityAction<T0>>().ToArray()) a(arg);
+		}
+	}
+}
+
+namespace UnityEngine {
+	public class CanvasGroup : Behaviour {
+		public float alpha = 1f;
+		public bool interactable = true, blocksRaycasts = true, ignoreParentGroups;
+	}
+	public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
+	public class Canvas : Behaviour {
+		public int sortingOrder;
+		public bool overrideSorting;
+		public RenderMode renderMode;
+		public Camera worldCamera;
+		public string sortingLayerName = "Default";
+	}
+}
+
+namespace UnityEngine.UI {
+	using UnityEngine.Events;
+
+	public class Graphic : Behaviour {
+		public Color color = Color.white;
+		public bool raycastTarget = true;
+		public Material material;
+		public RectTransform rectTransform { get { return transform as RectTransform; } }
+		public void CrossFadeAlpha (float alpha, float duration, bool ignoreTimeScale) { color = new Color(color.r, color.g, color.b, alpha); }
+	}
+	public class MaskableGraphic : Graphic { }
+
+	public class Image : MaskableGraphic {
+		public enum Type { Simple, Sliced, Tiled, Filled }
+		public Sprite sprite;
+		public Sprite overrideSprite;
+		public float fillAmount = 1f;
+		public Type type;
+		public bool preserveAspect;
+		public void SetNativeSize () { }
+	}
+
+	public class Text : MaskableGraphic {
+		public string text = "";
+		public int fontSize = 14;
+	}
+
+	public class Selectable : Behaviour {
+		public bool interactable = true;
+		public Graphic targetGraphic;
+		public Image image { get { return targetGraphic as Image; } set { targetGraphic = value; } }
+	}
+
+	public class Button : Selectable {
+		[Serializable] public class ButtonClickedEvent : UnityEvent { }
+		public ButtonClickedEvent onClick = new ButtonClickedEvent();
+	}
+
+	public class InputField : Selectable {
+		[Serializable] public class OnChangeEvent : UnityEvent<string> { }
+		[Serializable] public class SubmitEvent : UnityEvent<string> { }
+		string _text = "";
+		public int characterLimit;
+		public Text textComponent;
+		public OnChangeEvent onValueChanged = new OnChangeEvent();
+		public SubmitEvent onEndEdit = new SubmitEvent();
+		/// <summary>Setting the text shows it and raises onValueChanged, as typing does.</summary>
+		public string text {
+			get { return _text; }
+			set {
+				string v = value ?? "";
+				if (characterLimit > 0 && v.Length > characterLimit) v = v.Substring(0, characterLimit);
+				if (v == _text) return;
+				_text = v;
+				if (textComponent != null) textComponent.text = v;
+				onValueChanged.Invoke(v);
+			}
+		}
+	}
+
+	public class Slider : Selectable {
+		[Serializable] public class SliderEvent : UnityEvent<float> { }
+		float _value;
+		public float minValue = 0f, maxValue = 1f;
+		public bool wholeNumbers;
+		public SliderEvent onValueChanged = new SliderEvent();
+		public float value {
+			get { return _value; }
+			set { float v = Mathf.Clamp(value, minValue, maxValue); if (v == _value) return; _value = v; onValueChanged.Invoke(v); }
+		}
+	}
+
+	public class Toggle : Selectable {
+		[Serializable] public class ToggleEvent : UnityEvent<bool> { }
+		bool _isOn;
+		public ToggleEvent onValueChanged = new ToggleEvent();
+		public bool isOn { get { return _isOn; } set { if (value == _isOn) return; _isOn = value; onValueChanged.Invoke(value); } }
+	}
+}
+
+namespace UnityEngine.EventSystems {
+	public interface IEventSystemHandler { }
+	public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick (PointerEventData eventData); }
+	public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter (PointerEventData eventData); }
+	public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit (PointerEventData eventData); }
+	public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag (PointerEventData eventData); }
+	public interface IDragHandler : IEventSystemHandler { void OnDrag (PointerEventData eventData); }
+	public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag (PointerEventData eventData); }
+
+	public class BaseEventData { }
+	public class PointerEventData : BaseEventData {
+		public enum InputButton { Left, Right, Middle }
+		public Vector2 position;
+		public GameObject pointerEnter, pointerDrag, pointerPress;
+		public InputButton button;
+		public PointerEventData (EventSystem eventSystem) { }
+	}
+	public struct RaycastResult {
+		public GameObject gameObject;
+	}
+
+	/// <summary>Pointer and drag events for the UI object under the pointer (the one the host points at).</summary>
+	public class EventSystem : MonoBehaviour {
+		public static EventSystem current { get { return FindObjectOfType<EventSystem>(); } }
+		public static GameObject pointerOver;
+
+		/// <summary>The object under the pointer and the objects it sits in, topmost first.</summary>
+		public void RaycastAll (PointerEventData data, List<RaycastResult> results) {
+			for (Transform t = pointerOver == null || !pointerOver.activeInHierarchy ? null : pointerOver.transform; t != null; t = t.parent)
+				results.Add(new RaycastResult { gameObject = t.gameObject });
+		}
+
+		static PointerEventData Data (GameObject go) {
+			return new PointerEventData(current) { position = Camera.main == null ? (Vector2)go.transform.position : (Vector2)Camera.main.WorldToScreenPoint(go.transform.position), pointerEnter = go };
+		}
+		/// <summary>Sends the event to the first object from go upwards that has a handler of T.</summary>
+		static bool Execute<T> (GameObject go, Action<T, PointerEventData> call, PointerEventData data) {
+			for (Transform t = go.transform; t != null; t = t.parent) {
+				T[] handlers = t.GetComponents<T>().Where(h => ((Behaviour)(object)h).isActiveAndEnabled).ToArray();
+				if (handlers.Length == 0) continue;
+				foreach (T h in handlers) call(h, data);
+				return true;
+			}
+			return false;
+		}
+		public static void Enter (GameObject go) {
+			if (pointerOver != null && pointerOver != go) Execute<IPointerExitHandler>(pointerOver, (h, d) => h.OnPointerExit(d), Data(pointerOver));
+			pointerOver = go;
+			Input.mousePosition = Data(go).position;
+			Execute<IPointerEnterHandler>(go, (h, d) => h.OnPointerEnter(d), Data(go));
+		}
+		/// <summary>A click: the Button's onClick if it has one, else the pointer-click handler.</summary>
+		public static void Click (GameObject go) {
+			Enter(go);
+			UI.Button b = go.GetComponent<UI.Button>();
+			if (b != null && b.isActiveAndEnabled) { if (b.interactable) b.onClick.Invoke(); return; }
+			Execute<IPointerClickHandler>(go, (h, d) => h.OnPointerClick(d), Data(go));
+		}
+		public static void Drag (GameObject from, GameObject to) {
+			Enter(from);
+			PointerEventData data = Data(from);
+			data.pointerDrag = from;
+			Execute<IBeginDragHandler>(from, (h, d) => h.OnBeginDrag(d), data);
+			pointerOver = to;
+			data.position = Input.mousePosition = Data(to).position;
+			Execute<IDragHandler>(from, (h, d) => h.OnDrag(d), data);
+			Execute<IEndDragHandler>(from, (h, d) => h.OnEndDrag(d), data);
+		}
+	}
+}
