@@ -8,6 +8,7 @@ public class ItemAuctionManager : MonoBehaviour
     public List<AuctionWeapon> userAuctionWeapons = new List<AuctionWeapon>();
     public List<AuctionWeapon> allAuctionWeapons = new List<AuctionWeapon>();
 
+    public string serverUrl = "http://game-server.example";
     public string dbUsername;
     public string dbPassword = "DB_PASSWORD_PLACEHOLDER";
     public bool dbReadComplete;
@@ -30,7 +31,7 @@ public class ItemAuctionManager : MonoBehaviour
     public void LoadServerMessage()
     {
         dbReadComplete = false;
-        StartCoroutine(HandleWWWServerMessage("http://game-server.example/Main/ServerMessage.php"));
+        StartCoroutine(HandleWWWServerMessage(serverUrl + "/Main/ServerMessage.php"));
     }
 
     private IEnumerator HandleWWWServerMessage(string url)
@@ -47,7 +48,7 @@ public class ItemAuctionManager : MonoBehaviour
     public void VerifyLatestVersion()
     {
         dbReadComplete = false;
-        StartCoroutine(HandleWWWGETLatestVersion("http://game-server.example/Main/GetLatestVersion.php"));
+        StartCoroutine(HandleWWWGETLatestVersion(serverUrl + "/Main/GetLatestVersion.php"));
     }
 
     private IEnumerator HandleWWWGETLatestVersion(string url)
@@ -76,7 +77,7 @@ public class ItemAuctionManager : MonoBehaviour
         string query = "?uniqueid=" + uniqueID;
 
         dbReadComplete = false;
-        StartCoroutine(HandleWWWCancelAuctionItem("http://game-server.example/Main/CancelAuctionItem.php" + query));
+        StartCoroutine(HandleWWWCancelAuctionItem(serverUrl + "/Main/CancelAuctionItem.php" + query));
     }
 
     private IEnumerator HandleWWWCancelAuctionItem(string url)
@@ -96,7 +97,7 @@ public class ItemAuctionManager : MonoBehaviour
         string query = "?uniqueid=" + uniqueID;
 
         dbReadComplete = false;
-        StartCoroutine(HandleWWWBuyItem("http://game-server.example/Main/BuyItem.php" + query));
+        StartCoroutine(HandleWWWBuyItem(serverUrl + "/Main/BuyItem.php" + query));
 
         BazaarCanvasController.Instance.ToggleLoadingGear(true);
     }
@@ -128,7 +129,7 @@ public class ItemAuctionManager : MonoBehaviour
         }
 
         dbReadComplete = false;
-        StartCoroutine(HandleWWWGETPagedItems("http://game-server.example/Main/GetAllBazaarItems.php" + query));
+        StartCoroutine(HandleWWWGETPagedItems(serverUrl + "/Main/GetAllBazaarItems.php" + query));
     }
 
 
@@ -137,7 +138,7 @@ public class ItemAuctionManager : MonoBehaviour
         string query = "?username=" + userName;
 
         dbReadComplete = false;
-        StartCoroutine(HandleWWWGETItems("http://game-server.example/Main/GetAllBazaarItems.php" + query));
+        StartCoroutine(HandleWWWGETItems(serverUrl + "/Main/GetAllBazaarItems.php" + query));
     }
 
     public void GetItemsFromInbox()
@@ -145,7 +146,7 @@ public class ItemAuctionManager : MonoBehaviour
         string query = "?username=" +  GameManager.Instance.steamUserName;
 
         dbReadComplete = false;
-        StartCoroutine(HandleWWWGETAllInboxWeapons("http://game-server.example/Main/GetAllInboxWeapons.php" + query));
+        StartCoroutine(HandleWWWGETAllInboxWeapons(serverUrl + "/Main/GetAllInboxWeapons.php" + query));
     }
 
     private IEnumerator HandleWWWGETItems(string url)
@@ -224,7 +225,7 @@ public class ItemAuctionManager : MonoBehaviour
         Dictionary<string, string> post = new Dictionary<string, string>();
 
         post.Add("Password", "CLEAR_PASSWORD_PLACEHOLDER");
-        StartCoroutine(HandleWWWClearItems("http://game-server.example/Main/ClearBazaar.php", post));
+        StartCoroutine(HandleWWWClearItems(serverUrl + "/Main/ClearBazaar.php", post));
     }
 
     private IEnumerator HandleWWWClearItems(string url, Dictionary<string, string> post)
@@ -250,7 +251,7 @@ public class ItemAuctionManager : MonoBehaviour
         Dictionary<string, string> post = new Dictionary<string, string>();
         post.Add("JsonData", jsonString);
         Debug.Log("In Unity JsonData:" + jsonString.ToString());
-        StartCoroutine(HandleWWWPOSTItems("http://game-server.example/Main/PostBazaarItems.php", post));
+        StartCoroutine(HandleWWWPOSTItems(serverUrl + "/Main/PostBazaarItems.php", post));
     }
 
     private IEnumerator HandleWWWPOSTItems(string url, Dictionary<string, string> post)

@@ -252,7 +252,7 @@ public class _GameSaveLoad : MonoBehaviour {
 	void CreateXML()
 	{
 		StreamWriter writer;
-		FileInfo t = new FileInfo(_FileLocation+"\\"+ _FileName);
+		FileInfo t = new FileInfo(_FileLocation+"/"+ _FileName);
 		// CreateText overwrites an existing file, so either branch replaces the whole previous
 		// save.
 		if(!t.Exists)
@@ -275,7 +275,7 @@ public class _GameSaveLoad : MonoBehaviour {
 		// value.
 		try 
 		{
-			StreamReader r = File.OpenText(_FileLocation+"\\"+ _FileName);
+			StreamReader r = File.OpenText(_FileLocation+"/"+ _FileName);
 			string _info = r.ReadToEnd();
 			r.Close();
 			_data=_info;	

@@ -1,0 +1,47 @@
+// The host's game data (what Unity's inspector holds on the managers): items, weapons, equipment,
+// adventurers, enemies, quests and townspeople.
+using System.Collections.Generic;
+using UnityEngine;
+
+public static partial class Data {
+	/// <summary>The managers that hold the game's databases, filled.</summary>
+	public static void Fill (GameObject managers) {
+		InventoryManager inventory = Build.Obj("InventoryManager", managers).AddComponent<InventoryManager>();
+		inventory.itemsDB = Items();
+		inventory.weaponsDB = Weapons();
+		inventory.equipmentsDB = Equipments();
+		AdventurerManager adventurers = Build.Obj("AdventurerManager", managers).AddComponent<AdventurerManager>();
+		adventurers.adventurerIndex = new List<AdventurerIndex> {
+			new AdventurerIndex { adventurerType = AdventurerType.AdventureSeekerConnor, id = 0, defaultWeaponID = 0 },
+			new AdventurerIndex { adventurerType = AdventurerType.SorceressZakira, id = 1, defaultWeaponID = 1 },
+		};
+		Build.Obj("EnemyManager", managers).AddComponent<EnemyManager>();
+		Build.Obj("QuestManager", managers).AddComponent<QuestManager>();
+		NPCManager npcs = Build.Obj("NPCManager", managers).AddComponent<NPCManager>();
+		npcs.NPCDialogueDistance = 4f; npcs.NPCShowHideDistance = 12f;
+		Build.Obj("ConsumableItemManager", managers).AddComponent<ConsumableItemManager>();
+	}
+
+	static ItemStat Stat (float atkMin = 0, float atkMax = 0, float def = 0) { return new ItemStat { atkMin = atkMin, atkMax = atkMax, def = def }; }
+
+	static List<Item> Items () {
+		return new List<Item> {
+			new Item { ID = 0, name = "Red Potion", description = "Heals 50 HP", icon = "Items/RedPotion", itemType = ItemType.consumable, cost = 10, cooldown = 3, boostHP = 50 },
+			new Item { ID = 1, name = "Blue Potion", description = "Restores 30 SP", icon = "Items/BluePotion", itemType = ItemType.consumable, cost = 12, cooldown = 3, boostMP = 30 },
+			new Item { ID = 2, name = "Tomato", description = "A ripe tomato", icon = "Items/Tomato", itemType = ItemType.basic, cost = 5 },
+		};
+	}
+	static List<Weapon> Weapons () {
+		return new List<Weapon> {
+			new Weapon { ID = 0, name = "Wooden Sword", description = "A training sword", icon = "Weapons/WoodenSword", cost = 20, slotType = SlotType.weapon1, weaponType = WeaponType.onehander, itemStat = Stat(3, 6) },
+			new Weapon { ID = 1, name = "Oak Staff", description = "A plain staff", icon = "Weapons/OakStaff", cost = 25, slotType = SlotType.weapon1, weaponType = WeaponType.rod, itemStat = Stat(2, 5) },
+			new Weapon { ID = 2, name = "Iron Sword", description = "A sharp sword", icon = "Weapons/IronSword", cost = 60, slotType = SlotType.weapon1, weaponType = WeaponType.onehander, itemStat = Stat(8, 12) },
+		};
+	}
+	static List<Equipment> Equipments () {
+		return new List<Equipment> {
+			new Equipment { ID = 0, name = "Leather Cap", description = "A simple cap", icon = "Equipment/LeatherCap", cost = 15, slotType = SlotType.head, equipmentType = EquipmentType.hat, itemstat = Stat(def: 2) },
+			new Equipment { ID = 1, name = "Leather Vest", description = "A simple vest", icon = "Equipment/LeatherVest", cost = 30, slotType = SlotType.body, equipmentType = EquipmentType.lightarmor, itemstat = Stat(def: 4) },
+		};
+	}
+}
