@@ -15,10 +15,10 @@ public static partial class Data {
 			new AdventurerIndex { adventurerType = AdventurerType.AdventureSeekerConnor, id = 0, defaultWeaponID = 0 },
 			new AdventurerIndex { adventurerType = AdventurerType.SorceressZakira, id = 1, defaultWeaponID = 1 },
 		};
-		Build.Obj("EnemyManager", managers).AddComponent<EnemyManager>();
-		Build.Obj("QuestManager", managers).AddComponent<QuestManager>();
+		Enemies(Build.Obj("EnemyManager", managers).AddComponent<EnemyManager>());
 		NPCManager npcs = Build.Obj("NPCManager", managers).AddComponent<NPCManager>();
 		npcs.NPCDialogueDistance = 4f; npcs.NPCShowHideDistance = 12f;
+		Townspeople(npcs, inventory, Build.Obj("QuestManager", managers).AddComponent<QuestManager>());
 		Build.Obj("ConsumableItemManager", managers).AddComponent<ConsumableItemManager>();
 	}
 

@@ -17,9 +17,14 @@ public static partial class Scenes {
 		Prefabs.Register();
 		Engine.RegisterScene("Start", StartScene);
 		Engine.RegisterScene("Town", TownScene);
+		Engine.RegisterScene("Map", MapScene);
+		Engine.RegisterScene("Battle", BattleScene);
+		Engine.RegisterScene("Victory", VictoryScene);
+		Engine.RegisterScene("Defeat", DefeatScene);
+		Engine.RegisterScene("AdventurerLobby", LobbyScene);
 	}
 
-	static GameObject Canvas (string name, GameObject parent) {
+	public static GameObject Canvas (string name, GameObject parent) {
 		GameObject go = Build.Obj(name, parent, true);
 		go.AddComponent<Canvas>();
 		return go;
@@ -83,18 +88,13 @@ public static partial class Scenes {
 		LoadingManager loading = Build.Add<LoadingManager>(Canvas("LoadingCanvas", ui));
 		AdventurerPanels(ui);
 		InventoryPanels(ui);
-		SkillsCanvasController skills = Build.Add<SkillsCanvasController>(Canvas("SkillsCanvas", ui));
-		skills.adventurerTabs = new GameObject[4];
-		for (int i = 0; i < 4; i++) {
-			skills.adventurerTabs[i] = Build.Button(skills.gameObject, "SkillTab" + i, skills, "TabClicked", i).gameObject;
-			Build.Label(skills.adventurerTabs[i], "Name");
-		}
-		Build.Add<SettingsController>(Canvas("SettingsCanvas", ui));
-		Build.Add<InboxController>(Canvas("InboxCanvas", ui));
-		Build.Add<BazaarCanvasController>(Canvas("BazaarCanvas", ui));
-		Build.Add<MerchantCanvasController>(Canvas("MerchantCanvas", ui));
-		Build.Add<QuestJournalCanvas>(Canvas("QuestJournalCanvas", ui));
-		Build.Add<ToolTipCanvasController>(Canvas("ToolTipCanvas", ui));
+		SkillsPanel(ui);
+		SettingsPanel(ui);
+		InboxPanel(ui);
+		BazaarPanel(ui);
+		MerchantPanel(ui);
+		QuestJournalPanel(ui);
+		ToolTipPanel(ui);
 		Build.Add<ItemDropCanvas>(Canvas("ItemDropCanvas", ui));
 		Build.Add<UIManager>(Canvas("UIManager", ui));
 		// the animated panels start in their hidden state
@@ -109,18 +109,6 @@ public static partial class Scenes {
 		Build.Button(screen, "YouTube", gm, "YouTubeClicked");
 	}
 
-	static void MenuBar (GameObject ui) {
-		GameObject bar = Canvas("MenuBar", ui);
-		MenuController menu = Build.Add<MenuController>(bar);
-		menu.cg.alpha = 0f;
-		Build.Button(bar, "Equipment", menu, "equipmentClicked");
-		Build.Button(bar, "Inventory", menu, "inventoryClicked");
-		Build.Button(bar, "Settings", menu, "settingsClicked");
-		Build.Button(bar, "Inbox", menu, "InboxClicked");
-		foreach (string m in new[] { "skillsClicked", "questJournalClicked", "lobbyClicked" })
-			if (typeof(MenuController).GetMethod(m) != null) Build.Button(bar, m.Replace("Clicked", "").Substring(0, 1).ToUpper() + m.Replace("Clicked", "").Substring(1), menu, m);
-	}
-
 	static void AdventurerPanels (GameObject ui) {
 		AdventurerCanvas canvas = Build.Add<AdventurerCanvas>(Canvas("AdventurerCanvas", ui));
 		canvas.adventurerPanels = new GameObject[4];
@@ -132,39 +120,6 @@ public static partial class Scenes {
 			typeof(AdventurerCanvas).GetField("adventurerPanel" + i).SetValue(canvas, p.GetComponent<AdventurerPanel>());
 			p.SetActive(false);
 		}
-	}
-
-	/// <summary>The inventory (slot0..slot23) and the four equipment panels with their slots.</summary>
-	static void InventoryPanels (GameObject ui) {
-		InventoryController inventory = Build.Add<InventoryController>(Canvas("InventoryCanvas", ui));
-		GameObject grid = Build.Obj("Slots", inventory.gameObject);
-		for (int i = 0; i < 24; i++) InventoryManager.Instance.slots.Add(Slot(grid, "slot" + i, SlotType.notequippable, InvSlotType.Inventory).gameObject);
-		EquipmentController equipment = Build.Add<EquipmentController>(Canvas("EquipmentCanvas", ui));
-		equipment.scenesAllowedIn = new List<string> { "Town", "Battle", "Victory", "Defeat" };
-		equipment.equipmentPanels = new GameObject[4];
-		for (int i = 0; i < 4; i++) {
-			GameObject p = Build.Obj("EquipmentPanel" + i, equipment.gameObject);
-			p.tag = "EquipmentPanel" + i;
-			EquipmentPanel ep = Build.Add<EquipmentPanel>(p);
-			foreach (var f in new[] { ("helmetSlot", SlotType.head), ("armorSlot", SlotType.body), ("hand1Slot", SlotType.weapon1), ("hand2Slot", SlotType.weapon2),
-				("beltSlot", SlotType.belt), ("necklaceSlot", SlotType.necklace), ("ring1Slot", SlotType.ring), ("ring2Slot", SlotType.ring2),
-				("gloveSlot", SlotType.hands), ("bootSlot", SlotType.legs) }) {
-				InventorySlot slot = Slot(p, f.Item1 + i, f.Item2, InvSlotType.Equipment);
-				slot.ep = ep;
-				typeof(EquipmentPanel).GetField(f.Item1).SetValue(ep, slot);
-			}
-			equipment.equipmentPanels[i] = p;
-			p.SetActive(false);
-		}
-	}
-	static InventorySlot Slot (GameObject parent, string name, SlotType type, InvSlotType invType) {
-		GameObject go = Build.Obj(name, parent, true);
-		go.AddComponent<Image>();
-		InventorySlot slot = Build.Add<InventorySlot>(go);
-		slot.slotType = type; slot.invSlotType = invType;
-		go.AddComponent<Draggable>();
-		slot.sellBtn.AddComponent<Button>().onClick.AddPersistentListener(slot, "sellButton");
-		return slot;
 	}
 
 	public static UnityEngine.AudioClip Clip (string name) { UnityEngine.AudioClip c = new UnityEngine.AudioClip(); c.name = name; return c; }

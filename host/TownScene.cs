@@ -17,5 +17,8 @@ public static partial class Scenes {
 			tm.townNPCs.Add(new TownNPCs { townMap = (TownMap)i, NPCObject = new GameObject[0] });
 			map.SetActive(false);
 		}
+		Townspeople(tm);
+		TownBazaar(tm);
+		TownMapObject(tm);
 	}
 }
