@@ -42,7 +42,8 @@ public static partial class Scenes {
 		camera.enabled = false;
 		Build.Add<SmoothFollow>(cam).enabled = false;
 		Build.Add<ScrollingCamera>(cam).enabled = false;
-		cam.AddComponent<MapCam>().enabled = false;
+		MapCam mapCam = cam.AddComponent<MapCam>();
+		mapCam.enabled = false; mapCam.minXLocation = -20f; mapCam.maxXLocation = 20f; mapCam.minYLocation = -5f; mapCam.maxYLocation = 15f;
 		CameraEffects effects = Build.Add<CameraEffects>(Build.Obj("CameraEffects", cam));
 		effects.colorCorrection = effects.gameObject.AddComponent<UnityStandardAssets.ImageEffects.ColorCorrectionCurves>();
 		Build.Obj("CameraMarker", keep).tag = "CameraMarker";

@@ -123,7 +123,8 @@ namespace UnityEngine {
 				head.frames++;
 				if (head.frames >= 2 && head.allowSceneActivation) { loads.Remove(head); Load(head.sceneName); head.isDone = true; }
 			}
-			if (pendingLoad != null) { string n = pendingLoad; pendingLoad = null; Load(n); }
+			// a scene loaded at once drops the preloads still held back: the scene that held them is gone
+			if (pendingLoad != null) { string n = pendingLoad; pendingLoad = null; loads.RemoveAll(l => !l.allowSceneActivation); Load(n); }
 		}
 
 		// ---- destroying ----

@@ -213,7 +213,8 @@ namespace UnityEngine {
 		public static void Press (string label) { pressed = label; }
 		public static void Type (string field, string text) { typed[field.TrimEnd(':')] = text; }
 		internal static void BeginFrame () { drawing = new List<string>(); lastLabel = null; }
-		internal static void EndFrame () { Drawn = drawing; }
+		/// <summary>A press or typing is for one frame: a button or area not drawn in it gets nothing.</summary>
+		internal static void EndFrame () { Drawn = drawing; pressed = null; typed.Clear(); }
 		internal static void Reset () { pressed = null; typed.Clear(); Drawn = new List<string>(); }
 
 		public static void Label (Rect r, string text) { drawing.Add(text); lastLabel = text; }
