@@ -267,5 +267,6 @@ public class ItemAuctionManager : MonoBehaviour
 
         yield return www;
         GameObject registeredItemCanvas = (GameObject)Instantiate(Resources.Load("ItemRegisteredCanvas"));
+        GetItemsByUser(GameManager.Instance.steamUserName);
     }
 }

@@ -124,9 +124,9 @@ namespace UnityEngine.UI {
 			set {
 				string v = value ?? "";
 				if (characterLimit > 0 && v.Length > characterLimit) v = v.Substring(0, characterLimit);
+				if (textComponent != null) textComponent.text = v;
 				if (v == _text) return;
 				_text = v;
-				if (textComponent != null) textComponent.text = v;
 				onValueChanged.Invoke(v);
 			}
 		}

@@ -1,0 +1,69 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class BazaarTests {
+	/// <summary>The tooltip that hovering a row or slot opens belongs to the inventory job (issue 13);
+	/// until its panel lands, a plain one.</summary>
+	public static void Tooltip () {
+		if (Object.FindObjectOfType<ToolTip>() == null) Build.Add<ToolTip>(Build.Obj("ToolTip", ToolTipCanvasController.Instance.gameObject));
+	}
+
+	/// <summary>A started game in Town with 100 pesos, the weapons given in the inventory and the bazaar open.</summary>
+	public static void OpenBazaar (Game g, params int[] weapons) {
+		g.Run("click ClickAnywhereToStart", "wait 1");
+		Tooltip();
+		GameManager.Instance.incPesos(100);
+		foreach (int id in weapons) InventoryManager.Instance.addItem(InventoryManager.Instance.weaponsDB[id], true);
+		g.Run("click BazaarStall", "wait 0.5");
+	}
+
+	public static void List (Game g, int price) { g.Run("drag slot0 weapBox", "type Price " + price, "click Register", "wait 0.5", "click OK"); }
+
+	[Fact]
+	public void TwoPlayersListBuyAndCancelOverTheServer () {
+		using (Game g1 = new Game()) {
+			OpenBazaar(g1, 0, 2);
+			List(g1, 40);
+			g1.Run("click Cancel", "wait 0.5");
+			Assert.Equal(2, InventoryManager.Instance.weaponsOwned.Count);
+			Assert.DoesNotContain("Text: Cancel", g1.Show());
+			g1.Run("type Price 5", "click Register");
+			Assert.Contains("Message: Please choose a weapon", g1.Show());
+			g1.Run("click OK");
+			List(g1, 50);
+			Assert.Equal(100 - 4 - 5, GameManager.Instance.pesos);
+			Assert.Contains("cost: 50", g1.Show());
+			string seller = GameManager.Instance.steamUserName;
+			Host.Quit();
+
+			using (Game g2 = new Game(server: g1.Server)) {
+				OpenBazaar(g2);
+				g2.Run("click Purchase", "wait 0.5");
+				Assert.Contains("seller: " + seller, g2.Show());
+				g2.Run("click Buy", "wait 0.5");
+				Assert.Equal(50, GameManager.Instance.pesos);
+				Assert.Equal("Wooden Sword", InboxController.Instance.weaponInbox.Single().name);
+				Assert.DoesNotContain("seller: " + seller, g2.Show());
+			}
+		}
+	}
+
+	[Fact]
+	public void PagesHoldEightAndABuyReloadsThePageShown () {
+		using (Game g = new Game()) {
+			OpenBazaar(g);
+			for (int i = 0; i < 10; i++) {
+				ItemAuctionManager.Instance.PostItem(new AuctionWeapon().CreateAuctionItem(InventoryManager.Instance.weaponsDB[0], 30 + i));
+				g.Run("wait 0.1");
+			}
+			g.Run("click Purchase", "wait 0.5");
+			Assert.Equal(8, g.Show().Split("cost: ").Length - 1);
+			g.Run("click Page1", "wait 0.5", "click Buy", "wait 0.5");
+			string page = g.Show();
+			Assert.Contains("cost: 39", page);
+			Assert.DoesNotContain("cost: 38", page);
+			Assert.DoesNotContain("cost: 30", page);
+		}
+	}
+}
