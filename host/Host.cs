@@ -1,5 +1,5 @@
 // The example host: loads the first scene and carries out the typed commands of a player (click, hover,
-// drag, key, hold, type, gui, wait, show, quit). The same calls are public for the tests.
+// drag, key, hold, type, gui, slide, wait, show, quit). The same calls are public for the tests.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -39,11 +39,14 @@ public static class Host {
 		for (int i = 0; i < n && !Engine.quitRequested; i++) Frame();
 	}
 
-	/// <summary>The active object of that name, or of that path a/b/c (its last names).</summary>
+	/// <summary>The active object of that name, or of that path a/b/c (its last names); a UI button whose
+	/// visible label reads that comes before a world object of that name.</summary>
 	public static GameObject Find (string name) {
 		string[] parts = name.Split('/');
 		GameObject go = UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).Where(g => g.activeInHierarchy && Matches(g.transform, parts))
 			.OrderByDescending(g => g.transform.GetComponentInParent<Canvas>() != null).FirstOrDefault();
+		if (go == null || !IsUI(go))
+			go = UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.text == name && Visible(t)).Select(t => t.GetComponentInParent<Button>()).FirstOrDefault(b => b != null)?.gameObject ?? go;
 		if (go == null) throw new ArgumentException("no active object named '" + name + "'");
 		return go;
 	}
@@ -77,6 +80,8 @@ public static class Host {
 		Frame();
 	}
 	public static void Gui (string label) { GUI.Press(label); Frame(); }
+	/// <summary>Moves the Slider of that name to a value, raising its value-changed event as a drag of its handle does.</summary>
+	public static void Slide (string name, float value) { Find(name).GetComponent<Slider>().value = value; Frame(); }
 
 	/// <summary>Quits as Unity does: OnApplicationQuit everywhere.</summary>
 	public static void Quit () {
@@ -119,6 +124,7 @@ public static class Host {
 			case "hold": Hold(w[1], float.Parse(w[2], CultureInfo.InvariantCulture)); break;
 			case "type": Type(w[1], w.Length > 2 ? w[2] : ""); break;
 			case "gui": Gui(rest); break;
+			case "slide": Slide(w[1], float.Parse(w[2], CultureInfo.InvariantCulture)); break;
 			case "wait": Wait(float.Parse(rest, CultureInfo.InvariantCulture)); break;
 			case "show": return Show();
 			case "quit": Quit(); break;

@@ -20,5 +20,6 @@ public static partial class Scenes {
 		Townspeople(tm);
 		TownBazaar(tm);
 		TownMapObject(tm);
+		Ambience(town);
 	}
 }

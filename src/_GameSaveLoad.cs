@@ -176,6 +176,7 @@ public class _GameSaveLoad : MonoBehaviour {
         InventoryManager.Instance.LoadInventory();
         AudioManager.Instance.soundLevel = myData._iUser.soundLevel;
         AudioManager.Instance.musicLevel = myData._iUser.musicLevel;
+        AudioManager.Instance.setLevels();
         GameManager.Instance.steamUserName = myData._iUser.guestUserName;
         
         // Both an empty and a null saved name get a fresh guest ID.

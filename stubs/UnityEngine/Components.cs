@@ -157,7 +157,10 @@ namespace UnityEngine {
 	public class AudioSource : Behaviour {
 		internal static readonly List<AudioSource> all = new List<AudioSource>();
 		public AudioClip clip;
-		public float volume = 1f, pitch = 1f;
+		float _volume = 1f;
+		/// <summary>Kept within 0 and 1, as the engine does.</summary>
+		public float volume { get { return _volume; } set { _volume = Mathf.Clamp01(value); } }
+		public float pitch = 1f;
 		public bool loop, mute, playOnAwake;
 		float playingUntil = -1f;
 		[NonSerialized] public List<(AudioClip clip, float volume, float until)> oneShots = new List<(AudioClip, float, float)>();
