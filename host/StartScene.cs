@@ -75,6 +75,7 @@ public static partial class Scenes {
 		time.dayLength = 24; time.stormChance = 10;
 		time.rainAudio = Build.Obj("RainAudio", time.gameObject).AddComponent<EnableDisableAudio>();
 		time.rainAudio.gameObject.AddComponent<AudioSource>().clip = Clip("rain");
+		time.rainAudio.GetComponent<AudioSource>().loop = true;
 		Data.Fill(managers);
 
 		// the canvases kept across scenes

@@ -169,7 +169,8 @@ namespace UnityEngine {
 			mouseDown = mousePending; mousePending = false;
 		}
 		internal static void EndFrame () {
-			foreach (KeyCode k in held.Keys.ToArray()) if (held[k] <= Time.time) held.Remove(k);
+			// half a frame of slack: the summed frame times fall a little short of the seconds held
+			foreach (KeyCode k in held.Keys.ToArray()) if (held[k] <= Time.time + Engine.FrameTime / 2) held.Remove(k);
 		}
 		internal static void Reset () { pending.Clear(); down.Clear(); held.Clear(); mousePending = mouseDown = false; }
 

@@ -1,0 +1,52 @@
+using System;
+using System.Diagnostics;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+public class ClockTests {
+	/// <summary>The clock counts wall-clock minutes on its Stopwatch; tests run unpaced, so a minute is let pass by
+	/// setting the stopwatch's elapsed time.</summary>
+	static void MinutePasses () {
+		typeof(Stopwatch).GetField("_elapsed", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(TimeManager.Instance.stopwatch, Stopwatch.Frequency * 60);
+	}
+
+	[Fact]
+	public void NewDayAdvancesDateBringsStormAndNightTownspersonAndClockResumesAfterRestart () {
+		using (Game g = new Game()) {
+			int newDays = 0;
+			EventManager.OnNewDay += () => newDays++;
+			g.Run("click ClickAnywhereToStart", "wait 1");
+			Assert.Matches(@"time: 12:\d\d", g.Show());
+			Assert.Contains("dayOfWeekMonth: Monday, January 1", g.Show());
+			MeshRenderer watchman = GameObject.Find("NightWatchman").GetComponent<MeshRenderer>();
+			Assert.False(watchman.enabled);
+			Assert.Equal("Day", ClockCanvas.Instance.weatherIcon.sprite.name);
+
+			TimeManager time = TimeManager.Instance;
+			time.dayLength = 2; time.stormChance = 100; time.currentTime = TimeSpan.FromMinutes(1);
+			MinutePasses();
+			g.Run("wait 10");
+			string night = g.Show();
+			Assert.Matches(@"time: 0:\d\d", night);
+			Assert.Contains("dayOfWeekMonth: Tuesday, January 2", night);
+			Assert.Equal(1, newDays);
+			Assert.Contains("sound rain", night);
+			Assert.True(time.rain1.activeSelf);
+			Assert.Equal("Night Storm", ClockCanvas.Instance.weatherIcon.sprite.name);
+			Assert.True(RenderSettings.ambientSkyColor.r < 0.5f);
+			Assert.True(watchman.enabled);
+
+			MinutePasses();
+			g.Run("wait 0.1");
+			Assert.Matches(@"time: 1:\d\d", g.Show());
+			using (Game again = g.Restart()) {
+				again.Run("click ClickAnywhereToStart", "wait 1");
+				string resumed = again.Show();
+				Assert.Matches(@"time: 1:\d\d", resumed);
+				Assert.Contains("dayOfWeekMonth: Tuesday, January 2", resumed);
+				Assert.Contains("sound rain", resumed);
+			}
+		}
+	}
+}
