@@ -64,7 +64,8 @@ public static partial class Scenes {
 	static void NightWatchman (TownManager tm) {
 		const string name = "Night Watchman";
 		if (!NPCManager.Instance.NPCInformation.Any(n => n.NPCname == name))
-			NPCManager.Instance.NPCInformation.Add(new NPCInformation { NPCname = name, NPCProfession = "Watchman", showAtNight = true, greetings = new List<NPCGreeting>() });
+			NPCManager.Instance.NPCInformation.Add(new NPCInformation { NPCname = name, NPCProfession = "Watchman", amity = 50, showAtNight = true,
+				greetings = new List<NPCGreeting> { new NPCGreeting { amityLevel = amityLevel.neutral, greeting = "A quiet night, traveler." } } });
 		GameObject map = MapOf(tm, TownMap.EternalFarmland);
 		GameObject go = Build.Obj("NightWatchman", map, new Vector3(-6, 0, 0));
 		Prefabs.Skeleton(go, "idle", "run");
