@@ -95,6 +95,7 @@ public static partial class Scenes {
 		MerchantPanel(ui);
 		QuestJournalPanel(ui);
 		ToolTipPanel(ui);
+		ItemToolTip(ui);
 		Build.Add<ItemDropCanvas>(Canvas("ItemDropCanvas", ui));
 		Build.Add<UIManager>(Canvas("UIManager", ui));
 		// the animated panels start in their hidden state

@@ -283,11 +283,13 @@ public class Draggable : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDra
         {
             _newInvSlot.ep.adventurer.unequip(_newInvSlot.occupiedWeapon);
             this.inventorySlot.setItem(_newInvSlot.occupiedWeapon);
+            InventoryManager.Instance.weaponsOwned.Add(_newInvSlot.occupiedWeapon);
         }
         else if(_newInvSlot.occupiedItemType == ItemType.equipment)
         {
             _newInvSlot.ep.adventurer.unequip(_newInvSlot.occupiedEquipment);
             this.inventorySlot.setItem(_newInvSlot.occupiedEquipment);
+            InventoryManager.Instance.equipmentsOwned.Add(_newInvSlot.occupiedEquipment);
         }
         else
         {
@@ -301,13 +303,13 @@ public class Draggable : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDra
             // never holds both; the item then leaves the inventory list.
             _newInvSlot.ep.adventurer.equip(occupiedWeapon, _newInvSlot.slotType);
             _newInvSlot.setItem(occupiedWeapon);
-            InventoryManager.Instance.RemoveItem(ItemType.weapon, occupiedWeapon.ID);
+            InventoryManager.Instance.RemoveItem(ItemType.weapon, occupiedWeapon.ID, false);
         }
         else if(selectType == ItemType.equipment)
         {
             _newInvSlot.ep.adventurer.equip(occupiedEquipment);
             _newInvSlot.setItem(occupiedEquipment);
-            InventoryManager.Instance.RemoveItem(ItemType.equipment, occupiedEquipment.ID);
+            InventoryManager.Instance.RemoveItem(ItemType.equipment, occupiedEquipment.ID, false);
         }
         else
         {
@@ -350,14 +352,14 @@ public class Draggable : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDra
                     print(_newInvSlot.ep.adventurer.name);
                     _newInvSlot.ep.adventurer.equip(_newInvSlot.occupiedWeapon, _newInvSlot.slotType);
 
-                    InventoryManager.Instance.RemoveItem(ItemType.weapon, _newInvSlot.occupiedWeapon.ID);
+                    InventoryManager.Instance.RemoveItem(ItemType.weapon, _newInvSlot.occupiedWeapon.ID, false);
                 }
             }
             else if(this.inventorySlot.occupiedItemType == ItemType.equipment)
             {
                 _newInvSlot.ep.adventurer.equip(_newInvSlot.occupiedEquipment);
 
-                InventoryManager.Instance.RemoveItem(ItemType.equipment, _newInvSlot.occupiedEquipment.ID);
+                InventoryManager.Instance.RemoveItem(ItemType.equipment, _newInvSlot.occupiedEquipment.ID, false);
             }  
         }
         // When the source is an equipment slot, its item is unequipped from the source hero after
