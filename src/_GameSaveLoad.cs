@@ -265,14 +265,18 @@ public class _GameSaveLoad : MonoBehaviour {
 	//Here we load the xml file from the directory
 	void LoadXML()
 	{
-		// Any read or parse error counts as no save (an empty file too), not only a missing file.
+		// Any read or parse error counts as no save, not only a missing file. An empty file leaves
+		// myData as the fresh UserData from Start, so its defaults are applied.
 		try 
 		{
 			StreamReader r = File.OpenText(_FileLocation+"/"+ _FileName);
 			string _info = r.ReadToEnd();
 			r.Close();
 			_data=_info;	
-			myData = (UserData)DeserializeObject(_data);
+			if (_data.ToString() != string.Empty)
+			{
+				myData = (UserData)DeserializeObject(_data);
+			}
 			isFileFound=true;
 			Debug.Log("File Read Success");
 		} 
