@@ -3,16 +3,9 @@ using UnityEngine;
 using Xunit;
 
 public class BazaarTests {
-	/// <summary>The tooltip that hovering a row or slot opens belongs to the inventory job (issue 13);
-	/// until its panel lands, a plain one.</summary>
-	public static void Tooltip () {
-		if (Object.FindObjectOfType<ToolTip>() == null) Build.Add<ToolTip>(Build.Obj("ToolTip", ToolTipCanvasController.Instance.gameObject));
-	}
-
 	/// <summary>A started game in Town with 100 pesos, the weapons given in the inventory and the bazaar open.</summary>
 	public static void OpenBazaar (Game g, params int[] weapons) {
 		g.Run("click ClickAnywhereToStart", "wait 1");
-		Tooltip();
 		GameManager.Instance.incPesos(100);
 		foreach (int id in weapons) InventoryManager.Instance.addItem(InventoryManager.Instance.weaponsDB[id], true);
 		g.Run("click BazaarStall", "wait 0.5");
