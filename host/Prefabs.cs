@@ -31,6 +31,7 @@ public static partial class Prefabs {
 			go.AddComponent<MeshRenderer>();
 			Skeleton(go, "idle", "run1", "hit", "death", "attack1", "potion", "victory", "meteorite", "quick_strike");
 			go.AddComponent<BoxCollider>();
+			go.AddComponent<BoxCollider2D>();
 			Build.Add<AdventurerController>(go);
 			go.AddComponent<AdventurerSmoothFollow>().enabled = false;
 			go.AddComponent<LeadingAdventurer>().enabled = false;

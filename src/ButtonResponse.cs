@@ -10,11 +10,12 @@ public class ButtonResponse : MonoBehaviour {
 
 	/// <summary>
 	/// The next node is requested before this button and its siblings are destroyed, while the
-	/// response is still readable.
+	/// response is still readable. A final response has no next node: the talk ends.
 	/// </summary>
 	public void Clicked () {
 		AudioManager.Instance.playClip(AudioClip.click);
-		NPCManager.Instance.ContinueQuestsDialogue(response.nextNodeID);
+		if (!response.isFinal)
+			NPCManager.Instance.ContinueQuestsDialogue(response.nextNodeID);
 
 		ProcessAmity();
 		DeactivateAllResponseButtons();
@@ -27,7 +28,6 @@ public class ButtonResponse : MonoBehaviour {
 		if (response.amityChange != 0)
 		{
 			NPCManager.Instance.activeNPCDialogueCanvas.CallAmityPopUp(response.amityChange);
-			NPCManager.Instance.IncAmity(response.amityChange, NPCManager.Instance.currentNPC.title);
 		}
 	}
 

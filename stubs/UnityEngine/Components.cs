@@ -137,12 +137,13 @@ namespace UnityEngine {
 		}
 	}
 
-	/// <summary>Keeps the state, trigger and parameters last set; that is what the player would see play.</summary>
+	/// <summary>Keeps the state, trigger and parameters last set; that is what the player would see play.
+	/// A trigger moves to the state of its name, as the controllers' transitions do.</summary>
 	public class Animator : Behaviour {
 		public string lastTrigger, state;
 		public readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
 		public float speed = 1f;
-		public void SetTrigger (string name) { lastTrigger = name; parameters[name] = true; }
+		public void SetTrigger (string name) { lastTrigger = name; state = name; parameters[name] = true; }
 		public void ResetTrigger (string name) { parameters.Remove(name); }
 		public void SetBool (string name, bool v) { parameters[name] = v; }
 		public void SetInteger (string name, int v) { parameters[name] = v; }
