@@ -1,0 +1,45 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class QuestTests {
+	/// <summary>Greets Rosa, opens her quests and clicks the quest listed.</summary>
+	static void AskRosa (Game g) {
+		g.Run("click Farmer Rosa", "wait 1", "click Farmer Rosa", "wait 1", "click buttonContainer/Quests", "wait 1.5", "click ButtonQuest", "wait 1");
+	}
+
+	[Fact]
+	public void ItemQuestAcceptedTrackedRemindedAndTurnedIn () {
+		using (Game g = new Game(withServer: false)) {
+			Random.InitState(8);
+			g.Run("click ClickAnywhereToStart", "wait 2");
+			TalkTests.WalkTo(g, "Farmer Rosa", "left");
+			AskRosa(g);
+			Assert.Contains("message: The crows ate my tomatoes! Could you bring me two ripe ones?", g.Show());
+			g.Run("click Farmer Rosa", "wait 0.5", "click ButtonResponse", "wait 0.6", "click Farmer Rosa", "wait 0.2");
+			Assert.Contains("Header: Quest Accepted!", g.Show());
+			g.Run("wait 3.5", "click MenuBar/Quests", "wait 0.5");
+			Assert.Contains("Collect Tomato 0/2", g.Show());
+			g.Run("click CloseJournal", "wait 0.5");
+			AskRosa(g);
+			Assert.Contains("message: Still no tomatoes?", g.Show());
+
+			g.Run("click Farmer Rosa", "wait 2", "key q", "type Number 2", "gui Add Item", "gui Add Item", "key q", "click MenuBar/Quests", "wait 0.5");
+			Assert.Contains("Collect Tomato 2/2", g.Show());
+			g.Run("click CloseJournal", "wait 0.5", "click Farmer Rosa", "wait 1", "click Farmer Rosa", "wait 1", "click buttonContainer/Quests", "wait 1.5");
+			ButtonQuest button = Object.FindObjectOfType<ButtonQuest>();
+			Assert.Equal(button.greenTone, button.questTitle.color);
+			g.Run("click ButtonQuest", "wait 1", "click Farmer Rosa", "wait 1", "click Farmer Rosa", "wait 1");
+			string redeemed = g.Show();
+			Assert.Contains("Header: Quest Complete!", redeemed);
+			Assert.Contains("pesos: 100", redeemed);
+			Assert.Equal(100f, GameManager.Instance.pesos);
+			Assert.Equal(0, InventoryManager.Instance.QTYInInventory(ItemType.basic, 2));
+			Assert.Equal(1, InventoryManager.Instance.QTYInInventory(ItemType.consumable, 0));
+			Assert.Empty(QuestManager.Instance.acceptedQuests);
+			Assert.Contains(GameManager.Instance.questCompleteCounter, c => c.item == 1);
+			g.Run("click QuestRedeemedCanvas/OK", "wait 2", "click MenuBar/Quests", "wait 0.5");
+			Assert.DoesNotContain("Tomato", g.Show());
+		}
+	}
+}
