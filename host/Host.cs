@@ -39,11 +39,13 @@ public static class Host {
 		for (int i = 0; i < n && !Engine.quitRequested; i++) Frame();
 	}
 
-	/// <summary>The active object of that name, or of that path a/b/c (its last names).</summary>
+	/// <summary>The active object of that name, or of that path a/b/c (its last names); NAME#2 is the second of them.</summary>
 	public static GameObject Find (string name) {
+		int hash = name.LastIndexOf('#'), nth;
+		if (hash < 0 || !int.TryParse(name.Substring(hash + 1), out nth)) nth = 1; else name = name.Substring(0, hash);
 		string[] parts = name.Split('/');
 		GameObject go = UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).Where(g => g.activeInHierarchy && Matches(g.transform, parts))
-			.OrderByDescending(g => g.transform.GetComponentInParent<Canvas>() != null).FirstOrDefault();
+			.OrderByDescending(g => g.transform.GetComponentInParent<Canvas>() != null).Skip(nth - 1).FirstOrDefault();
 		if (go == null) throw new ArgumentException("no active object named '" + name + "'");
 		return go;
 	}

@@ -1,6 +1,5 @@
 using System.Linq;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using Xunit;
 
 public class TalkTests {
@@ -56,8 +55,7 @@ public class TalkTests {
 			g.Run("click ClickAnywhereToStart", "wait 2");
 			WalkTo(g, "Old Tom", "right");
 			g.Run("click Old Tom", "wait 1", "click Old Tom", "wait 1", "click Talk", "wait 1.5", "click ButtonQuest", "wait 1", "click Old Tom", "wait 0.5");
-			EventSystem.Click(Object.FindObjectsOfType<ButtonResponse>().First(b => b.response.isFinal).gameObject);
-			g.Run("wait 2");
+			g.Run("click ButtonResponse#2", "wait 2");
 			Assert.Equal(45, Amity("Old Tom"));
 			Assert.DoesNotContain("NPCName", g.Show());
 			WalkTo(g, "Farmer Rosa", "left");
