@@ -6,6 +6,13 @@ using UnityEngine;
 using UnityEngine.UI;
 
 public static partial class Scenes {
-	static void QuestJournalPanel (GameObject ui) { Build.Add<QuestJournalCanvas>(Canvas("QuestJournalCanvas", ui)); }
+	/// <summary>The journal (opened from the menu bar's Quests button) with its lists and a close button.</summary>
+	static void QuestJournalPanel (GameObject ui) {
+		QuestJournalCanvas journal = Build.Add<QuestJournalCanvas>(Canvas("QuestJournalCanvas", ui));
+		Build.Button(journal.gameObject, "CloseJournal", journal, "toggleMenu", false);
+		MenuController menu = ui.GetComponentInChildren<MenuController>();
+		if (menu.transform.Find("Quests") == null) Build.Button(menu.gameObject, "Quests", menu, "QuestsClicked");
+	}
+
 	static void ToolTipPanel (GameObject ui) { Build.Add<ToolTipCanvasController>(Canvas("ToolTipCanvas", ui)); }
 }

@@ -36,7 +36,6 @@ public static partial class Scenes {
 		Door(tm, TownMap.Ranalong, TownMap.ImperialPalace, 109);
 		Door(tm, TownMap.ImperialPalace, TownMap.Ranalong, -50, true);
 		Door(tm, TownMap.BellyOfTheBeast, TownMap.Ranalong, 36, true);
-		NightWatchman(tm);
 		foreach (GameObject map in tm.townMap) map.SetActive(false);
 		Townspeople(tm);
 		TownBazaar(tm);
@@ -59,26 +58,5 @@ public static partial class Scenes {
 		go.AddComponent<Image>();
 		go.AddComponent<Button>().onClick.AddPersistentListener(door, "DoorClicked");
 		Build.Label(go, "DoorSign", GameManager.Instance.formalMapName(to));
-	}
-
-	/// <summary>A townsperson of Eternal Farmland shown only at night, wandering between two waypoints.</summary>
-	static void NightWatchman (TownManager tm) {
-		const string name = "Night Watchman";
-		if (!NPCManager.Instance.NPCInformation.Any(n => n.NPCname == name))
-			NPCManager.Instance.NPCInformation.Add(new NPCInformation { NPCname = name, NPCProfession = "Watchman", amity = 50, showAtNight = true,
-				greetings = new List<NPCGreeting> { new NPCGreeting { amityLevel = amityLevel.neutral, greeting = "A quiet night, traveler." } } });
-		GameObject map = MapOf(tm, TownMap.EternalFarmland);
-		GameObject go = Build.Obj("NightWatchman", map, new Vector3(-6, 0, 0));
-		Prefabs.Skeleton(go, "idle", "run");
-		NPC npc = go.AddComponent<NPC>();
-		npc.title = name;
-		npc.parentMeshRenderer = go.AddComponent<MeshRenderer>();
-		npc.parentBoxCollider = go.AddComponent<BoxCollider>();
-		npc.qnc = Build.Comp<QuestNotificationsCanvas>("QuestNotifications", go);
-		Build.Wire(npc);
-		NPCController walk = go.AddComponent<NPCController>();
-		walk.waypoints.Add(Build.Obj("Waypoint1", map, new Vector3(-9, 0, 0)));
-		walk.waypoints.Add(Build.Obj("Waypoint2", map, new Vector3(-3, 0, 0)));
-		tm.townNPCs[0] = new TownNPCs { townMap = TownMap.EternalFarmland, NPCObject = new[] { go } };
 	}
 }

@@ -19,7 +19,7 @@ public class ClockTests {
 			g.Run("click ClickAnywhereToStart", "wait 1");
 			Assert.Matches(@"time: 12:\d\d", g.Show());
 			Assert.Contains("dayOfWeekMonth: Monday, January 1", g.Show());
-			MeshRenderer watchman = GameObject.Find("NightWatchman").GetComponent<MeshRenderer>();
+			MeshRenderer watchman = GameObject.Find("Watchman Sam").GetComponent<MeshRenderer>();
 			Assert.False(watchman.enabled);
 			Assert.Equal("Day", ClockCanvas.Instance.weatherIcon.sprite.name);
 
