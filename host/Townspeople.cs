@@ -59,6 +59,12 @@ public static partial class Data {
 			Reply("Tell me more, please.", 1, 5), Reply("Not interested, old man.", 0, -5, true)));
 		gossip.startingConversation.Add(Node(1, "They prowl at night. Keep your sword close, friend."));
 
+		// told once (it completes), the sorceress joins the adventurers owned (NPCManager.GiveReceive)
+		Quest sorceress = NewQuest(3, "The Sorceress", "Old Tom", QuestType.DialogueOnly, 1, "Meet the sorceress.");
+		DialogueNode told = Node(0, "A sorceress, Zakira, asked after you. She waits at the campfire.");
+		told.triggersUnlockAdventurer = told.triggersQuestComplete = true; told.adventurerUnlocked = AdventurerType.SorceressZakira;
+		sorceress.startingConversation.Add(told);
+
 		Quest tomatoes = NewQuest(1, "Tomato Harvest", "Farmer Rosa", QuestType.ItemsToCollect, 1, "Rosa needs two ripe tomatoes.");
 		tomatoes.requiredItems.AddRange(new[] { 2, 2 });
 		Offer(tomatoes, "The crows ate my tomatoes! Could you bring me two ripe ones?", "I'll find some.", "Bless you! Two ripe tomatoes, please.");
@@ -83,7 +89,7 @@ public static partial class Data {
 		wolves.completedConversation.Add(Node(1, "Farewell, hero."));
 		Complete(wolves);
 
-		quests.questDB = new List<Quest> { gossip, tomatoes, wolves };
+		quests.questDB = new List<Quest> { gossip, tomatoes, wolves, sorceress };
 	}
 
 	static NPCInformation Person (string name, string profession, bool talks, string friendly, string neutral, string triggered) {

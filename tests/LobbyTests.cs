@@ -5,10 +5,11 @@ public class LobbyTests {
 	[Fact]
 	public void UnlockedZakiraJoinsThePartyLeavesItAndComesBackAtHerLevel () {
 		using (Game g = new Game()) {
-			g.Run("click ClickAnywhereToStart", "wait 1");
-			// what a dialogue node that unlocks an adventurer calls (NPCManager)
-			GameManager.Instance.CallUnlockAdventurerDelayed(AdventurerType.SorceressZakira, false, 3f);
-			g.Run("wait 3.5");
+			g.Run("click ClickAnywhereToStart", "wait 2");
+			TalkTests.WalkTo(g, "Old Tom", "right");
+			g.Run("click Old Tom", "wait 1", "click Old Tom", "wait 1", "click Talk", "wait 1.5", "click ButtonQuest#2", "wait 1");
+			Assert.Contains("message: A sorceress, Zakira, asked after you.", g.Show());
+			g.Run("click Old Tom", "wait 3.5");
 			string town = g.Show();
 			Assert.Contains("Title: New adventurer unlocked!\n  adventurerName: Sorceress Zakira", town);
 			Assert.Contains("LobbyArrow:", town);
