@@ -11,6 +11,7 @@ public static partial class Prefabs {
 	public static void Register () {
 		Adventurer("Adventure Seeker Connor", AdventurerType.AdventureSeekerConnor, hp: 120, mp: 40, atk: 8, def: 3, ranged: false);
 		Adventurer("Sorceress Zakira", AdventurerType.SorceressZakira, hp: 90, mp: 80, atk: 10, def: 2, ranged: true);
+		Battle();
 	}
 
 	/// <summary>Plain skeleton data: each animation name with its length; attacks and skills hit halfway.</summary>
@@ -29,7 +30,9 @@ public static partial class Prefabs {
 			GameObject go = Build.Obj(name);
 			go.tag = "Adventurer";
 			go.AddComponent<MeshRenderer>();
-			Skeleton(go, "idle", "run1", "hit", "death", "attack1", "potion", "victory", "meteorite", "quick_strike");
+			SkeletonAnimation sa = Skeleton(go, "idle", "run1", "hit", "death", "attack1", "potion", "victory", "meteorite", "quick_strike");
+			// a ranged hero's blow is its projectile's (Adventurer.RangedAttackVisuals), so its attacks have no hit event
+			if (ranged) sa.skeleton.Data.Animations.FindAll(an => an.Name.StartsWith("attack")).ForEach(an => an.Events.Clear());
 			go.AddComponent<BoxCollider>();
 			Build.Add<AdventurerController>(go);
 			go.AddComponent<AdventurerSmoothFollow>().enabled = false;
@@ -41,6 +44,7 @@ public static partial class Prefabs {
 				xpLevel = 1, isRanged = ranged, hpPerLevelUp = 10, mpPerLevelUp = 5, accPerc = 1f, weaponType = ranged ? WeaponType.rod : WeaponType.onehander };
 			a.currentStats = new Stats();
 			a.selector.AddComponent<BoxCollider>();
+			a.selector.transform.localPosition = new Vector3(0f, 1.6f, 0f);
 			a.selector.AddComponent<SelectionBox>();
 			return go;
 		});

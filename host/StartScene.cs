@@ -50,6 +50,8 @@ public static partial class Scenes {
 		GameObject managers = Build.Obj("Managers", keep);
 		CameraManager cm = Build.Add<CameraManager>(Build.Obj("CameraManager", managers));
 		cm.currentCamera = camera; cm.cameraEffects = effects;
+		cm.bossCamText.transform.SetParent(cm.bossCamObject.transform, false); // the boss's name shows with its intro
+		cm.bossCamObject.SetActive(false);
 		cm.smoothFollow = cam.GetComponent<SmoothFollow>(); cm.scrollingCamera = cam.GetComponent<ScrollingCamera>(); cm.mapCam = cam.GetComponent<MapCam>();
 
 		GameObject audio = Build.Obj("AudioManager", managers);

@@ -383,10 +383,11 @@ public class BattleManager : MonoBehaviour {
 
     private IEnumerator delayedStartPlayerTurn(bool incrementTurnCounter, float delay) {
         Debug.Log("delayed start player turn()");
+        yield return new WaitForSeconds(delay);
         StartAdventurerBuffs();
         yield return WaitForAdventurerBuffs();
 
-        StartCoroutine(CheckAllAdventurersHome(CallStartPlayerTurn));
+        StartCoroutine(CheckAllAdventurersHome(() => startPlayerTurn(incrementTurnCounter)));
     }
 
     private void spawnComplete() {

@@ -95,7 +95,8 @@ namespace UnityEngine {
 			Input.BeginFrame();
 			MonoBehaviour[] toStart;
 			while ((toStart = Running().Where(b => !started.Contains(b)).ToArray()).Length > 0)
-				foreach (MonoBehaviour b in toStart) if (started.Add(b) && !b.destroyed && b.isActiveAndEnabled) Call(b, "Start");
+				// a script made inactive earlier in this pass gets its Start when it is next active, as in Unity
+				foreach (MonoBehaviour b in toStart) if (!b.destroyed && b.isActiveAndEnabled && started.Add(b)) Call(b, "Start");
 			Each("FixedUpdate");
 			Physics2D.Triggers(live.Where(g => !g.destroyed && g.activeInHierarchy));
 			Each("Update");

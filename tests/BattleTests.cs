@@ -1,0 +1,94 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class BattleTests {
+	static BattleManager BM { get { return BattleManager.Instance; } }
+	static Enemy[] Enemies () { return UnityEngine.Object.FindObjectsOfType<Enemy>().Where(e => e.CompareTag("Enemy")).ToArray(); }
+
+	/// <summary>Town, then the battle of that map as the map node starts it, with the party given.</summary>
+	static Game Battle (BattleMap map, int seed, bool zakira = false) {
+		Game g = new Game();
+		g.Run("click ClickAnywhereToStart", "wait 0.5");
+		if (zakira) GameManager.Instance.addAdventurer(AdventurerPosition.one, "Sorceress Zakira");
+		UnityEngine.Random.InitState(seed);
+		GameManager.Instance.currentBattleMap = map;
+		GameManager.Instance.CallLoadSceneNow("Battle", true);
+		return g;
+	}
+	static void Until (Game g, Func<bool> done, float seconds = 30f) {
+		for (float t = 0; t < seconds && !done(); t += 0.1f) g.Run("wait 0.1");
+		Assert.True(done());
+	}
+	/// <summary>Waits for the next hero's turn: its selector shows and every enemy stands home.</summary>
+	static Adventurer NextHero (Game g) {
+		Until(g, () => BM != null && BM.turnState == TurnState.PLAYERINPUT && BM.getActiveAdventurer() != null && BM.getActiveAdventurer().selector.activeSelf
+			&& Enemies().All(e => e.enemyController.isHome));
+		return BM.getActiveAdventurer();
+	}
+	static int Popup (string color) {
+		FloatingText t = UnityEngine.Object.FindObjectsOfType<FloatingText>().Single(f => f.name.StartsWith(color));
+		return int.Parse((t.largeNumber.enabled ? t.largeNumber : t.smallNumberLeft).text);
+	}
+
+	/// <summary>The active hero attacks the enemy; the enemy's HP drops by the number its hit shows.</summary>
+	static void Attack (Game g, Enemy enemy) {
+		float hp = enemy.currentStats.hp;
+		g.Run("click " + enemy.name, "click Actions/Attack");
+		Until(g, () => enemy.currentStats.hp < hp);
+		Assert.Equal(Math.Max(0f, hp + Popup("YellowText")), enemy.currentStats.hp);
+	}
+
+	[Fact]
+	public void BattleStartsWithTheWaveOnItsSidesAndTheFirstHeroToAct () {
+		using (Game g = Battle(BattleMap.DeveloperTestArea, 17)) {
+			Adventurer connor = NextHero(g);
+			Assert.Contains("WaveBanner: Wave 1", g.Show());
+			Assert.Equal(2, BattleCanvas.Instance.mapCircles.Count);
+			Assert.True(Vector3.Distance(BattleGrid.Instance.homePositions[0].transform.position, connor.transform.position) <= 0.16f);
+			// the wave: a tomato on each side at chance 100; its crow, at chance 0, never comes
+			Enemy[] enemies = Enemies();
+			Assert.Equal(new[] { "Tomato", "Tomato" }, enemies.Select(e => e.title));
+			Assert.Single(enemies, e => BattleGrid.Instance.isLeftSide(e.battleGridPositionExact));
+			foreach (Enemy e in enemies) Assert.True(Vector3.Distance(e.transform.position, e.enemyController.homePosition.transform.position) <= 0.1f);
+		}
+	}
+
+	[Fact]
+	public void AttackKillsAnEnemyForItsDropsAndXPAndAPotionHealsOncePerCooldown () {
+		using (Game g = Battle(BattleMap.DeveloperTestArea, 18)) {
+			InventoryManager.Instance.addItem(InventoryManager.Instance.itemsDB[0], false);
+			InventoryManager.Instance.addItem(InventoryManager.Instance.itemsDB[0], false);
+			Adventurer connor = NextHero(g);
+			connor.currentStats.xp = 350;
+			Enemy tomato = Enemies().First();
+			Attack(g, tomato);
+			while (tomato.currentStats.hp > 0) { NextHero(g); Attack(g, tomato); }
+			Until(g, () => GameManager.Instance.enemyKillCounter.Count == 1);
+			g.Run("wait 1");
+			Assert.Single(GameManager.Instance.enemyKillCounter, c => c.item == 0);
+			Assert.True(GameManager.Instance.pesos > 0);
+			Assert.Equal(2f, connor.baseStats.xpLevel);
+			string show = g.Show();
+			Assert.Contains("Message: Level Up!", show);
+			Assert.Contains("text: Tomato x1", show);
+
+			connor = NextHero(g);
+			connor.incHP(-60f, true, false);
+			float hp = connor.currentStats.hp;
+			g.Run("click Adventure Seeker Connor/selector", "click Items", "click ConsumableSlot", "wait 1.1");
+			Assert.Equal(hp + 50f, connor.currentStats.hp);
+			Assert.Equal(50, Popup("GreenText"));
+			Assert.Equal(1, InventoryManager.Instance.QTYInInventory(ItemType.consumable, 0));
+			// the next turn the potion is cooling: its slot shows the turns left and can't be used
+			connor = NextHero(g);
+			hp = connor.currentStats.hp;
+			g.Run("click Adventure Seeker Connor/selector", "click Items");
+			Assert.Contains("cooldown: 3", g.Show());
+			g.Run("click ConsumableSlot", "wait 1.1");
+			Assert.Equal(hp, connor.currentStats.hp);
+			Assert.Equal(1, InventoryManager.Instance.QTYInInventory(ItemType.consumable, 0));
+		}
+	}
+}
