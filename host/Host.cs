@@ -58,7 +58,7 @@ public static class Host {
 	/// screen point and the left button down for one frame.</summary>
 	public static void Click (string name) {
 		GameObject go = Find(name);
-		if (IsUI(go)) EventSystem.Click(go);
+		if (IsUI(go)) { Engine.RunStarts(); EventSystem.Click(go); }
 		else Input.PressMouse(Camera.main.WorldToScreenPoint(go.transform.position));
 		Frame();
 	}

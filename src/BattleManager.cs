@@ -499,7 +499,8 @@ public class BattleManager : MonoBehaviour {
         Enemy enemy;
         switch (_buff.buffType) {
             case BuffType.burn:
-                if (_buff.entityType == EntityType.enemy) {
+                // A dying enemy still holds its buffs; burning it would kill it (and drop) twice.
+                if (_buff.entityType == EntityType.enemy && !_buff.targetEntity.GetComponent<EnemyController>().isDying) {
                     enemy = _buff.targetEntity.GetComponent<Enemy>();
                     DamageEnemy(enemy, _buff.damage, false);
                 }

@@ -10,8 +10,9 @@ public class BattleTests {
 	/// <summary>Town, then the battle of that map as the map node starts it, with the party given.</summary>
 	static Game Battle (BattleMap map, int seed, bool zakira = false) {
 		Game g = new Game();
+		last = null;
 		g.Run("click ClickAnywhereToStart", "wait 0.5");
-		if (zakira) GameManager.Instance.addAdventurer(AdventurerPosition.one, "Sorceress Zakira");
+		if (zakira) { GameManager.Instance.addAdventurer(AdventurerPosition.one, "Sorceress Zakira"); g.Run("wait 2"); }
 		UnityEngine.Random.InitState(seed);
 		GameManager.Instance.currentBattleMap = map;
 		GameManager.Instance.CallLoadSceneNow("Battle", true);
@@ -23,12 +24,14 @@ public class BattleTests {
 	}
 	/// <summary>Waits for the next hero's turn: its selector shows and every enemy stands home.</summary>
 	static Adventurer NextHero (Game g) {
+		if (last != null) Until(g, () => !last.selector.activeSelf);
 		Until(g, () => BM != null && BM.turnState == TurnState.PLAYERINPUT && BM.getActiveAdventurer() != null && BM.getActiveAdventurer().selector.activeSelf
 			&& Enemies().All(e => e.enemyController.isHome));
-		return BM.getActiveAdventurer();
+		return last = BM.getActiveAdventurer();
 	}
+	static Adventurer last;
 	static int Popup (string color) {
-		FloatingText t = UnityEngine.Object.FindObjectsOfType<FloatingText>().Single(f => f.name.StartsWith(color));
+		FloatingText t = UnityEngine.Object.FindObjectsOfType<FloatingText>().Last(f => f.name.StartsWith(color));
 		return int.Parse((t.largeNumber.enabled ? t.largeNumber : t.smallNumberLeft).text);
 	}
 
@@ -89,6 +92,80 @@ public class BattleTests {
 			g.Run("click ConsumableSlot", "wait 1.1");
 			Assert.Equal(hp, connor.currentStats.hp);
 			Assert.Equal(1, InventoryManager.Instance.QTYInInventory(ItemType.consumable, 0));
+		}
+	}
+
+	static BattleSkillCanvas SkillMenu (Game g, Enemy enemy) {
+		g.Run("click " + enemy.name, "click Actions/Skill", "wait 0.6");
+		return UnityEngine.Object.FindObjectsOfType<BattleSkillCanvas>().Last();
+	}
+	static string SkillState (BattleSkillCanvas c) {
+		return c.battleSkillButton0.GetComponent<UnityEngine.UI.Button>().interactable ? "ready" : c.notEnoughSP.text;
+	}
+
+	[Fact]
+	public void MeteoriteCostsSPHurtsBurnsForItsTurnsAndCoolsDown () {
+		using (Game g = Battle(BattleMap.DeveloperTestArea, 19, zakira: true)) {
+			Adventurer zakira = GameManager.Instance.adventurer1;
+			Skill meteorite = zakira.activeSkills[0];
+			meteorite.percentBuff = 1f;
+			NextHero(g);
+			last = null;
+			Enemy target = Enemies().Single(e => !BattleGrid.Instance.isLeftSide(e.battleGridPositionExact)), other = Enemies().Single(e => e != target);
+			target.currentStats.hp = 60; other.currentStats.hp = other.currentStats.hpMax = 500;
+			float[] hp = new float[4];
+			int[] icons = new int[4];
+			string[] skill = new string[4];
+			for (int turn = 0; turn < 4; turn++)
+				for (int i = 0; i < 2; i++) {
+					Adventurer a = NextHero(g);
+					Assert.Equal(turn, BM.turnCount);
+					if (i == 0) { hp[turn] = target.currentStats.hp; icons[turn] = target.buffPanel.occupiedBuffIcons.Count; }
+					if (a != zakira) { Attack(g, other); continue; }
+					skill[turn] = SkillState(SkillMenu(g, target));
+					if (turn > 0) { Attack(g, other); continue; }
+					zakira.currentStats.mp = 5;
+					Assert.Equal("Not Enough SP", SkillState(SkillMenu(g, target)));
+					zakira.currentStats.mp = 80;
+					BattleSkillCanvas menu = SkillMenu(g, target);
+					g.Run("wait 1.1", "click SkillButton0");
+					Until(g, () => target.currentStats.hp < hp[0]);
+					Assert.Equal(80 - meteorite.cost, zakira.currentStats.mp);
+					Assert.Equal(hp[0] - (int)(zakira.GetMedianDamage() * meteorite.effectPercent), target.currentStats.hp);
+					Assert.Equal(target.currentStats.hp - hp[0], Popup("RedText"));
+					hp[0] = target.currentStats.hp;
+					Assert.Equal("Buffs/Burn", target.buffPanel.occupiedBuffIcons.Single().icon.sprite.name);
+				}
+			// the burn (4 a turn for 2 turns) hurts at the start of each of its turns; its icon goes at the last
+			Assert.Equal(new[] { hp[0], hp[0] - 4, hp[0] - 8, hp[0] - 8 }, hp);
+			Assert.Equal(new[] { 0, 1, 0, 0 }, icons);
+			Assert.Equal(new[] { "ready", "Cooling: 2", "Cooling: 1", "ready" }, skill);
+		}
+	}
+
+	[Fact]
+	public void ABurningLastEnemyKilledDiesOnceAndTheNextWaveComes () {
+		using (Game g = Battle(BattleMap.DeveloperTestArea, 22, zakira: true)) {
+			Adventurer zakira = GameManager.Instance.adventurer1;
+			zakira.activeSkills[0].percentBuff = 1f;
+			NextHero(g);
+			last = null;
+			Enemy target = Enemies().Single(e => !BattleGrid.Instance.isLeftSide(e.battleGridPositionExact)), other = Enemies().Single(e => e != target);
+			target.currentStats.hp = 60; other.currentStats.hp = 1;
+			for (int i = 0; i < 2; i++)
+				if (NextHero(g) == zakira) { SkillMenu(g, target); g.Run("click SkillButton0"); Until(g, () => BM.buffs.Count == 1); }
+				else Attack(g, other);
+			// the next turn its last hero kills the burning target: the player turn comes straight back with the burn's last turn
+			NextHero(g);
+			Attack(g, target);
+			// Connor's way home outlasts the death animation, so its drops have come when the burn's turn starts
+			Assert.NotEqual(zakira, NextHero(g));
+			target.currentStats.hp = 1;
+			Attack(g, target);
+			Until(g, () => BM.currentWaveNumber == 2 && Enemies().Length == 1);
+			g.Run("wait 5");
+			Assert.Equal(2, GameManager.Instance.enemyKillCounter.Count);
+			Assert.Equal(2, BM.currentWaveNumber);
 		}
 	}
 }

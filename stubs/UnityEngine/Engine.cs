@@ -93,10 +93,7 @@ namespace UnityEngine {
 		public static void Step () {
 			Time.Advance();
 			Input.BeginFrame();
-			MonoBehaviour[] toStart;
-			while ((toStart = Running().Where(b => !started.Contains(b)).ToArray()).Length > 0)
-				// a script made inactive earlier in this pass gets its Start when it is next active, as in Unity
-				foreach (MonoBehaviour b in toStart) if (!b.destroyed && b.isActiveAndEnabled && started.Add(b)) Call(b, "Start");
+			RunStarts();
 			Each("FixedUpdate");
 			Physics2D.Triggers(live.Where(g => !g.destroyed && g.activeInHierarchy));
 			Each("Update");
@@ -113,6 +110,14 @@ namespace UnityEngine {
 			GUI.EndFrame();
 			EndOfFrame();
 			Input.EndFrame();
+		}
+		/// <summary>Start for each running script that hasn't had it, as at the top of a frame (the host runs
+		/// it before a UI event too: in Unity a UI object can only be clicked after its Start).</summary>
+		public static void RunStarts () {
+			MonoBehaviour[] toStart;
+			while ((toStart = Running().Where(b => !started.Contains(b)).ToArray()).Length > 0)
+				// a script made inactive earlier in this pass gets its Start when it is next active, as in Unity
+				foreach (MonoBehaviour b in toStart) if (!b.destroyed && b.isActiveAndEnabled && started.Add(b)) Call(b, "Start");
 		}
 		public static void Run (float seconds) { int n = (int)Math.Round(seconds / FrameTime); for (int i = 0; i < n && !quitRequested; i++) Step(); }
 
