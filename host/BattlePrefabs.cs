@@ -7,10 +7,10 @@ using UnityEngine.UI;
 
 public static partial class Prefabs {
 	static void Battle () {
-		Enemy("Tomato", EnemySize.small, hp: 24, atk: 5, def: 1, xp: 100, pesos: 5, e => e.itemDrops.Add(Drop(ItemType.basic, 2)));
-		Enemy("Crow", EnemySize.small, hp: 18, atk: 5, def: 0, xp: 80, pesos: 4, e => { e.baseStats.isRanged = true; e.projectilePrefabName = "Feather"; e.itemDrops.Add(Drop(ItemType.consumable, 0, 0.3f)); });
-		Enemy("Scarecrow", EnemySize.medium, hp: 50, atk: 8, def: 2, xp: 250, pesos: 15, e => e.weaponDrops.Add(Drop(ItemType.weapon, 0)));
-		Enemy("Tomato King", EnemySize.large, hp: 120, atk: 11, def: 3, xp: 600, pesos: 60, e => { e.enemyType = EnemyType.boss; e.equipmentDrops.Add(Drop(ItemType.equipment, 1)); });
+		Enemy("Tomato", EnemySize.small, hp: 24, atk: 8, def: 1, xp: 100, pesos: 5, e => e.itemDrops.Add(Drop(ItemType.basic, 2)));
+		Enemy("Crow", EnemySize.small, hp: 18, atk: 7, def: 0, xp: 80, pesos: 4, e => { e.baseStats.isRanged = true; e.projectilePrefabName = "Feather"; e.itemDrops.Add(Drop(ItemType.consumable, 0, 0.3f)); });
+		Enemy("Scarecrow", EnemySize.medium, hp: 50, atk: 10, def: 2, xp: 250, pesos: 15, e => e.weaponDrops.Add(Drop(ItemType.weapon, 0)));
+		Enemy("Tomato King", EnemySize.large, hp: 120, atk: 13, def: 3, xp: 600, pesos: 60, e => { e.enemyType = EnemyType.boss; e.equipmentDrops.Add(Drop(ItemType.equipment, 1)); });
 
 		// the heroes' first skills: Zakira's meteorite (ranged, may burn), Connor's quick strike
 		AddSkill("Sorceress Zakira", new Skill { ID = 0, name = "meteorite", icon = "Meteorite", isRanged = true, ranged = true, cooldown = 2, cost = 20,

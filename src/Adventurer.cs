@@ -147,6 +147,7 @@ public class Adventurer : MonoBehaviour
     {
         selector.SetActive(false);
         currentStats.characterState = CharacterState.normal;
+        gameObject.tag = "Adventurer";
         calculateStats();
         FullHP(true);
         FullMP(true);
@@ -165,6 +166,7 @@ public class Adventurer : MonoBehaviour
     {
         selector.SetActive(false);
         currentStats.characterState = CharacterState.normal;
+        gameObject.tag = "Adventurer";
         // Adding hpMax always reaches the cap, since incHP clamps to hpMax. This is a full heal
         // that is silent and cannot kill.
         incHP(currentStats.hpMax,true, true);
@@ -426,8 +428,8 @@ public class Adventurer : MonoBehaviour
         if(_inc < 0) //means we are getting hurt rather than healed
         {
           
-            //any inc hp animation from a hit
-            adventurerController.setAnimation(Animation.hit, false);
+            //any inc hp animation from a hit, unless it killed
+            if(currentStats.characterState != CharacterState.dead) adventurerController.setAnimation(Animation.hit, false);
 
             float incHPabs = _inc * -1;
             // Hurt voice only plays for hits larger than 10% of max HP. Example: with hpMax 200, a

@@ -30,6 +30,8 @@ public class BattleTests {
 		return last = BM.getActiveAdventurer();
 	}
 	static Adventurer last;
+	/// <summary>Waits for the first hero's turn, which no hero's action ends yet.</summary>
+	static void Ready (Game g) { NextHero(g); last = null; }
 	static int Popup (string color) {
 		FloatingText t = UnityEngine.Object.FindObjectsOfType<FloatingText>().Last(f => f.name.StartsWith(color));
 		return int.Parse((t.largeNumber.enabled ? t.largeNumber : t.smallNumberLeft).text);
@@ -109,8 +111,7 @@ public class BattleTests {
 			Adventurer zakira = GameManager.Instance.adventurer1;
 			Skill meteorite = zakira.activeSkills[0];
 			meteorite.percentBuff = 1f;
-			NextHero(g);
-			last = null;
+			Ready(g);
 			Enemy target = Enemies().Single(e => !BattleGrid.Instance.isLeftSide(e.battleGridPositionExact)), other = Enemies().Single(e => e != target);
 			target.currentStats.hp = 60; other.currentStats.hp = other.currentStats.hpMax = 500;
 			float[] hp = new float[4];
@@ -148,8 +149,7 @@ public class BattleTests {
 		using (Game g = Battle(BattleMap.DeveloperTestArea, 22, zakira: true)) {
 			Adventurer zakira = GameManager.Instance.adventurer1;
 			zakira.activeSkills[0].percentBuff = 1f;
-			NextHero(g);
-			last = null;
+			Ready(g);
 			Enemy target = Enemies().Single(e => !BattleGrid.Instance.isLeftSide(e.battleGridPositionExact)), other = Enemies().Single(e => e != target);
 			target.currentStats.hp = 60; other.currentStats.hp = 1;
 			for (int i = 0; i < 2; i++)
@@ -166,6 +166,60 @@ public class BattleTests {
 			g.Run("wait 5");
 			Assert.Equal(2, GameManager.Instance.enemyKillCounter.Count);
 			Assert.Equal(2, BM.currentWaveNumber);
+		}
+	}
+
+	[Fact]
+	public void EnemiesHitTheHeroesTheyReachTheDeadMissTheWaveAndDefeatLeavesThemWholeForTheNextBattle () {
+		using (Game g = Battle(BattleMap.DeveloperTestArea, 21, zakira: true)) {
+			Adventurer connor = GameManager.Instance.adventurer, zakira = GameManager.Instance.adventurer1;
+			Adventurer[] party = { connor, zakira };
+			g.Run("key q");
+			Ready(g);
+			Enemy left = Enemies().Single(e => BattleGrid.Instance.isLeftSide(e.battleGridPositionExact)), right = Enemies().Single(e => e != left);
+			left.currentStats.hp = right.currentStats.hp = 200;
+			float[] hp = party.Select(a => a.currentStats.hp).ToArray();
+			for (int i = 0; i < 2; i++) { NextHero(g); Attack(g, left); }
+			// the enemy turn: one hit each, the left tomato on Connor (left of Zakira), the right one on Zakira
+			var hits = new System.Collections.Generic.Dictionary<int, FloatingText>();
+			Until(g, () => BM.turnState == TurnState.ENEMYINPUT);
+			while (BM.turnState != TurnState.PLAYERINPUT) {
+				foreach (FloatingText t in UnityEngine.Object.FindObjectsOfType<FloatingText>().Where(t => t.name.StartsWith("RedText"))) hits[t.GetInstanceID()] = t;
+				g.Run("wait 0.05");
+			}
+			Assert.Equal(2, hits.Count);
+			for (int i = 0; i < 2; i++) {
+				FloatingText hit = hits.Values.Single(t => Math.Abs(t.transform.position.x - party[i].transform.position.x) < 0.5f);
+				Assert.Equal(-int.Parse(hit.smallNumberLeft.text), (int)(hp[i] - party[i].currentStats.hp));
+			}
+			Assert.Equal(1, BM.turnCount);
+			Assert.Contains("gui Turn Counter:1", g.Show());
+
+			// the left tomato fells Connor, who misses his turns; Zakira clears the wave and runs on alone
+			connor.currentStats.hp = 1;
+			for (int i = 0; i < 2; i++) { NextHero(g); Attack(g, right); }
+			Until(g, () => connor.currentStats.characterState == CharacterState.dead);
+			Assert.Equal(Animation.death, connor.adventurerController.currentAnimation);
+			while (Enemies().Length > 0) { Assert.Equal(zakira, NextHero(g)); Enemies()[0].currentStats.hp = 1; Attack(g, Enemies()[0]); }
+			Until(g, () => BM.currentWaveNumber == 2);
+			Ready(g);
+			Assert.Equal("DeadAdventurer", connor.tag);
+			g.Run("gui Weak Mode");
+			Assert.Equal(zakira, NextHero(g));
+			Attack(g, Enemies().Single());
+			Until(g, () => Application.loadedLevelName == "Defeat");
+			Assert.Contains("Title: Defeated...", g.Show());
+
+			g.Run("click Close", "wait 1");
+			GameManager.Instance.CallLoadSceneNow("Battle", true);
+			Assert.All(party, a => Assert.Equal("Adventurer", a.tag));
+			Adventurer first = NextHero(g);
+			Attack(g, Enemies()[0]);
+			Assert.Equal(party.Single(a => a != first), NextHero(g));
+			g.Run("click Leave");
+			Assert.All(Enemies(), e => Assert.False(e.enemyCanvas.LifebarParentObject.activeSelf));
+			g.Run("wait 2.5");
+			Assert.Contains("Scene: Town", g.Show());
 		}
 	}
 }
