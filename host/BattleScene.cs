@@ -117,7 +117,7 @@ public static partial class Data {
 		switch (map) {
 			case BattleMap.TomatoBattlefield:
 				W(next(), 3, rightSmall: Spawns(0, 100, 0, 100, 0, 50));
-				W(next(), 2, leftSmall: Spawns(0, 100), rightMedium: Spawns(2, 100));
+				W(next(), 2, leftSmall: Spawns(0, 100), rightMedium: Spawns(2, 100), noRunning: true);
 				return;
 			case BattleMap.RailroadJunction:
 				W(next(), 3, rightSmall: Spawns(1, 100, 1, 100), rightMedium: Spawns(2, 60));

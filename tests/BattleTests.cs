@@ -222,4 +222,41 @@ public class BattleTests {
 			Assert.Contains("Scene: Town", g.Show());
 		}
 	}
+
+	static void ClearWave (Game g) {
+		while (Enemies().Length > 0) { NextHero(g); Enemy e = Enemies()[0]; e.currentStats.hp = 1; Attack(g, e); }
+	}
+
+	[Fact]
+	public void ClearingBothWavesWinsTheMapItsDropsArePickedOnceAndReplayStartsAfresh () {
+		using (Game g = Battle(BattleMap.DeveloperTestArea, 23)) {
+			Ready(g);
+			ClearWave(g);
+			Until(g, () => BM.currentWaveNumber == 2);
+			Ready(g);
+			Assert.True(BattleCanvas.Instance.mapCircles[0].filled.activeSelf);
+			Assert.False(BattleCanvas.Instance.mapCircles[1].filled.activeSelf);
+			Assert.Contains("WaveBanner: Wave 2", g.Show());
+			Assert.Equal("Scarecrow", Enemies().Single().title);
+			ClearWave(g);
+			Until(g, () => Application.loadedLevelName == "Victory");
+			Assert.Contains(BattleMap.DeveloperTestArea, GameManager.Instance.battleCompletedCounter);
+			// a pickup for each drop: the two tomatoes' tomatoes and the scarecrow's sword
+			Assert.Equal(3, UnityEngine.Object.FindObjectsOfType<ItemPickup>().Length);
+			int swords = InventoryManager.Instance.weaponsOwned.Count;
+			for (int i = 0; i < 3; i++) g.Run("click ItemPickup");
+			g.Run("wait 1");
+			Assert.Empty(UnityEngine.Object.FindObjectsOfType<ItemPickup>());
+			Assert.Equal(2, InventoryManager.Instance.QTYInInventory(ItemType.basic, 2));
+			Assert.Equal(swords + 1, InventoryManager.Instance.weaponsOwned.Count);
+
+			g.Run("click Replay");
+			Until(g, () => Application.loadedLevelName == "Battle");
+			Ready(g);
+			Assert.Equal(BattleMap.DeveloperTestArea, GameManager.Instance.currentBattleMap);
+			Assert.Contains("WaveBanner: Wave 1", g.Show());
+			Assert.Empty(GameManager.Instance.battleSessionData.itemDrops);
+			Assert.Equal(2, BattleCanvas.Instance.mapCircles.Count);
+		}
+	}
 }
