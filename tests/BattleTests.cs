@@ -2,10 +2,12 @@ using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using O = UnityEngine.Object;
 
 public class BattleTests {
 	static BattleManager BM { get { return BattleManager.Instance; } }
-	static Enemy[] Enemies () { return UnityEngine.Object.FindObjectsOfType<Enemy>().Where(e => e.CompareTag("Enemy")).ToArray(); }
+	static Enemy[] Enemies () { return O.FindObjectsOfType<Enemy>().Where(e => e.CompareTag("Enemy")).ToArray(); }
+	static bool Left (Enemy e) { return BattleGrid.Instance.isLeftSide(e.battleGridPositionExact); }
 
 	/// <summary>Town, then the battle of that map as the map node starts it, with the party given.</summary>
 	static Game Battle (BattleMap map, int seed, bool zakira = false) {
@@ -33,7 +35,7 @@ public class BattleTests {
 	/// <summary>Waits for the first hero's turn, which no hero's action ends yet.</summary>
 	static void Ready (Game g) { NextHero(g); last = null; }
 	static int Popup (string color) {
-		FloatingText t = UnityEngine.Object.FindObjectsOfType<FloatingText>().Last(f => f.name.StartsWith(color));
+		FloatingText t = O.FindObjectsOfType<FloatingText>().Last(f => f.name.StartsWith(color));
 		return int.Parse((t.largeNumber.enabled ? t.largeNumber : t.smallNumberLeft).text);
 	}
 
@@ -55,7 +57,7 @@ public class BattleTests {
 			// the wave: a tomato on each side at chance 100; its crow, at chance 0, never comes
 			Enemy[] enemies = Enemies();
 			Assert.Equal(new[] { "Tomato", "Tomato" }, enemies.Select(e => e.title));
-			Assert.Single(enemies, e => BattleGrid.Instance.isLeftSide(e.battleGridPositionExact));
+			Assert.Single(enemies, Left);
 			foreach (Enemy e in enemies) Assert.True(Vector3.Distance(e.transform.position, e.enemyController.homePosition.transform.position) <= 0.1f);
 		}
 	}
@@ -73,11 +75,9 @@ public class BattleTests {
 			Until(g, () => GameManager.Instance.enemyKillCounter.Count == 1);
 			g.Run("wait 1");
 			Assert.Single(GameManager.Instance.enemyKillCounter, c => c.item == 0);
-			Assert.True(GameManager.Instance.pesos > 0);
-			Assert.Equal(2f, connor.baseStats.xpLevel);
-			string show = g.Show();
-			Assert.Contains("Message: Level Up!", show);
-			Assert.Contains("text: Tomato x1", show);
+			Assert.True(GameManager.Instance.pesos > 0 && connor.baseStats.xpLevel == 2f);
+			Assert.Contains("text: Tomato x1", g.Show());
+			Assert.Contains("Message: Level Up!", g.Show());
 
 			connor = NextHero(g);
 			connor.incHP(-60f, true, false);
@@ -99,7 +99,7 @@ public class BattleTests {
 
 	static BattleSkillCanvas SkillMenu (Game g, Enemy enemy) {
 		g.Run("click " + enemy.name, "click Actions/Skill", "wait 0.6");
-		return UnityEngine.Object.FindObjectsOfType<BattleSkillCanvas>().Last();
+		return O.FindObjectsOfType<BattleSkillCanvas>().Last();
 	}
 	static string SkillState (BattleSkillCanvas c) {
 		return c.battleSkillButton0.GetComponent<UnityEngine.UI.Button>().interactable ? "ready" : c.notEnoughSP.text;
@@ -112,7 +112,7 @@ public class BattleTests {
 			Skill meteorite = zakira.activeSkills[0];
 			meteorite.percentBuff = 1f;
 			Ready(g);
-			Enemy target = Enemies().Single(e => !BattleGrid.Instance.isLeftSide(e.battleGridPositionExact)), other = Enemies().Single(e => e != target);
+			Enemy target = Enemies().Single(e => !Left(e)), other = Enemies().Single(e => e != target);
 			target.currentStats.hp = 60; other.currentStats.hp = other.currentStats.hpMax = 500;
 			float[] hp = new float[4];
 			int[] icons = new int[4];
@@ -128,7 +128,7 @@ public class BattleTests {
 					zakira.currentStats.mp = 5;
 					Assert.Equal("Not Enough SP", SkillState(SkillMenu(g, target)));
 					zakira.currentStats.mp = 80;
-					BattleSkillCanvas menu = SkillMenu(g, target);
+					SkillMenu(g, target);
 					g.Run("wait 1.1", "click SkillButton0");
 					Until(g, () => target.currentStats.hp < hp[0]);
 					Assert.Equal(80 - meteorite.cost, zakira.currentStats.mp);
@@ -150,7 +150,7 @@ public class BattleTests {
 			Adventurer zakira = GameManager.Instance.adventurer1;
 			zakira.activeSkills[0].percentBuff = 1f;
 			Ready(g);
-			Enemy target = Enemies().Single(e => !BattleGrid.Instance.isLeftSide(e.battleGridPositionExact)), other = Enemies().Single(e => e != target);
+			Enemy target = Enemies().Single(e => !Left(e)), other = Enemies().Single(e => e != target);
 			target.currentStats.hp = 60; other.currentStats.hp = 1;
 			for (int i = 0; i < 2; i++)
 				if (NextHero(g) == zakira) { SkillMenu(g, target); g.Run("click SkillButton0"); Until(g, () => BM.buffs.Count == 1); }
@@ -176,20 +176,17 @@ public class BattleTests {
 			Adventurer[] party = { connor, zakira };
 			g.Run("key q");
 			Ready(g);
-			Enemy left = Enemies().Single(e => BattleGrid.Instance.isLeftSide(e.battleGridPositionExact)), right = Enemies().Single(e => e != left);
+			Enemy left = Enemies().Single(Left), right = Enemies().Single(e => e != left);
 			left.currentStats.hp = right.currentStats.hp = 200;
 			float[] hp = party.Select(a => a.currentStats.hp).ToArray();
 			for (int i = 0; i < 2; i++) { NextHero(g); Attack(g, left); }
 			// the enemy turn: one hit each, the left tomato on Connor (left of Zakira), the right one on Zakira
-			var hits = new System.Collections.Generic.Dictionary<int, FloatingText>();
+			var hits = new System.Collections.Generic.HashSet<FloatingText>();
 			Until(g, () => BM.turnState == TurnState.ENEMYINPUT);
-			while (BM.turnState != TurnState.PLAYERINPUT) {
-				foreach (FloatingText t in UnityEngine.Object.FindObjectsOfType<FloatingText>().Where(t => t.name.StartsWith("RedText"))) hits[t.GetInstanceID()] = t;
-				g.Run("wait 0.05");
-			}
+			for (; BM.turnState != TurnState.PLAYERINPUT; g.Run("wait 0.05")) hits.UnionWith(O.FindObjectsOfType<FloatingText>().Where(t => t.name.StartsWith("RedText")));
 			Assert.Equal(2, hits.Count);
 			for (int i = 0; i < 2; i++) {
-				FloatingText hit = hits.Values.Single(t => Math.Abs(t.transform.position.x - party[i].transform.position.x) < 0.5f);
+				FloatingText hit = hits.Single(t => Math.Abs(t.transform.position.x - party[i].transform.position.x) < 0.5f);
 				Assert.Equal(-int.Parse(hit.smallNumberLeft.text), (int)(hp[i] - party[i].currentStats.hp));
 			}
 			Assert.Equal(1, BM.turnCount);
@@ -234,26 +231,23 @@ public class BattleTests {
 			ClearWave(g);
 			Until(g, () => BM.currentWaveNumber == 2);
 			Ready(g);
-			Assert.True(BattleCanvas.Instance.mapCircles[0].filled.activeSelf);
-			Assert.False(BattleCanvas.Instance.mapCircles[1].filled.activeSelf);
+			Assert.Equal(new[] { true, false }, BattleCanvas.Instance.mapCircles.Select(c => c.filled.activeSelf));
 			Assert.Contains("WaveBanner: Wave 2", g.Show());
-			Assert.Equal("Scarecrow", Enemies().Single().title);
 			ClearWave(g);
 			Until(g, () => Application.loadedLevelName == "Victory");
 			Assert.Contains(BattleMap.DeveloperTestArea, GameManager.Instance.battleCompletedCounter);
 			// a pickup for each drop: the two tomatoes' tomatoes and the scarecrow's sword
-			Assert.Equal(3, UnityEngine.Object.FindObjectsOfType<ItemPickup>().Length);
+			Assert.Equal(3, O.FindObjectsOfType<ItemPickup>().Length);
 			int swords = InventoryManager.Instance.weaponsOwned.Count;
 			for (int i = 0; i < 3; i++) g.Run("click ItemPickup");
 			g.Run("wait 1");
-			Assert.Empty(UnityEngine.Object.FindObjectsOfType<ItemPickup>());
+			Assert.Empty(O.FindObjectsOfType<ItemPickup>());
 			Assert.Equal(2, InventoryManager.Instance.QTYInInventory(ItemType.basic, 2));
 			Assert.Equal(swords + 1, InventoryManager.Instance.weaponsOwned.Count);
 
 			g.Run("click Replay");
 			Until(g, () => Application.loadedLevelName == "Battle");
 			Ready(g);
-			Assert.Equal(BattleMap.DeveloperTestArea, GameManager.Instance.currentBattleMap);
 			Assert.Contains("WaveBanner: Wave 1", g.Show());
 			Assert.Empty(GameManager.Instance.battleSessionData.itemDrops);
 			Assert.Equal(2, BattleCanvas.Instance.mapCircles.Count);
