@@ -13,10 +13,11 @@ using Xunit;
 public sealed class Game : IDisposable {
 	public readonly string DataDir;
 	public GameServer Server;
-	readonly bool ownsServer;
+	readonly bool ownsServer, ownsDataDir;
 
 	public Game (bool withServer = true, string dataDir = null, GameServer server = null) {
 		DataDir = dataDir ?? Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+		ownsDataDir = dataDir == null;
 		Directory.CreateDirectory(DataDir);
 		Server = server;
 		if (withServer && server == null) { Server = new GameServer(FreePort(), "News from the test server"); Server.Start(); ownsServer = true; }
@@ -44,5 +45,6 @@ public sealed class Game : IDisposable {
 
 	public void Dispose () {
 		if (ownsServer) Server.Stop();
+		if (ownsDataDir) Directory.Delete(DataDir, true);
 	}
 }
