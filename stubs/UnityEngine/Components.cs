@@ -9,9 +9,6 @@ namespace UnityEngine {
 	public class Camera : Behaviour {
 		public bool orthographic = true;
 		public float orthographicSize = 5f;
-		public float fieldOfView = 60f;
-		public Color backgroundColor = Color.black;
-		public int cullingMask = -1;
 		public static Camera main {
 			get {
 				Camera[] all = FindObjectsOfType<Camera>().Where(c => c.enabled).ToArray();
@@ -27,7 +24,7 @@ namespace UnityEngine {
 			Vector3 c = transform.position;
 			return new Vector3((w.x - c.x) / Unit + Screen.width / 2f, (w.y - c.y) / Unit + Screen.height / 2f, w.z - c.z);
 		}
-		public Ray ScreenPointToRay (Vector3 p) { return new Ray(ScreenToWorldPoint(new Vector3(p.x, p.y, 0f)), Vector3.forward); }
+		public Ray ScreenPointToRay (Vector3 p) { return new Ray(ScreenToWorldPoint(new Vector3(p.x, p.y, 0f)), new Vector3(0, 0, 1)); }
 	}
 
 	public class Renderer : Component {
@@ -41,7 +38,6 @@ namespace UnityEngine {
 	public class SpriteRenderer : Renderer {
 		public Sprite sprite;
 		public Color color = Color.white;
-		public bool flipX;
 	}
 	public struct Bounds {
 		public Vector3 center, size;
@@ -76,7 +72,7 @@ namespace UnityEngine {
 	public class Collider2D : Behaviour {
 		public bool isTrigger;
 		public Vector2 offset;
-		public Vector2 size = Vector2.one;
+		public Vector2 size = new Vector2(1, 1);
 		internal bool Overlaps (Collider2D o) {
 			Vector3 a = transform.position + (Vector3)offset, b = o.transform.position + (Vector3)o.offset;
 			Vector3 sa = transform.lossyScale, sb = o.transform.lossyScale;
@@ -91,10 +87,6 @@ namespace UnityEngine {
 		public void AddForce (Vector3 force) { velocity += force; }
 		public void MovePosition (Vector3 p) { transform.position = p; }
 		public void MoveRotation (Quaternion r) { transform.rotation = r; }
-	}
-	public class Rigidbody2D : Component {
-		public bool isKinematic;
-		public Vector2 velocity;
 	}
 	public class Joint : Component {
 		public Rigidbody connectedBody;
@@ -144,11 +136,6 @@ namespace UnityEngine {
 		public readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
 		public float speed = 1f;
 		public void SetTrigger (string name) { lastTrigger = name; state = name; parameters[name] = true; }
-		public void ResetTrigger (string name) { parameters.Remove(name); }
-		public void SetBool (string name, bool v) { parameters[name] = v; }
-		public void SetInteger (string name, int v) { parameters[name] = v; }
-		public void SetFloat (string name, float v) { parameters[name] = v; }
-		public bool GetBool (string name) { object v; return parameters.TryGetValue(name, out v) && v is bool && (bool)v; }
 		public void Play (string stateName) { state = stateName; }
 		public void Play (string stateName, int layer, float normalizedTime = 0f) { state = stateName; }
 		public void CrossFade (string stateName, float duration) { state = stateName; }
@@ -169,7 +156,6 @@ namespace UnityEngine {
 		public bool isPlaying { get { return playingUntil >= 0f && (loop || Time.time < playingUntil); } }
 		public void Play () { playingUntil = Time.time + (clip == null ? 0f : clip.length); }
 		public void Stop () { playingUntil = -1f; }
-		public void Pause () { playingUntil = -1f; }
 		public void PlayOneShot (AudioClip c) { PlayOneShot(c, 1f); }
 		public void PlayOneShot (AudioClip c, float volumeScale) { if (c != null) oneShots.Add((c, volume * volumeScale, Time.time + c.length)); }
 		/// <summary>What this source is playing now: clip names with their volume.</summary>

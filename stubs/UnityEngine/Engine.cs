@@ -279,12 +279,10 @@ namespace UnityEngine {
 
 	public class YieldInstruction { }
 	public class WaitForEndOfFrame : YieldInstruction { }
-	public class WaitForFixedUpdate : YieldInstruction { }
 	public class WaitForSeconds : YieldInstruction {
 		internal float seconds;
 		public WaitForSeconds (float seconds) { this.seconds = seconds; }
 	}
-	public class WaitForSecondsRealtime : WaitForSeconds { public WaitForSecondsRealtime (float s) : base(s) { } }
 
 	public class Coroutine : YieldInstruction {
 		internal readonly MonoBehaviour owner;
@@ -326,11 +324,6 @@ namespace UnityEngine {
 		public static float timeScale = 1f;
 		public static float time { get { return _time; } }
 		public static float deltaTime { get { return Engine.FrameTime * timeScale; } }
-		public static float fixedDeltaTime { get { return Engine.FrameTime * timeScale; } }
-		public static float unscaledDeltaTime { get { return Engine.FrameTime; } }
-		public static float unscaledTime { get { return _unscaled; } }
-		public static float realtimeSinceStartup { get { return _unscaled; } }
-		public static float timeSinceLevelLoad { get { return _time; } }
 		public static int frameCount;
 		internal static void Advance () { _time += deltaTime; _unscaled += Engine.FrameTime; frameCount++; }
 		internal static void Reset () { _time = 0f; _unscaled = 0f; frameCount = 0; timeScale = 1f; }

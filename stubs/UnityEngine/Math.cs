@@ -9,11 +9,7 @@ namespace UnityEngine {
 		public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
 		public static Vector3 one { get { return new Vector3(1, 1, 1); } }
 		public static Vector3 up { get { return new Vector3(0, 1, 0); } }
-		public static Vector3 down { get { return new Vector3(0, -1, 0); } }
-		public static Vector3 left { get { return new Vector3(-1, 0, 0); } }
 		public static Vector3 right { get { return new Vector3(1, 0, 0); } }
-		public static Vector3 forward { get { return new Vector3(0, 0, 1); } }
-		public static Vector3 back { get { return new Vector3(0, 0, -1); } }
 		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
 		public Vector3 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
 		public static Vector3 operator + (Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
@@ -40,15 +36,12 @@ namespace UnityEngine {
 	public struct Vector2 {
 		public float x, y;
 		public Vector2 (float x, float y) { this.x = x; this.y = y; }
-		public static Vector2 zero { get { return new Vector2(0, 0); } }
-		public static Vector2 one { get { return new Vector2(1, 1); } }
 		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y); } }
 		public static Vector2 operator + (Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
 		public static Vector2 operator - (Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
 		public static Vector2 operator * (Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
 		public static Vector2 operator / (Vector2 a, float d) { return new Vector2(a.x / d, a.y / d); }
 		public static float Distance (Vector2 a, Vector2 b) { return (a - b).magnitude; }
-		public static Vector2 Lerp (Vector2 a, Vector2 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
 		public override string ToString () { return string.Format("({0:F1}, {1:F1})", x, y); }
 	}
 
@@ -56,9 +49,7 @@ namespace UnityEngine {
 	public struct Quaternion {
 		public Vector3 eulerAngles;
 		public static Quaternion identity { get { return new Quaternion(); } }
-		public static Quaternion Euler (float x, float y, float z) { return new Quaternion { eulerAngles = new Vector3(x, y, z) }; }
 		public static Quaternion Euler (Vector3 e) { return new Quaternion { eulerAngles = e }; }
-		public static Quaternion Lerp (Quaternion a, Quaternion b, float t) { return Euler(Vector3.Lerp(a.eulerAngles, b.eulerAngles, t)); }
 	}
 
 	public struct Color {
@@ -68,11 +59,8 @@ namespace UnityEngine {
 		public static Color black { get { return new Color(0, 0, 0); } }
 		public static Color red { get { return new Color(1, 0, 0); } }
 		public static Color green { get { return new Color(0, 1, 0); } }
-		public static Color blue { get { return new Color(0, 0, 1); } }
-		public static Color yellow { get { return new Color(1, 0.92f, 0.016f); } }
 		public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f); } }
 		public static Color grey { get { return gray; } }
-		public static Color clear { get { return new Color(0, 0, 0, 0); } }
 		public static Color Lerp (Color x, Color y, float t) {
 			t = Mathf.Clamp01(t);
 			return new Color(x.r + (y.r - x.r) * t, x.g + (y.g - x.g) * t, x.b + (y.b - x.b) * t, x.a + (y.a - x.a) * t);
@@ -90,7 +78,6 @@ namespace UnityEngine {
 	}
 
 	public static class Mathf {
-		public const float PI = (float)Math.PI;
 		public static float Clamp (float v, float min, float max) { return v < min ? min : v > max ? max : v; }
 		public static int Clamp (int v, int min, int max) { return v < min ? min : v > max ? max : v; }
 		public static float Clamp01 (float v) { return Clamp(v, 0f, 1f); }
@@ -98,19 +85,7 @@ namespace UnityEngine {
 		public static float Abs (float v) { return Math.Abs(v); }
 		public static int Abs (int v) { return Math.Abs(v); }
 		public static float Min (float a, float b) { return Math.Min(a, b); }
-		public static float Max (float a, float b) { return Math.Max(a, b); }
 		public static int Min (int a, int b) { return Math.Min(a, b); }
-		public static int Max (int a, int b) { return Math.Max(a, b); }
-		public static float Round (float v) { return (float)Math.Round(v, MidpointRounding.ToEven); }
-		public static int RoundToInt (float v) { return (int)Math.Round(v, MidpointRounding.ToEven); }
-		public static int FloorToInt (float v) { return (int)Math.Floor(v); }
-		public static int CeilToInt (float v) { return (int)Math.Ceiling(v); }
-		public static float Floor (float v) { return (float)Math.Floor(v); }
-		public static float Ceil (float v) { return (float)Math.Ceiling(v); }
-		public static float Sqrt (float v) { return (float)Math.Sqrt(v); }
-		public static float Pow (float v, float p) { return (float)Math.Pow(v, p); }
-		public static float Sin (float v) { return (float)Math.Sin(v); }
-		public static float MoveTowards (float c, float t, float d) { return Math.Abs(t - c) <= d ? t : c + Math.Sign(t - c) * d; }
 	}
 
 	/// <summary>One seeded generator; InitState makes a run repeatable.</summary>

@@ -111,9 +111,6 @@ namespace UnityEngine {
 		public T[] GetComponentsInChildren<T> (bool includeInactive = false) { return transform.GetComponentsInChildren<T>(includeInactive); }
 		public T GetComponentInParent<T> () { return transform.GetComponentInParent<T>(); }
 		public void SendMessage (string method, object value = null) { transform.SendMessage(method, value); }
-		public void BroadcastMessage (string method, object value = null) {
-			foreach (Transform t in transform.GetComponentsInChildren<Transform>()) t.SendMessage(method, value);
-		}
 
 		public static GameObject Find (string name) {
 			if (name.Contains('/')) return Engine.Live().Where(g => g.transform.parent == null && g.activeInHierarchy)
@@ -122,7 +119,6 @@ namespace UnityEngine {
 			return Engine.Live().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
 		}
 		public static GameObject FindGameObjectWithTag (string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
-		public static GameObject FindWithTag (string tag) { return FindGameObjectWithTag(tag); }
 		public static GameObject[] FindGameObjectsWithTag (string tag) { return Engine.Live().Where(g => g.tag == tag && g.activeInHierarchy).ToArray(); }
 	}
 
@@ -190,9 +186,6 @@ namespace UnityEngine {
 			else if (was && !gameObject.activeInHierarchy) Engine.Deactivated(gameObject);
 		}
 		public void SetAsLastSibling () { if (_parent != null) { _parent.children.Remove(this); _parent.children.Add(this); } }
-		public void SetAsFirstSibling () { if (_parent != null) { _parent.children.Remove(this); _parent.children.Insert(0, this); } }
-		public int GetSiblingIndex () { return _parent == null ? 0 : _parent.children.IndexOf(this); }
-		public void DetachChildren () { foreach (Transform c in children.ToArray()) c.SetParent(null); }
 		/// <summary>A child by name, or by a path of names a/b/c.</summary>
 		public Transform Find (string path) {
 			Transform t = this;
@@ -202,14 +195,11 @@ namespace UnityEngine {
 			}
 			return t;
 		}
-		public Transform FindChild (string n) { return Find(n); }
-		public bool IsChildOf (Transform p) { for (Transform t = this; t != null; t = t._parent) if (t == p) return true; return false; }
 		public Vector3 TransformPoint (Vector3 p) { Vector3 s = lossyScale; return position + new Vector3(p.x * s.x, p.y * s.y, p.z * s.z); }
 		public void Translate (Vector3 d) { localPosition += d; }
 		public void Translate (float x, float y, float z) { localPosition += new Vector3(x, y, z); }
 		public void Rotate (Vector3 e) { eulerAngles += e; }
 		public void Rotate (float x, float y, float z) { eulerAngles += new Vector3(x, y, z); }
-		public void LookAt (Transform target) { }
 		public IEnumerator GetEnumerator () { return children.ToList().GetEnumerator(); }
 		internal IEnumerable<Transform> Walk () {
 			yield return this;
@@ -244,19 +234,11 @@ namespace UnityEngine {
 		public static void print (object message) { Debug.Log(message); }
 
 		public Coroutine StartCoroutine (IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
-		public Coroutine StartCoroutine (string methodName) { return StartCoroutine((IEnumerator)Engine.Call(this, methodName)); }
-		public Coroutine StartCoroutine (string methodName, object value) { return StartCoroutine((IEnumerator)Engine.Call(this, methodName, value)); }
-		public void StopCoroutine (IEnumerator routine) { Engine.coroutines.RemoveAll(c => c.owner == this && c.Holds(routine)); }
-		public void StopCoroutine (Coroutine routine) { Engine.coroutines.Remove(routine); }
-		public void StopCoroutine (string methodName) { Engine.coroutines.RemoveAll(c => c.owner == this && c.method == methodName); }
 		public void StopAllCoroutines () { Engine.coroutines.RemoveAll(c => c.owner == this); }
 
 		public void Invoke (string methodName, float time) { Engine.invokes.Add(new Engine.Invocation { owner = this, method = methodName, at = Time.time + time, repeat = -1f }); }
-		public void InvokeRepeating (string methodName, float time, float repeatRate) { Engine.invokes.Add(new Engine.Invocation { owner = this, method = methodName, at = Time.time + time, repeat = repeatRate }); }
 		public void CancelInvoke () { Engine.invokes.RemoveAll(i => i.owner == this); }
 		public void CancelInvoke (string methodName) { Engine.invokes.RemoveAll(i => i.owner == this && i.method == methodName); }
-		public bool IsInvoking (string methodName) { return Engine.invokes.Any(i => i.owner == this && i.method == methodName); }
-		public bool IsInvoking () { return Engine.invokes.Any(i => i.owner == this); }
 	}
 
 	[AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public class PropertyAttribute : Attribute { }
@@ -264,10 +246,7 @@ namespace UnityEngine {
 	public class TooltipAttribute : PropertyAttribute { public TooltipAttribute (string tooltip) { } }
 	public class RangeAttribute : PropertyAttribute { public RangeAttribute (float min, float max) { } }
 	public class TextAreaAttribute : PropertyAttribute { public TextAreaAttribute () { } public TextAreaAttribute (int min, int max) { } }
-	public class SpaceAttribute : PropertyAttribute { public SpaceAttribute () { } public SpaceAttribute (float h) { } }
 	[AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
 	[AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
 	[AttributeUsage(AttributeTargets.All)] public class AddComponentMenu : Attribute { public AddComponentMenu (string menu) { } }
-	[AttributeUsage(AttributeTargets.Class)] public class RequireComponent : Attribute { public RequireComponent (Type t) { } }
-	[AttributeUsage(AttributeTargets.Class)] public class ExecuteInEditMode : Attribute { }
 }

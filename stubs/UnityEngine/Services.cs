@@ -23,7 +23,6 @@ namespace UnityEngine {
 		public static bool ThrowExceptions;
 	}
 
-	public enum RuntimePlatform { LinuxPlayer }
 
 	public static class Application {
 		public static string loadedLevelName { get { return Engine.sceneName; } }
@@ -36,13 +35,10 @@ namespace UnityEngine {
 				return dir;
 			}
 		}
-		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
 		public static bool isPlaying { get { return true; } }
-		public static int targetFrameRate = 60;
 		public static void LoadLevel (string name) { Engine.LoadLater(name); }
 		public static void LoadLevel (int index) { Engine.LoadLater(Engine.SceneName(index)); }
 		public static void OpenURL (string url) { Console.WriteLine("OpenURL: " + url); }
-		public static void Quit () { Engine.quitRequested = true; }
 	}
 
 	public static class Resources {
@@ -61,7 +57,6 @@ namespace UnityEngine {
 
 	public class Sprite : Object { }
 	public class Texture : Object { }
-	public class Texture2D : Texture { }
 	public class Material : Object { public Color color = Color.white; }
 	public class AudioClip : Object { public float length = 1f; }
 
@@ -81,12 +76,9 @@ namespace UnityEngine {
 		public static void Save () { File.WriteAllText(FilePath, JsonSerializer.Serialize(Values)); }
 		public static void SetInt (string key, int v) { Set(key, v); }
 		public static void SetFloat (string key, float v) { Set(key, v); }
-		public static void SetString (string key, string v) { Set(key, v); }
 		public static int GetInt (string key, int d = 0) { JsonElement e; return Values.TryGetValue(key, out e) ? e.GetInt32() : d; }
-		public static float GetFloat (string key, float d = 0f) { JsonElement e; return Values.TryGetValue(key, out e) ? e.GetSingle() : d; }
 		public static string GetString (string key, string d = "") { JsonElement e; return Values.TryGetValue(key, out e) ? e.GetString() : d; }
 		public static bool HasKey (string key) { return Values.ContainsKey(key); }
-		public static void DeleteKey (string key) { Values.Remove(key); Save(); }
 		public static void DeleteAll () { Values.Clear(); Save(); }
 	}
 
@@ -126,7 +118,6 @@ namespace UnityEngine {
 		public bool isDone { get { return task.IsCompleted; } }
 		public string text { get { Wait(); return _text; } }
 		public string error { get { Wait(); return _error; } }
-		public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(text); } }
 		public void Dispose () { }
 	}
 
@@ -140,7 +131,6 @@ namespace UnityEngine {
 
 	public static class RenderSettings {
 		public static Color ambientSkyColor = Color.white;
-		public static Color ambientLight = Color.white;
 		public static float ambientIntensity = 1f;
 	}
 
@@ -180,14 +170,11 @@ namespace UnityEngine {
 		public static bool GetKey (string k) { return GetKey(Parse(k)); }
 		public static bool GetMouseButtonDown (int button) { return button == 0 && mouseDown; }
 		public static bool GetMouseButton (int button) { return button == 0 && mouseDown; }
-		public static bool GetMouseButtonUp (int button) { return false; }
 		public static float GetAxis (string axis) {
 			if (axis == "Horizontal") return (GetKey(KeyCode.RightArrow) || GetKey(KeyCode.D) ? 1f : 0f) - (GetKey(KeyCode.LeftArrow) || GetKey(KeyCode.A) ? 1f : 0f);
 			if (axis == "Vertical") return (GetKey(KeyCode.UpArrow) || GetKey(KeyCode.W) ? 1f : 0f) - (GetKey(KeyCode.DownArrow) || GetKey(KeyCode.S) ? 1f : 0f);
 			return 0f;
 		}
-		public static float GetAxisRaw (string axis) { return GetAxis(axis); }
-		public static bool anyKeyDown { get { return down.Count > 0 || mouseDown; } }
 		public static KeyCode Parse (string k) {
 			switch (k.ToLowerInvariant()) {
 				case "space": return KeyCode.Space;
@@ -248,6 +235,5 @@ namespace UnityEngine.SceneManagement {
 			Engine.loads.Add(op);
 			return op;
 		}
-		public static Scene GetActiveScene () { return new Scene { name = Engine.sceneName, buildIndex = Engine.sceneIndex }; }
 	}
 }

@@ -38,7 +38,6 @@ namespace UnityEngine.Events {
 		[NonSerialized] List<UnityAction> listeners = new List<UnityAction>();
 		internal override System.Collections.IList Runtime () { return listeners ?? (listeners = new List<UnityAction>()); }
 		public void AddListener (UnityAction call) { Runtime().Add(call); }
-		public void RemoveListener (UnityAction call) { Runtime().Remove(call); }
 		public void Invoke () {
 			foreach (PersistentCall c in persistentCalls.ToArray()) c.Invoke(null);
 			foreach (UnityAction a in Runtime().Cast<UnityAction>().ToArray()) a();
@@ -49,7 +48,6 @@ namespace UnityEngine.Events {
 		[NonSerialized] List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
 		internal override System.Collections.IList Runtime () { return listeners ?? (listeners = new List<UnityAction<T0>>()); }
 		public void AddListener (UnityAction<T0> call) { Runtime().Add(call); }
-		public void RemoveListener (UnityAction<T0> call) { Runtime().Remove(call); }
 		public void Invoke (T0 arg) {
 			foreach (PersistentCall c in persistentCalls.ToArray()) c.Invoke(arg);
 			foreach (UnityAction<T0> a in Runtime().Cast<UnityAction<T0>>().ToArray()) a(arg);
@@ -62,12 +60,8 @@ namespace UnityEngine {
 		public float alpha = 1f;
 		public bool interactable = true, blocksRaycasts = true, ignoreParentGroups;
 	}
-	public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
 	public class Canvas : Behaviour {
 		public int sortingOrder;
-		public bool overrideSorting;
-		public RenderMode renderMode;
-		public Camera worldCamera;
 		public string sortingLayerName = "Default";
 	}
 }
@@ -80,23 +74,18 @@ namespace UnityEngine.UI {
 		public bool raycastTarget = true;
 		public Material material;
 		public RectTransform rectTransform { get { return transform as RectTransform; } }
-		public void CrossFadeAlpha (float alpha, float duration, bool ignoreTimeScale) { color = new Color(color.r, color.g, color.b, alpha); }
 	}
 	public class MaskableGraphic : Graphic { }
 
 	public class Image : MaskableGraphic {
 		public enum Type { Simple, Sliced, Tiled, Filled }
 		public Sprite sprite;
-		public Sprite overrideSprite;
 		public float fillAmount = 1f;
 		public Type type;
-		public bool preserveAspect;
-		public void SetNativeSize () { }
 	}
 
 	public class Text : MaskableGraphic {
 		public string text = "";
-		public int fontSize = 14;
 	}
 
 	public class Selectable : Behaviour {
@@ -136,7 +125,6 @@ namespace UnityEngine.UI {
 		[Serializable] public class SliderEvent : UnityEvent<float> { }
 		float _value;
 		public float minValue = 0f, maxValue = 1f;
-		public bool wholeNumbers;
 		public SliderEvent onValueChanged = new SliderEvent();
 		public float value {
 			get { return _value; }
@@ -163,10 +151,8 @@ namespace UnityEngine.EventSystems {
 
 	public class BaseEventData { }
 	public class PointerEventData : BaseEventData {
-		public enum InputButton { Left, Right, Middle }
 		public Vector2 position;
-		public GameObject pointerEnter, pointerDrag, pointerPress;
-		public InputButton button;
+		public GameObject pointerEnter, pointerDrag;
 		public PointerEventData (EventSystem eventSystem) { }
 	}
 	public struct RaycastResult {
