@@ -10,13 +10,8 @@ public class DevPanelTests {
 			Assert.Contains("gui [Add Weapon]", g.Show());
 			g.Run("type Number 0");
 			string panel = g.Show();
-			Assert.Contains("gui Weapon:Wooden Sword", panel);
-			Assert.Contains("gui Equip:Leather Cap", panel);
-			Assert.Contains("gui Item:Red Potion", panel);
-			string enemy = EnemyManager.Instance.enemyIndex.FirstOrDefault(e => e.id == 0).enemyName;
-			if (enemy != null) Assert.Contains("gui Enemy:" + enemy, panel);
-			string quest = QuestManager.Instance.questDB.FirstOrDefault(q => q.questID == 0).questTitle;
-			if (quest != null) Assert.Contains("gui Quest:" + quest, panel);
+			foreach (string found in new[] { "Weapon:Wooden Sword", "Equip:Leather Cap", "Item:Red Potion", "Enemy:Tomato", "Quest:Village Gossip" })
+				Assert.Contains("gui " + found, panel);
 
 			int kills = GameManager.Instance.enemyKillCounter.Count;
 			g.Run("gui Add Weapon", "gui Add EnemyDeath", "gui Add Items", "gui Pelnetro Mode");
@@ -29,9 +24,18 @@ public class DevPanelTests {
 
 			g.Run("gui Ranalong", "wait 0.2");
 			Assert.Contains("MapText: Ranalong", g.Show());
-			g.Run("gui Test Area", "wait 0.5");
-			Assert.Contains("Scene: Battle", g.Show());
+			Assert.Equal(TownMap.Ranalong, GameManager.Instance.currentTownMap);
+			Assert.True(TownManager.Instance.townMap[2].activeSelf);
+
+			// the test battle: its first wave on the grid, the turn counter on the panel; Kill First fells Connor
+			g.Run("gui Test Area", "wait 12");
+			string battle = g.Show();
+			Assert.Contains("WaveBanner: Wave 1", battle);
+			Assert.Contains("gui Turn Counter:0", battle);
 			Assert.Equal(BattleMap.DeveloperTestArea, GameManager.Instance.currentBattleMap);
+			Assert.Equal(2, Object.FindObjectsOfType<Enemy>().Count(e => e.CompareTag("Enemy")));
+			g.Run("gui Kill First");
+			Assert.Equal(CharacterState.dead, connor.currentStats.characterState);
 
 			g.Run("key q");
 			Assert.DoesNotContain("gui [Add Weapon]", g.Show());

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -13,11 +14,27 @@ public class MapTests {
 			Assert.DoesNotContain("Railroad Junction", map);
 			Assert.True(CameraManager.Instance.mapCam.enabled);
 			Assert.False(GameManager.Instance.adventurerParent.activeSelf);
+			UnityEngine.Random.InitState(16);
 			g.Run("click TomatoBattlefield", "wait 0.5");
 			Assert.Contains("Scene: Battle", g.Show());
 			Assert.Contains("MapText: Tomato Battlefield", g.Show());
 			Assert.Equal(BattleMap.TomatoBattlefield, GameManager.Instance.currentBattleMap);
 			Assert.Contains(BattleMap.TomatoBattlefield, GameManager.Instance.battleSeen);
+			// the node's battle is fought (every blow fells, Pelnetro Mode) and won: the map counts as completed and the node behind it shows
+			g.Run("key q", "gui Pelnetro Mode", "key q");
+			BattleManager bm = BattleManager.Instance;
+			for (int i = 0, wave = 0; i < 500 && Application.loadedLevelName == "Battle"; i++, g.Run("wait 0.1")) {
+				Enemy[] es = Object.FindObjectsOfType<Enemy>().Where(x => x.CompareTag("Enemy")).ToArray();
+				if (es.Length == 0 || !es.All(x => x.GetComponent<EnemyController>().isHome)) continue;
+				// a wave's first turn starts 2 s after its enemies stand (spawnComplete)
+				if (wave != bm.currentWaveNumber) { wave = bm.currentWaveNumber; g.Run("wait 2.5"); }
+				Enemy e = es.First(x => !BattleGrid.Instance.isEnemyBlocking(x.battleGridPositionExact));
+				if (bm.turnState == TurnState.PLAYERINPUT && bm.getActiveAdventurer().selector.activeSelf) g.Run("click " + e.name, "click Actions/Attack");
+			}
+			Assert.Contains("Title: Victory!", g.Show());
+			// the inventory that Victory opened is still open in Town and holds back world clicks until closed
+			g.Run("click Close", "wait 1", "click closeButton", "click WorldMap", "wait 1");
+			Assert.Contains("Text: Railroad Junction", g.Show());
 		}
 		using (Game g = new Game(withServer: false)) {
 			g.Run("click ClickAnywhereToStart", "wait 1", "click WorldMap", "wait 1", "click Ranalong", "wait 2.5");
