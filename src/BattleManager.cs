@@ -383,7 +383,6 @@ public class BattleManager : MonoBehaviour {
 
     private IEnumerator delayedStartPlayerTurn(bool incrementTurnCounter, float delay) {
         Debug.Log("delayed start player turn()");
-        yield return new WaitForSeconds(delay);
         StartAdventurerBuffs();
         yield return WaitForAdventurerBuffs();
 
