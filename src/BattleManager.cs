@@ -386,7 +386,10 @@ public class BattleManager : MonoBehaviour {
         StartAdventurerBuffs();
         yield return WaitForAdventurerBuffs();
 
-        StartCoroutine(CheckAllAdventurersHome(() => startPlayerTurn(incrementTurnCounter)));
+        // A hero already acting (WAITING) in the player turn that ran through the wave change keeps
+        // that turn: restarting it under his attack opened input again, and a second attack at
+        // once left him running between two enemies for good.
+        StartCoroutine(CheckAllAdventurersHome(() => { if (!getAdventurerInputsRunning || turnState != TurnState.WAITING) startPlayerTurn(incrementTurnCounter); }));
     }
 
     private void spawnComplete() {

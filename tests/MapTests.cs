@@ -23,12 +23,13 @@ public class MapTests {
 			// the node's battle is fought (every blow fells, Pelnetro Mode) and won: the map counts as completed and the node behind it shows
 			g.Run("key q", "gui Pelnetro Mode", "key q");
 			BattleManager bm = BattleManager.Instance;
-			for (int i = 0, wave = 0; i < 500 && Application.loadedLevelName == "Battle"; i++, g.Run("wait 0.1")) {
+			for (int i = 0; i < 500 && Application.loadedLevelName == "Battle"; i++, g.Run("wait 0.1")) {
 				Enemy[] es = Object.FindObjectsOfType<Enemy>().Where(x => x.CompareTag("Enemy")).ToArray();
 				if (es.Length == 0 || !es.All(x => x.GetComponent<EnemyController>().isHome)) continue;
-				// a wave's first turn starts 2 s after its enemies stand (spawnComplete)
-				if (wave != bm.currentWaveNumber) { wave = bm.currentWaveNumber; g.Run("wait 2.5"); }
-				Enemy e = es.First(x => !BattleGrid.Instance.isEnemyBlocking(x.battleGridPositionExact));
+				// attacks come as soon as a wave stands, each at another enemy: wave 2's first lands before its turn
+				// starts (spawnComplete + 0.1 s), which must not hand the running hero a second attack
+				Enemy[] free = es.Where(x => !BattleGrid.Instance.isEnemyBlocking(x.battleGridPositionExact)).ToArray();
+				Enemy e = free[i % free.Length];
 				if (bm.turnState == TurnState.PLAYERINPUT && bm.getActiveAdventurer().selector.activeSelf) g.Run("click " + e.name, "click Actions/Attack");
 			}
 			Assert.Contains("Title: Victory!", g.Show());
