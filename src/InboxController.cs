@@ -152,6 +152,10 @@ public class InboxController : MonoBehaviour
     public void TakeWeapon(SimpleItemIcon sim)
     {
         AudioManager.Instance.playClip(AudioClip.click);
+        if (InventoryManager.Instance.getFirstEmptyOrLockedSlot(SlotState.empty) == null) {
+            InventoryController.Instance.InventoryFull();
+            return;
+        }
         InventoryManager.Instance.addItem(sim.occupiedWeapon, true);
         weaponInbox.Remove(sim.occupiedWeapon);
         Destroy(sim.gameObject);

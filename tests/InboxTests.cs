@@ -13,11 +13,14 @@ public class InboxTests {
 				BazaarTests.OpenBazaar(buyer);
 				buyer.Run("click Purchase", "wait 0.5", "click Buy", "wait 0.5");
 				Game again = buyer.Restart();
-				again.Run("click ClickAnywhereToStart", "wait 1", "click Inbox");
+				again.Run("click ClickAnywhereToStart", "wait 1", "key q", "gui Add Items", "gui Add Items", "key q", "click Inbox");
 				Assert.Contains("qty: 1", again.Show());
 				again.Run("click simpleItemIcon", "wait 0.1");
+				Assert.Contains("Your inventory is full!", again.Show());
+				Assert.Single(InboxController.Instance.weaponInbox);
+				again.Run("click slot1/sellBtn", "click simpleItemIcon", "wait 0.1");
 				Assert.Empty(InboxController.Instance.weaponInbox);
-				Assert.Equal("Iron Sword", InventoryManager.Instance.weaponsOwned.Single().name);
+				Assert.Contains(InventoryManager.Instance.weaponsOwned, w => w.name == "Iron Sword");
 				Assert.DoesNotContain("qty: 1", again.Show());
 				Host.Quit();
 			}
