@@ -77,12 +77,12 @@ public static partial class Data {
 		tomatoes.completedConversation.Add(Node(1, "Come back any time!"));
 		Complete(tomatoes);
 
-		Quest wolves = NewQuest(2, "Wolf Trouble", "Farmer Rosa", QuestType.EnemiesToDefeat, 2, "Defeat two wolves in the fields.");
+		Quest wolves = NewQuest(2, "Crow Trouble", "Farmer Rosa", QuestType.EnemiesToDefeat, 2, "Defeat two crows by the railroad.");
 		wolves.prereqQuests.Add(1);
-		wolves.requiredEnemies.AddRange(new[] { 0, 0 });
-		Offer(wolves, "Wolves are after my sheep. Would you chase off two of them?", "Consider it done.", "Thank you! Be careful out there.");
-		During(wolves, "How goes the hunt, dear?", "The wolves are still about.", "My sheep are still in danger!");
-		DialogueNode sword = Node(0, "The wolves are gone! This sword served my husband well.", 1);
+		wolves.requiredEnemies.AddRange(new[] { 1, 1 });
+		Offer(wolves, "Crows are after my seeds. Would you chase off two of them?", "Consider it done.", "Thank you! Be careful out there.");
+		During(wolves, "How goes the hunt, dear?", "The crows are still about.", "My seeds are still in danger!");
+		DialogueNode sword = Node(0, "The crows are gone! This sword served my husband well.", 1);
 		Reward(ref sword, 50, 50);
 		sword.weaponsToPlayer.Add(new ItemDrop { ID = 2, itemType = ItemType.weapon, chances = 1f });
 		wolves.completedConversation.Add(sword);

@@ -4,9 +4,8 @@ using UnityEngine;
 
 /// <summary>
 /// Holds the quest database and the player's accepted quests. An accepted quest is a copy of its
-/// questDB entry with lists of its own: each enemy, map or item that counts is moved from its
-/// required list into its progress list, so the journal reads the progress as base minus what is
-/// still required.
+/// questDB entry with lists of its own: each enemy or map that counts is moved from its required
+/// list into its progress list. Items, weapons and equipment count as the inventory holds them.
 /// </summary>
 public class QuestManager : MonoBehaviour
 {
@@ -41,14 +40,8 @@ public class QuestManager : MonoBehaviour
 
         Quest quest = questDB.Where(x => x.questID == id).FirstOrDefault();
         quest.questStatus = QuestStatus.InProgress;
-        quest.requiredItems = new List<int>(quest.requiredItems);
-        quest.requiredWeapons = new List<int>(quest.requiredWeapons);
-        quest.requiredEquipment = new List<int>(quest.requiredEquipment);
         quest.requiredEnemies = new List<int>(quest.requiredEnemies);
         quest.requiredMapsCompleted = new List<BattleMap>(quest.requiredMapsCompleted);
-        quest.itemsCollected = new List<int>();
-        quest.weaponsCollected = new List<int>();
-        quest.equipmentCollected = new List<int>();
         quest.enemiesDefeated = new List<int>();
         quest.mapsCompleted = new List<string>();
         quest.npcTalkedTo = new List<string>();
@@ -70,9 +63,9 @@ public class QuestManager : MonoBehaviour
 
         Quest quest = acceptedQuests.First(x => x.questID == id);
         Quest baseQuest = questDB.First(x => x.questID == id);
-        return Collected(baseQuest.requiredItems, quest.itemsCollected)
-            && Collected(baseQuest.requiredWeapons, quest.weaponsCollected)
-            && Collected(baseQuest.requiredEquipment, quest.equipmentCollected)
+        return Held(baseQuest.requiredItems, ItemType.basic)
+            && Held(baseQuest.requiredWeapons, ItemType.weapon)
+            && Held(baseQuest.requiredEquipment, ItemType.equipment)
             && Collected(baseQuest.requiredEnemies, quest.enemiesDefeated)
             && Collected(baseQuest.requiredMapsCompleted.ConvertAll(x => x.ToString()), quest.mapsCompleted)
             && baseQuest.requiredNpcTalkedTo.All(x => NPCManager.Instance.NPCsMet.Contains(x));
@@ -82,6 +75,11 @@ public class QuestManager : MonoBehaviour
     private static bool Collected<T>(List<T> required, List<T> progress)
     {
         return required.All(r => progress.Count(x => x.Equals(r)) >= required.Count(x => x.Equals(r)));
+    }
+
+    private static bool Held(List<int> required, ItemType itemType)
+    {
+        return required.All(r => InventoryManager.Instance.QTYInInventory(itemType, r) >= required.Count(x => x == r));
     }
 
     public List<Quest> LoadAllQuestsForJournal()
@@ -157,23 +155,11 @@ public class QuestManager : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// Item quests count the inventory when checked, so a pick-up changes nothing here.
+    /// </summary>
     public void ProcessQuestItem(ItemType itemType, int id)
     {
-        foreach (Quest quest in acceptedQuests)
-        {
-            if (itemType == ItemType.weapon)
-            {
-                Progress(quest.requiredWeapons, quest.weaponsCollected, id);
-            }
-            else if (itemType == ItemType.equipment)
-            {
-                Progress(quest.requiredEquipment, quest.equipmentCollected, id);
-            }
-            else
-            {
-                Progress(quest.requiredItems, quest.itemsCollected, id);
-            }
-        }
     }
 
     // Counts only while the quest still needs one.

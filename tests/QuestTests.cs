@@ -24,16 +24,24 @@ public class QuestTests {
 			AskRosa(g);
 			Assert.Contains("message: Still no tomatoes?", g.Show());
 
-			g.Run("click Farmer Rosa", "wait 2", "key q", "type Number 2", "gui Add Item", "gui Add Item", "key q", "click MenuBar/Quests", "wait 0.5");
+			// four Tomatoes, three sold: she reminds, and the journal agrees
+			g.Run("click Farmer Rosa", "wait 2", "key q", "type Number 2", "gui Add Item", "gui Add Item", "gui Add Item", "gui Add Item", "key q",
+				"key i", "click slot0/sellBtn", "click slot0/sellBtn", "click slot0/sellBtn", "key i", "click MenuBar/Quests", "wait 0.5");
+			Assert.Contains("Collect Tomato 1/2", g.Show());
+			g.Run("click CloseJournal", "wait 0.5");
+			AskRosa(g);
+			Assert.Contains("message: Still no tomatoes?", g.Show());
+			g.Run("click Farmer Rosa", "wait 2", "key q", "gui Add Item", "key q", "click MenuBar/Quests", "wait 0.5");
 			Assert.Contains("Collect Tomato 2/2", g.Show());
 			g.Run("click CloseJournal", "wait 0.5", "click Farmer Rosa", "wait 1", "click Farmer Rosa", "wait 1", "click buttonContainer/Quests", "wait 1.5");
 			ButtonQuest button = Object.FindObjectOfType<ButtonQuest>();
 			Assert.Equal(button.greenTone, button.questTitle.color);
+			float pesos = GameManager.Instance.pesos;
 			g.Run("click ButtonQuest", "wait 1", "click Farmer Rosa", "wait 1", "click Farmer Rosa", "wait 1");
 			string redeemed = g.Show();
 			Assert.Contains("Header: Quest Complete!", redeemed);
 			Assert.Contains("pesos: 100", redeemed);
-			Assert.Equal(100f, GameManager.Instance.pesos);
+			Assert.Equal(pesos + 100f, GameManager.Instance.pesos);
 			Assert.Equal(0, InventoryManager.Instance.QTYInInventory(ItemType.basic, 2));
 			Assert.Equal(1, InventoryManager.Instance.QTYInInventory(ItemType.consumable, 0));
 			Assert.Empty(QuestManager.Instance.acceptedQuests);
