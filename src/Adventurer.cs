@@ -339,6 +339,7 @@ public class Adventurer : MonoBehaviour
         returnedStat.hpValue = addedStat.hpValue; //health point increase
         returnedStat.mpValue = addedStat.mpValue; //mana point increase
         returnedStat.xpLevel = addedStat.xpLevel;
+        returnedStat.weaponType = addedStat.weaponType;
         // The float level is cast to an int to index the table.
         returnedStat.xpMax = GameManager.Instance.XPPerLevel[(int)returnedStat.xpLevel];
         return returnedStat; 

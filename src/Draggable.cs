@@ -90,9 +90,6 @@ public class Draggable : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDra
         print("Begin Drag on :" + gameObject.name);
         if (this.inventorySlot.invSlotType == InvSlotType.Equipment)
         {
-            // An equipment slot can be dragged only once; isDraggable is never set back to true
-            // here, so later drags and OnEndDrag are skipped.
-            this.isDraggable = false;
             EquipmentController.Instance.SetCanvasSorting(100);
         }
         if(this.inventorySlot.invSlotType == InvSlotType.Inventory)
@@ -345,8 +342,6 @@ public class Draggable : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDra
         {
             if (this.inventorySlot.occupiedItemType == ItemType.weapon)
             {
-                // Weapon drops here compare against currentStats, while verifyRequirements
-                // compares baseStats.
                 if (_newInvSlot.ep.adventurer.currentStats.weaponType == this.inventorySlot.occupiedWeapon.weaponType)
                 {
                     print(_newInvSlot.ep.adventurer.name);
@@ -363,16 +358,20 @@ public class Draggable : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDra
             }  
         }
         // When the source is an equipment slot, its item is unequipped from the source hero after
-        // being placed in the target.
+        // being placed in the target, and an inventory target owns it again.
         if (this.inventorySlot.invSlotType == InvSlotType.Equipment)
         {
             if (this.inventorySlot.occupiedItemType == ItemType.weapon)
             {
                 this.inventorySlot.ep.adventurer.unequip(this.inventorySlot.occupiedWeapon);
+                if (_newInvSlot.invSlotType == InvSlotType.Inventory)
+                    InventoryManager.Instance.weaponsOwned.Add(this.inventorySlot.occupiedWeapon);
             }
             else if(this.inventorySlot.occupiedItemType == ItemType.equipment)
             {
                 this.inventorySlot.ep.adventurer.unequip(this.inventorySlot.occupiedEquipment);
+                if (_newInvSlot.invSlotType == InvSlotType.Inventory)
+                    InventoryManager.Instance.equipmentsOwned.Add(this.inventorySlot.occupiedEquipment);
             }
         }
     }

@@ -37,6 +37,10 @@ public class InventoryTests {
 			Assert.Contains("atk: 14-22", g2.Show());
 			Assert.Equal(new[] { "Red Potion x1", "Wooden Sword", "Leather Cap", "Leather Vest", "empty", "Iron Sword" },
 				new[] { "slot0", "slot1", "slot2", "slot3", "slot4", "hand1slot0" }.Select(Held));
+			g2.Run("drag hand1slot0 slot4", "drag slot4 hand1slot0", "drag hand1slot0 slot4"); // out, back and out again
+			Assert.Contains("atk: 6-10", g2.Show());
+			Assert.Equal(new[] { "Iron Sword", "empty" }, new[] { "slot4", "hand1slot0" }.Select(Held));
+			Assert.Equal(new[] { "Wooden Sword", "Iron Sword" }, InventoryManager.Instance.weaponsOwned.Select(w => w.name));
 		}
 	}
 
