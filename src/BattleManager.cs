@@ -387,8 +387,7 @@ public class BattleManager : MonoBehaviour {
         yield return WaitForAdventurerBuffs();
 
         // A hero already acting (WAITING) in the player turn that ran through the wave change keeps
-        // that turn: restarting it under his attack opened input again, and a second attack at
-        // once left him running between two enemies for good.
+        // that turn.
         StartCoroutine(CheckAllAdventurersHome(() => { if (!getAdventurerInputsRunning || turnState != TurnState.WAITING) startPlayerTurn(incrementTurnCounter); }));
     }
 
@@ -501,7 +500,7 @@ public class BattleManager : MonoBehaviour {
         Enemy enemy;
         switch (_buff.buffType) {
             case BuffType.burn:
-                // A dying enemy still holds its buffs; burning it would kill it (and drop) twice.
+                // A dying enemy still holds its buffs and is not burned.
                 if (_buff.entityType == EntityType.enemy && !_buff.targetEntity.GetComponent<EnemyController>().isDying) {
                     enemy = _buff.targetEntity.GetComponent<Enemy>();
                     DamageEnemy(enemy, _buff.damage, false);

@@ -326,7 +326,7 @@ BazaarCanvasController : MonoBehaviour
         GameObject go = (GameObject)Instantiate(Resources.Load("Bazaar/SellRow"));
 
         BazaarItemRow bir = go.GetComponent<BazaarItemRow>();
-        // New rows get "0" as their ID until the posted listing is reloaded with its UniqueID.
+        // New rows get "0" as their ID; rows for existing listings use the listing's UniqueID.
         bir.SetItem(weapon.icon, 1, 1, cost, GameManager.Instance.steamUserName, weapon.name, "0", weapon);
 
         go.transform.parent = sellItemContainer.transform;  

@@ -122,6 +122,13 @@ public class _GameSaveLoad : MonoBehaviour {
             return;
         }
 
+        // An empty file leaves myData as the fresh UserData from Start, so its defaults are
+        // applied.
+        if (_data.ToString() != string.Empty)
+        {
+            myData = (UserData)DeserializeObject(_data);
+        }
+
         AdventurerManager.Instance.adventurerTemplates = myData._iUser.adventurerTemplates;
         GameManager.Instance.pesos = myData._iUser.pesos;
         GameManager.Instance.currentTownMap = myData._iUser.currentTownMap;
@@ -265,18 +272,14 @@ public class _GameSaveLoad : MonoBehaviour {
 	//Here we load the xml file from the directory
 	void LoadXML()
 	{
-		// Any read or parse error counts as no save, not only a missing file. An empty file leaves
-		// myData as the fresh UserData from Start, so its defaults are applied.
+		// Any read error counts as no save, not only a missing file, and _data keeps its earlier
+		// value.
 		try 
 		{
 			StreamReader r = File.OpenText(_FileLocation+"/"+ _FileName);
 			string _info = r.ReadToEnd();
 			r.Close();
 			_data=_info;	
-			if (_data.ToString() != string.Empty)
-			{
-				myData = (UserData)DeserializeObject(_data);
-			}
 			isFileFound=true;
 			Debug.Log("File Read Success");
 		} 

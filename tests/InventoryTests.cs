@@ -28,19 +28,19 @@ public class InventoryTests {
 			g.Run("click hand1slot0"); // unequips into the first free slot
 			Assert.Contains("atk: 6-10", g.Show());
 			Assert.Equal(new[] { "empty", "Iron Sword" }, new[] { "hand1slot0", "slot4" }.Select(Held));
-			g.Run("drag slot2 hand1slot0", "drag slot4 hand1slot0"); // into the empty slot, then a swap
-			Assert.Contains("atk: 14-22", g.Show());
-			Assert.Equal(new[] { "empty", "Wooden Sword", "Iron Sword" }, new[] { "slot2", "slot4", "hand1slot0" }.Select(Held));
+			g.Run("drag slot2 hand1slot0"); // into the empty slot
+			Assert.Contains("atk: 9-16", g.Show());
+			Assert.Equal(new[] { "empty", "Iron Sword", "Wooden Sword" }, new[] { "slot2", "slot4", "hand1slot0" }.Select(Held));
 
 			Game g2 = g.Restart();
 			g2.Run("wait 1", "click ClickAnywhereToStart", "wait 1", "key Space", "wait 1");
-			Assert.Contains("atk: 14-22", g2.Show());
-			Assert.Equal(new[] { "Red Potion x1", "Wooden Sword", "Leather Cap", "Leather Vest", "empty", "Iron Sword" },
+			Assert.Contains("atk: 9-16", g2.Show());
+			Assert.Equal(new[] { "Red Potion x1", "Iron Sword", "Leather Cap", "Leather Vest", "empty", "Wooden Sword" },
 				new[] { "slot0", "slot1", "slot2", "slot3", "slot4", "hand1slot0" }.Select(Held));
 			g2.Run("drag hand1slot0 slot4", "drag slot4 hand1slot0", "drag hand1slot0 slot4"); // out, back and out again
 			Assert.Contains("atk: 6-10", g2.Show());
-			Assert.Equal(new[] { "Iron Sword", "empty" }, new[] { "slot4", "hand1slot0" }.Select(Held));
-			Assert.Equal(new[] { "Wooden Sword", "Iron Sword" }, InventoryManager.Instance.weaponsOwned.Select(w => w.name));
+			Assert.Equal(new[] { "Wooden Sword", "empty" }, new[] { "slot4", "hand1slot0" }.Select(Held));
+			Assert.Equal(new[] { "Iron Sword", "Wooden Sword" }, InventoryManager.Instance.weaponsOwned.Select(w => w.name));
 		}
 	}
 

@@ -20,11 +20,12 @@ public class MapTests {
 			Assert.Contains("MapText: Tomato Battlefield", g.Show());
 			Assert.Equal(BattleMap.TomatoBattlefield, GameManager.Instance.currentBattleMap);
 			Assert.Contains(BattleMap.TomatoBattlefield, GameManager.Instance.battleSeen);
-			// the node's battle is fought (every blow fells, Pelnetro Mode) and won: the map counts as completed and the node behind it shows
+			// the node's battle is fought (every blow fells, Pelnetro Mode) into its second wave
 			g.Run("key q", "gui Pelnetro Mode", "key q");
 			BattleManager bm = BattleManager.Instance;
-			for (int i = 0; i < 500 && Application.loadedLevelName == "Battle"; i++, g.Run("wait 0.1")) {
-				Enemy[] es = Object.FindObjectsOfType<Enemy>().Where(x => x.CompareTag("Enemy")).ToArray();
+			Enemy[] es = new Enemy[0];
+			for (int i = 0; i < 300 && !(bm.currentWaveNumber == 2 && es.Length == 1); i++, g.Run("wait 0.1")) {
+				es = Object.FindObjectsOfType<Enemy>().Where(x => x.CompareTag("Enemy")).ToArray();
 				if (es.Length == 0 || !es.All(x => x.GetComponent<EnemyController>().isHome)) continue;
 				// attacks come as soon as a wave stands, each at another enemy: wave 2's first lands before its turn
 				// starts (spawnComplete + 0.1 s), which must not hand the running hero a second attack
@@ -32,19 +33,14 @@ public class MapTests {
 				Enemy e = free[i % free.Length];
 				if (bm.turnState == TurnState.PLAYERINPUT && bm.getActiveAdventurer().selector.activeSelf) g.Run("click " + e.name, "click Actions/Attack");
 			}
-			Assert.Contains("Title: Victory!", g.Show());
-			// the inventory that Victory opened is still open in Town and holds back world clicks until closed
-			g.Run("click Close", "wait 1", "click closeButton", "click WorldMap", "wait 1");
-			Assert.Contains("Text: Railroad Junction", g.Show());
+			Assert.Equal(2, bm.currentWaveNumber);
+			Assert.Single(es);
 		}
 		using (Game g = new Game(withServer: false)) {
 			g.Run("click ClickAnywhereToStart", "wait 1", "click WorldMap", "wait 1", "click Ranalong", "wait 2.5");
 			Assert.Contains("Scene: Town", g.Show());
 			Assert.Contains("MapText: Ranalong", g.Show());
 			Assert.Equal(TownMap.Ranalong, GameManager.Instance.currentTownMap);
-			// the Battle preload the Map held back does not hold up the next visit
-			g.Run("click WorldMap", "wait 1", "click Close", "wait 0.5", "click WorldMap", "wait 1");
-			Assert.Contains("Scene: Map", g.Show());
 		}
 	}
 

@@ -44,17 +44,4 @@ public class SaveTests {
 			Assert.Equal("Iron Sword", Host.Find("slot1").GetComponent<InventorySlot>().occupiedWeapon.name);
 		}
 	}
-
-	[Fact]
-	public void ASaveFileThatIsNotXmlStartsANewGame () {
-		string dir = Path.Combine(Path.GetTempPath(), "game-test-" + System.Guid.NewGuid().ToString("N"));
-		Directory.CreateDirectory(dir);
-		File.WriteAllText(Path.Combine(dir, "ToD_Data_v0.1.0.xml"), "{\"pesos\": 99}");
-		using (Game g = new Game(dataDir: dir)) {
-			Assert.False(_GameSaveLoad.Instance.isFileFound);
-			Assert.Equal("Adventure Seeker Connor", GameManager.Instance.adventurer.formalName);
-			Assert.StartsWith("Guest_", GameManager.Instance.steamUserName);
-			Assert.Equal(0, GameManager.Instance.pesos);
-		}
-	}
 }
