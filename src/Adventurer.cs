@@ -772,8 +772,8 @@ public class Adventurer : MonoBehaviour
         isCrit = false;
 
         float amtToHurt = calculateAttackDamage(currentStats.atkMin, currentStats.atkMax, targettedEnemy.currentStats.def);
-        // Random.Range with ints is 0 to 99, and <= is used, so crit 10 gives 11 chances in 100.
-        if(Random.Range(0,100) <= currentStats.crit) //if crit, set is crit true, damageInflicted*2
+        // Random.Range with ints is 0 to 99, so crit 10 gives 10 chances in 100.
+        if(Random.Range(0,100) < currentStats.crit) //if crit, set is crit true, damageInflicted*2
         {
             amtToHurt = criticalHit(amtToHurt);
         }

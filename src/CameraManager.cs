@@ -27,6 +27,7 @@ public class CameraManager : MonoBehaviour
     }
 
     public bool isShaking;
+    private Coroutine zoomCoroutine;
 
     public CameraEffects cameraEffects;
 
@@ -192,12 +193,10 @@ public class CameraManager : MonoBehaviour
     // Camera Zoom
     public void callCameraZoomIn(GameObject zoomTarget, float duration)
     {
-        // Also stops any running marker move, speed change, slow motion, shake or other zoom on
-        // this component. A stopped shake leaves isShaking true, and callCameraShake then returns
-        // early.
-        StopAllCoroutines();
+        // Stops an earlier zoom still running.
+        if (zoomCoroutine != null) StopCoroutine(zoomCoroutine);
         // The duration argument is ignored, so the hold is always 2 seconds.
-        StartCoroutine(CameraZoomIn(zoomTarget, 2f));
+        zoomCoroutine = StartCoroutine(CameraZoomIn(zoomTarget, 2f));
     }
 
     private IEnumerator CameraZoomIn(GameObject zoomTarget, float duration)

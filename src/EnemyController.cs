@@ -419,9 +419,9 @@ public class EnemyController : AnimationController {
 		// This uses the target stored by startAttackSequence, which must be set before any hit
 		// frame arrives.
 		float dmgInflicted = this.calculateAttackDamage (this.enemy.currentStats.atkMin, this.enemy.currentStats.atkMax, this.targettedAdventurer.currentStats.def);
-		// Range(0, 100) gives 0 to 99, and the check is inclusive. A crit of 10 therefore succeeds
-		// on 11 of 100 rolls, and a crit of 0 still succeeds on 1.
-		if (UnityEngine.Random.Range (0, 100) <= this.enemy.currentStats.crit) 
+		// Range(0, 100) gives 0 to 99, so a crit of 10 succeeds on 10 of 100 rolls and a crit of 0
+		// never.
+		if (UnityEngine.Random.Range (0, 100) < this.enemy.currentStats.crit) 
 		{
 			dmgInflicted = this.criticalHit(dmgInflicted);
 		}

@@ -97,6 +97,21 @@ public class BattleTests {
 		}
 	}
 
+	[Fact]
+	public void ACritOfZeroNeverDoublesAHerosOrAnEnemysHit () {
+		using (Game g = Battle(BattleMap.TomatoBattlefield, 5)) {
+			Adventurer hero = NextHero(g);
+			Enemy enemy = Enemies()[0];
+			hero.targettedEnemy = enemy; enemy.enemyController.targettedAdventurer = hero;
+			hero.currentStats.crit = enemy.currentStats.crit = hero.currentStats.def = enemy.currentStats.def = 0;
+			hero.currentStats.atkMin = hero.currentStats.atkMax = enemy.currentStats.atkMin = enemy.currentStats.atkMax = 5;
+			hero.currentStats.hp = hero.currentStats.hpMax = enemy.currentStats.hp = 1e6f;
+			for (int i = 0; i < 500; i++) { hero.processHit(); enemy.enemyController.processHit(); }
+			Assert.Equal(1e6f - 2500, enemy.currentStats.hp);
+			Assert.Equal(1e6f - 2500, hero.currentStats.hp);
+		}
+	}
+
 	static BattleSkillCanvas SkillMenu (Game g, Enemy enemy) {
 		g.Run("click " + enemy.name, "click Actions/Skill", "wait 0.6");
 		return O.FindObjectsOfType<BattleSkillCanvas>().Last();

@@ -235,6 +235,7 @@ namespace UnityEngine {
 
 		public Coroutine StartCoroutine (IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
 		public void StopAllCoroutines () { Engine.coroutines.RemoveAll(c => c.owner == this); }
+		public void StopCoroutine (Coroutine routine) { Engine.coroutines.Remove(routine); }
 
 		public void Invoke (string methodName, float time) { Engine.invokes.Add(new Engine.Invocation { owner = this, method = methodName, at = Time.time + time, repeat = -1f }); }
 		public void CancelInvoke () { Engine.invokes.RemoveAll(i => i.owner == this); }
