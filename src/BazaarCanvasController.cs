@@ -250,10 +250,10 @@ BazaarCanvasController : MonoBehaviour
     {
         AudioManager.Instance.playClip(AudioClip.click);
 
-        // The minimum is half the cost. It is cut to an int only for the label: cost 75 gives
-        // 37.5, shown as 37. Register compares against 37.5, so 37 is refused and 38 accepted.
+        // The minimum is half the cost. The label shows the least whole price Register accepts:
+        // cost 75 gives 37.5, shown as 38.
         minPriceAllowed = weapon.cost * 0.5f;
-        int minPriceInt = (int)minPriceAllowed;
+        int minPriceInt = (int)Math.Ceiling(minPriceAllowed);
         minPrice.text = "Minimum Price:" + minPriceInt;
         this.weaponInBox = weapon;
 
@@ -359,13 +359,15 @@ BazaarCanvasController : MonoBehaviour
         return amountOfWeaponsUsers;
     }
     /// <summary>
-    /// followingMethod may be null; it runs after the Destroy calls, which still count as pending.
+    /// followingMethod may be null; it runs after the Destroy calls. The rows are hidden first, so
+    /// CountSellRows no longer counts them.
     /// </summary>
     public void ClearSellRows(System.Action followingMethod)
     {
         GameObject[] oldRows = GameObject.FindGameObjectsWithTag("SellRow");
         foreach (GameObject go in oldRows)
         {
+            go.SetActive(false);
             Destroy(go);
         }
         if(followingMethod != null) followingMethod();
@@ -376,6 +378,7 @@ BazaarCanvasController : MonoBehaviour
         GameObject[] oldRows = GameObject.FindGameObjectsWithTag("ItemRow");
         foreach (GameObject go in oldRows)
         {
+            go.SetActive(false);
             Destroy(go);
         }
         if(followingMethod != null) followingMethod();

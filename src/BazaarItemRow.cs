@@ -59,8 +59,7 @@ public class BazaarItemRow : MonoBehaviour, IPointerEnterHandler, IPointerExitHa
 	{
 		this.occupiedItemType = ItemType.weapon;
 		this.occupiedWeapon = weapon;
-		// The shown index is the sell-row count at fill time, before this row is counted by the
-		// caller.
+		// The shown index is the sell-row count at fill time, this row included.
 		int index = BazaarCanvasController.Instance.CountSellRows();
 		if (this.indexNumber != null)
 		{

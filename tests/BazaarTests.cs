@@ -43,6 +43,18 @@ public class BazaarTests {
 	}
 
 	[Fact]
+	public void TheMinimumShownIsAcceptedAndOwnListingsAreNumberedFromTheFirst () {
+		using (Game g = new Game()) {
+			OpenBazaar(g, 1, 3); // Oak Staff (25) and Bronze Axe (45)
+			g.Run("drag slot0 weapBox", "type Price 12", "click Register");
+			Assert.Contains("minPrice: Minimum Price:13", g.Show());
+			Assert.Contains("Message: Please choose a weapon", g.Show());
+			g.Run("click OK", "type Price 13", "click Register", "wait 0.5", "click OK", "drag slot1 weapBox", "type Price 23", "click Register", "wait 0.5", "click OK");
+			Assert.Equal(new[] { "1", "2" }, System.Text.RegularExpressions.Regex.Matches(g.Show(), @"indexNumber: (\d+)").Select(m => m.Groups[1].Value));
+		}
+	}
+
+	[Fact]
 	public void PagesHoldEightAndABuyReloadsThePageShown () {
 		using (Game g = new Game()) {
 			OpenBazaar(g);
