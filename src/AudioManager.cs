@@ -397,12 +397,21 @@ public class AudioManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Stores the level only. Background tracks read it through getBGVolume when their next fade-in
-    /// starts.
+    /// Stores the level and sets it at once on the music and the ambience that play; later fade-ins
+    /// read it through getBGVolume.
     /// </summary>
     public void musicLevelChanged(float f)
     {
         musicLevel = f;
+        BackgroundMusicManager.Instance.audioSource.volume = getBGVolume();
+        BackgroundSounds backgroundSounds = FindObjectOfType<BackgroundSounds>();
+        if (backgroundSounds != null)
+        {
+            foreach (AudioSource source in backgroundSounds.GetComponents<AudioSource>())
+            {
+                if (source.isPlaying) source.volume = getBGVolume();
+            }
+        }
     }
 
     /// <summary>

@@ -25,6 +25,7 @@ public class MenuTests {
 
 			g.Run("click Equipment", "click Inventory", "click Settings", "slide soundSlider 0.5", "slide musicSlider 0.4", "wait 1.1", "click Inventory");
 			Assert.Contains("sound sfx 17 (volume 0.35)", g.Show());
+			Assert.Contains("sound music eternalfarmland (volume 0.4)\n  sound ambience day (volume 0.4)", g.Show());
 			g.Run("click Lobby", "wait 3");
 			Assert.InRange(BackgroundMusicManager.Instance.audioSource.volume, 0.4f, 0.43f);
 
