@@ -69,11 +69,9 @@ public class BackgroundSounds : MonoBehaviour
         {
             audioSource.volume -= startVolume * Time.deltaTime / FadeTime;
             yield return null;
-            // The fade flags are shared with AudioFadeIn, so starting a fade-in clears isFadingOut
-            // and ends this loop.
-            if (!isFadingOut) { break; }
 
         }
+        audioSource.Stop();
     }
 
     public IEnumerator AudioFadeIn(AudioSource audioSource, float fullVolume)

@@ -116,11 +116,10 @@ public class GameManager : MonoBehaviour {
 	}
 
 	public void CallEnableClicks(float delay){
+		CancelInvoke("EnableClicks");
 		Invoke("EnableClicks", delay);
 	}
 	public void EnableClicks(){
-		// Pending Invoke calls all fire, so several calls with delays each clear the flag again
-		// when they run.
 		disableClickables = false;
 	}
 

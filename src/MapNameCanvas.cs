@@ -22,8 +22,8 @@ public class MapNameCanvas : MonoBehaviour {
         MapText.GetComponent<UnityEngine.UI.Text>().text = s;
         // A zero transition time switches to the MapName state with no blending.
         MapText.GetComponent<Animator>().CrossFade("MapName", 0);
-        // Each call starts its own timer, so an earlier call can hide a newer name before 1.5
-        // seconds pass.
+        // Only the newest name's timer runs, so each name shows for its full 1.5 seconds.
+        StopAllCoroutines();
         StartCoroutine(mapNameInactive());
     }
 

@@ -97,9 +97,9 @@ public class NPC : ClickableObject
         Adventurer leadAdventurer = GameManager.Instance.GetLeadAdventurer();
 
         bool tooClose = false;
-        // tooClose is true when the lead adventurer is farther than NPCShowHideDistance, and then
-        // nothing below changes.
-        if (Vector3.Distance(leadAdventurer.gameObject.transform.position, gameObject.transform.position) >
+        // tooClose is true when the lead adventurer is nearer than NPCShowHideDistance, and then
+        // nothing below changes, so no one appears or vanishes in view.
+        if (Vector3.Distance(leadAdventurer.gameObject.transform.position, gameObject.transform.position) <
             NPCManager.Instance.NPCShowHideDistance)
         {
             tooClose = true;

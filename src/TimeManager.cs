@@ -296,9 +296,9 @@ public class TimeManager : MonoBehaviour
 
     public void rollForStorm()
     {
-        // The int max is exclusive, so the roll is 0-100 (101 values). A storm has chance
-        // (stormChance + 1) / 101, and stormChance 100 always storms.
-        int roll = Random.Range(0, 101);
+        // The int max is exclusive, so the roll is 1-100. A storm has chance stormChance / 100:
+        // 0 never storms and 100 always storms.
+        int roll = Random.Range(1, 101);
         if(roll <= stormChance){
             isStorm = true;
         }

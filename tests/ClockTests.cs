@@ -12,15 +12,13 @@ public class ClockTests {
 	}
 
 	[Fact]
-	public void NewDayAdvancesDateBringsStormAndNightTownspersonAndClockResumesAfterRestart () {
+	public void NewDayAdvancesDateBringsStormAndClockResumesAfterRestart () {
 		using (Game g = new Game()) {
 			int newDays = 0;
 			EventManager.OnNewDay += () => newDays++;
 			g.Run("click ClickAnywhereToStart", "wait 1");
 			Assert.Matches(@"time: 12:\d\d", g.Show());
 			Assert.Contains("dayOfWeekMonth: Monday, January 1", g.Show());
-			MeshRenderer watchman = GameObject.Find("Watchman Sam").GetComponent<MeshRenderer>();
-			Assert.False(watchman.enabled);
 			Assert.Equal("Day", ClockCanvas.Instance.weatherIcon.sprite.name);
 
 			TimeManager time = TimeManager.Instance;
@@ -35,7 +33,6 @@ public class ClockTests {
 			Assert.True(time.rain1.activeSelf);
 			Assert.Equal("Night Storm", ClockCanvas.Instance.weatherIcon.sprite.name);
 			Assert.True(RenderSettings.ambientSkyColor.r < 0.5f);
-			Assert.True(watchman.enabled);
 
 			MinutePasses();
 			g.Run("wait 0.1");
@@ -47,6 +44,25 @@ public class ClockTests {
 				Assert.Contains("dayOfWeekMonth: Tuesday, January 2", resumed);
 				Assert.Contains("sound rain", resumed);
 			}
+		}
+	}
+
+	[Fact]
+	public void StormChanceZeroNeverStormsAndTownspersonChangesOnlyOutOfView () {
+		using (Game g = new Game()) {
+			g.Run("click ClickAnywhereToStart", "wait 1");
+			MeshRenderer watchman = GameObject.Find("Watchman Sam").GetComponent<MeshRenderer>();
+			TimeManager time = TimeManager.Instance;
+			time.dayLength = 2; time.stormChance = 0;
+			// 500 days of two minutes, ending on a day: at 1 in 101 a storm would come in all but 0.7% of runs
+			for (int minute = 0; minute < 1000; minute++) { MinutePasses(); g.Run("wait 0.02"); Assert.False(time.rain1.activeSelf); }
+
+			// dusk with the party 8 units from Sam: he stays hidden until the party walks out of view
+			MinutePasses();
+			g.Run("wait 10");
+			Assert.False(watchman.enabled);
+			g.Run("hold a 15", "wait 10");
+			Assert.True(watchman.enabled);
 		}
 	}
 }
