@@ -64,12 +64,12 @@ public static class Host {
 	public static void Click (string name) {
 		GameObject go = Find(name);
 		if (IsUI(go)) { Engine.RunStarts(); EventSystem.Click(go); }
-		else Input.PressMouse(Camera.main.WorldToScreenPoint(go.transform.position));
+		else { EventSystem.Enter(null); Input.PressMouse(Camera.main.WorldToScreenPoint(go.transform.position)); }
 		Frame();
 	}
 	public static void Hover (string name) {
 		GameObject go = Find(name);
-		if (IsUI(go)) EventSystem.Enter(go); else Input.mousePosition = Camera.main.WorldToScreenPoint(go.transform.position);
+		if (IsUI(go)) EventSystem.Enter(go); else { EventSystem.Enter(null); Input.mousePosition = Camera.main.WorldToScreenPoint(go.transform.position); }
 		Frame();
 	}
 	public static void Drag (string from, string to) { EventSystem.Drag(Find(from), Find(to)); Frame(); }

@@ -90,6 +90,8 @@ public static partial class Scenes {
 		mapText.AddComponent<Text>(); mapText.AddComponent<Animator>();
 		Build.Add<FadeInOutCanvas>(Canvas("FadeInOutCanvas", ui));
 		LoadingManager loading = Build.Add<LoadingManager>(Canvas("LoadingCanvas", ui));
+		loading.GetComponent<Canvas>().sortingOrder = 1000; // drawn over every canvas; hidden, it lets clicks through
+		loading.cg.blocksRaycasts = false;
 		AdventurerPanels(ui);
 		InventoryPanels(ui);
 		SkillsPanel(ui);

@@ -17,6 +17,8 @@ public class InventoryTests {
 			Assert.Equal(new[] { "Red Potion x2", "Leather Cap", "Iron Sword", "Leather Vest" }, new[] { "slot0", "slot1", "slot2", "slot3" }.Select(Held));
 			g.Run("hover slot2");
 			Assert.Contains("mainStatValue: 8~12", g.Show());
+			g.Run("hover Old Tom"); // the pointer leaves the slot for the town: its tooltip hides
+			Assert.DoesNotContain("mainStatValue", g.Show());
 			g.Run("click slot0/sellBtn");
 			Assert.Contains("txtPesos: 10", g.Show());
 			Assert.Equal("Red Potion x1", Held("slot0"));

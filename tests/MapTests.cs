@@ -34,7 +34,7 @@ public class MapTests {
 			}
 			Assert.Contains("Title: Victory!", g.Show());
 			// the inventory that Victory opened is still open in Town and holds back world clicks until closed
-			g.Run("click Close", "wait 1", "click closeButton", "click WorldMap", "wait 1");
+			g.Run("wait 0.1", "click Close", "wait 1", "click closeButton", "click WorldMap", "wait 1"); // once the loading screen is gone
 			Assert.Contains("Text: Railroad Junction", g.Show());
 		}
 		using (Game g = new Game(withServer: false)) {

@@ -14,7 +14,7 @@ public class MenuTests {
 			foreach (var p in panels) {
 				g.Run("click " + p.button);
 				Assert.True(p.isOpen(), p.button);
-				g.Run("click " + p.button);
+				g.Run("click " + (p.button == "Quests" ? "CloseJournal" : p.button)); // the journal hides the menu bar
 				Assert.False(p.isOpen(), p.button);
 			}
 			g.Run("click Inventory", "click Skills");

@@ -171,7 +171,23 @@ namespace UnityEngine.EventSystems {
 		}
 
 		static PointerEventData Data (GameObject go) {
-			return new PointerEventData(current) { position = Camera.main == null ? (Vector2)go.transform.position : (Vector2)Camera.main.WorldToScreenPoint(go.transform.position), pointerEnter = go };
+			return new PointerEventData(current) { position = Camera.main == null ? (Vector2)go.transform.position : (Vector2)Camera.main.WorldToScreenPoint(go.transform.position) };
+		}
+		/// <summary>Whether the pointer on go reaches it: no CanvasGroup it sits in lets rays through, and no
+		/// canvas drawn over its own (a higher sortingOrder) has a CanvasGroup that blocks them (without
+		/// layout, such a canvas covers the screen).</summary>
+		static bool Reaches (GameObject go) {
+			for (Transform t = go.transform; t != null; t = t.parent)
+				if (t.GetComponent<CanvasGroup>() is CanvasGroup g && g.enabled && !g.blocksRaycasts) return false;
+			Canvas own = go.GetComponentInParent<Canvas>();
+			return !FindObjectsOfType<Canvas>().Any(c => c.enabled && c.sortingOrder > (own == null ? 0 : own.sortingOrder)
+				&& c.GetComponent<CanvasGroup>() is CanvasGroup g && g.enabled && g.blocksRaycasts);
+		}
+		/// <summary>A Selectable takes clicks when it and every CanvasGroup it sits in are interactable.</summary>
+		static bool Interactable (UI.Selectable s) {
+			for (Transform t = s.transform; t != null; t = t.parent)
+				if (t.GetComponent<CanvasGroup>() is CanvasGroup g && g.enabled && !g.interactable) return false;
+			return s.interactable;
 		}
 		/// <summary>Sends the event to the first object from go upwards that has a handler of T.</summary>
 		static bool Execute<T> (GameObject go, Action<T, PointerEventData> call, PointerEventData data) {
@@ -183,28 +199,36 @@ namespace UnityEngine.EventSystems {
 			}
 			return false;
 		}
+		/// <summary>The pointer moves onto go (null: off the UI, onto the world): the object it leaves gets its
+		/// exit before go its enter; go gets nothing if the pointer doesn't reach it.</summary>
 		public static void Enter (GameObject go) {
-			if (pointerOver != null && pointerOver != go) Execute<IPointerExitHandler>(pointerOver, (h, d) => h.OnPointerExit(d), Data(pointerOver));
-			pointerOver = go;
-			Input.mousePosition = Data(go).position;
-			Execute<IPointerEnterHandler>(go, (h, d) => h.OnPointerEnter(d), Data(go));
+			GameObject hit = go != null && Reaches(go) ? go : null;
+			if (pointerOver != null && pointerOver != hit) Execute<IPointerExitHandler>(pointerOver, (h, d) => h.OnPointerExit(d), Data(pointerOver));
+			pointerOver = hit;
+			if (go != null) Input.mousePosition = Data(go).position;
+			if (hit != null) Execute<IPointerEnterHandler>(hit, (h, d) => h.OnPointerEnter(d), Data(hit));
 		}
 		/// <summary>A click: the Button's onClick if it has one, else the pointer-click handler.</summary>
 		public static void Click (GameObject go) {
 			Enter(go);
+			if (pointerOver != go) return;
 			UI.Button b = go.GetComponent<UI.Button>();
-			if (b != null && b.isActiveAndEnabled) { if (b.interactable) b.onClick.Invoke(); return; }
+			if (b != null && b.isActiveAndEnabled) { if (Interactable(b)) b.onClick.Invoke(); return; }
 			Execute<IPointerClickHandler>(go, (h, d) => h.OnPointerClick(d), Data(go));
 		}
+		/// <summary>The dragged object follows the pointer and goes back to its place when dropped: then the
+		/// pointer leaves it for the object it was dropped on.</summary>
 		public static void Drag (GameObject from, GameObject to) {
 			Enter(from);
+			if (pointerOver != from) return;
 			PointerEventData data = Data(from);
-			data.pointerDrag = from;
 			Execute<IBeginDragHandler>(from, (h, d) => h.OnBeginDrag(d), data);
-			pointerOver = to;
+			pointerOver = Reaches(to) ? to : null;
 			data.position = Input.mousePosition = Data(to).position;
 			Execute<IDragHandler>(from, (h, d) => h.OnDrag(d), data);
 			Execute<IEndDragHandler>(from, (h, d) => h.OnEndDrag(d), data);
+			pointerOver = from;
+			Enter(to);
 		}
 	}
 }
