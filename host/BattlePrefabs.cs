@@ -1,5 +1,5 @@
 // The host's battle prefabs (Unity's prefab files under Resources): the enemies, the battle menus,
-// the floating numbers, drop notices and effects, and the heroes' battle skills.
+// the floating numbers and effects, and the heroes' battle skills.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -68,8 +68,6 @@ public static partial class Prefabs {
 				Timer(go, 1.5f);
 				return go;
 			});
-		Build.Prefab("ItemDropNotification", () => DropNotice("ItemDropNotification"));
-		Build.Prefab("PesoDropNotification", () => DropNotice("PesoDropNotification"));
 		Build.Prefab("CircleMarker", () => {
 			GameObject go = Build.Obj("CircleMarker", null, true);
 			Build.Label(go, "Circle", "o");
@@ -131,11 +129,6 @@ public static partial class Prefabs {
 			Build.Wire(slot);
 			return go;
 		});
-	}
-	static GameObject DropNotice (string name) {
-		GameObject go = Build.Obj(name, null, true);
-		Build.Add<ItemDropNotification>(go);
-		return Timer(go, 3f);
 	}
 
 	/// <summary>An enemy: its stats and drops, the Spine skeleton, the life bar canvas, the buff panel and

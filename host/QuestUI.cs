@@ -10,8 +10,6 @@ public static partial class Scenes {
 	static void QuestJournalPanel (GameObject ui) {
 		QuestJournalCanvas journal = Build.Add<QuestJournalCanvas>(Canvas("QuestJournalCanvas", ui));
 		Build.Button(journal.gameObject, "CloseJournal", journal, "toggleMenu", false);
-		MenuController menu = ui.GetComponentInChildren<MenuController>();
-		if (menu.transform.Find("Quests") == null) Build.Button(menu.gameObject, "Quests", menu, "QuestsClicked");
 	}
 
 	static void ToolTipPanel (GameObject ui) { Build.Add<ToolTipCanvasController>(Canvas("ToolTipCanvas", ui)); }

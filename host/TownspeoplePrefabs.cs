@@ -1,6 +1,6 @@
 // The host's prefabs of talking, quests and the merchant (Unity's prefab files under Resources): the
 // dialogue canvas and its buttons, the speech bubble, the quest pop-ups and icons, the journal rows,
-// the shop rows and the quantity dialog.
+// the shop rows, the quantity dialog and the drop notices.
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -39,7 +39,6 @@ public static partial class Prefabs {
 			Build.Button(go, "OK", go.AddComponent<GenericPopUp>(), "ClickedOk");
 			return go;
 		});
-		Build.Prefab("simpleItemIcon", () => Icon("simpleItemIcon"));
 		Build.Prefab("smallSimpleItemIcon", () => Icon("smallSimpleItemIcon"));
 		Build.Prefab("FeathersParticles", () => Build.Set(Build.Obj("FeathersParticles"), go => go.AddComponent<DisableDestroyOnTimer>().timer = 2f));
 		Build.Prefab("ItemDropNotification", () => DropNotification("ItemDropNotification"));

@@ -114,9 +114,6 @@ namespace GameServerStandIn
                     {
                         ["icon"] = (string)sold["icon"], ["name"] = (string)sold["name"], ["pesos"] = (int?)sold["cost"] ?? 0
                     });
-                    // The game names no buyer and puts the answer into its own inbox; a buyer given as
-                    // &username= gets the weapon in the server inbox instead.
-                    if (user != null) Inbox(inboxWeapons, user).Add(sold.DeepClone().AsObject());
                     return sold.ToJsonString(JsonOut);
                 case "/Main/CancelAuctionItem.php":
                     JsonObject cancelled = Take(q["uniqueid"], ref status);

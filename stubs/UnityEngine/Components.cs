@@ -7,7 +7,6 @@ using System.Linq;
 
 namespace UnityEngine {
 	public class Camera : Behaviour {
-		public bool orthographic = true;
 		public float orthographicSize = 5f;
 		public static Camera main {
 			get {
@@ -29,36 +28,22 @@ namespace UnityEngine {
 
 	public class Renderer : Component {
 		public bool enabled = true;
-		public Material material = new Material();
-		public int sortingOrder;
-		public string sortingLayerName = "Default";
-		public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
 	}
 	public class MeshRenderer : Renderer { }
 	public class SpriteRenderer : Renderer {
 		public Sprite sprite;
 		public Color color = Color.white;
 	}
-	public struct Bounds {
-		public Vector3 center, size;
-		public Bounds (Vector3 center, Vector3 size) { this.center = center; this.size = size; }
-		public Vector3 extents { get { return size / 2f; } }
-	}
-
 	public struct Ray {
 		public Vector3 origin, direction;
 		public Ray (Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction; }
 	}
 	public struct RaycastHit {
 		public Collider collider;
-		public Vector3 point;
-		public float distance;
-		public Transform transform { get { return collider == null ? null : collider.transform; } }
 	}
 
 	public class Collider : Component {
 		public bool enabled = true;
-		public bool isTrigger;
 	}
 	/// <summary>A box around the object's position (center and size scaled by the object's scale).</summary>
 	public class BoxCollider : Collider {
@@ -82,14 +67,12 @@ namespace UnityEngine {
 	}
 	public class BoxCollider2D : Collider2D { }
 	public class Rigidbody : Component {
-		public bool isKinematic, useGravity = true;
 		public Vector3 velocity;
 		public void AddForce (Vector3 force) { velocity += force; }
 		public void MovePosition (Vector3 p) { transform.position = p; }
 		public void MoveRotation (Quaternion r) { transform.rotation = r; }
 	}
 	public class Joint : Component {
-		public Rigidbody connectedBody;
 		public Vector3 connectedAnchor;
 	}
 
@@ -98,11 +81,10 @@ namespace UnityEngine {
 		public static bool Raycast (Ray ray, out RaycastHit hit, float maxDistance = float.PositiveInfinity) {
 			BoxCollider best = FindObjectsOfBoxes().Where(b => b.enabled && b.Contains(ray.origin))
 				.OrderBy(b => b.transform.position.z).FirstOrDefault();
-			hit = new RaycastHit { collider = best, point = ray.origin, distance = best == null ? 0f : best.transform.position.z - ray.origin.z };
+			hit = new RaycastHit { collider = best };
 			return best != null;
 		}
 		static IEnumerable<BoxCollider> FindObjectsOfBoxes () { return Object.FindObjectsOfType<BoxCollider>(); }
-		public static void IgnoreLayerCollision (int a, int b, bool ignore = true) { }
 	}
 
 	/// <summary>2D triggers: OnTriggerEnter2D(other) when two enabled 2D boxes start to overlap.</summary>
@@ -129,13 +111,11 @@ namespace UnityEngine {
 		}
 	}
 
-	/// <summary>Keeps the state, trigger and parameters last set; that is what the player would see play.
+	/// <summary>Keeps the state last set; that is what the player would see play.
 	/// A trigger moves to the state of its name, as the controllers' transitions do.</summary>
 	public class Animator : Behaviour {
-		public string lastTrigger, state;
-		public readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
-		public float speed = 1f;
-		public void SetTrigger (string name) { lastTrigger = name; state = name; parameters[name] = true; }
+		public string state;
+		public void SetTrigger (string name) { state = name; }
 		public void Play (string stateName) { state = stateName; }
 		public void Play (string stateName, int layer, float normalizedTime = 0f) { state = stateName; }
 		public void CrossFade (string stateName, float duration) { state = stateName; }
@@ -149,7 +129,7 @@ namespace UnityEngine {
 		/// <summary>Kept within 0 and 1, as the engine does.</summary>
 		public float volume { get { return _volume; } set { _volume = Mathf.Clamp01(value); } }
 		public float pitch = 1f;
-		public bool loop, mute, playOnAwake;
+		public bool loop;
 		float playingUntil = -1f;
 		[NonSerialized] public List<(AudioClip clip, float volume, float until)> oneShots = new List<(AudioClip, float, float)>();
 		public AudioSource () { all.Add(this); }
@@ -161,13 +141,13 @@ namespace UnityEngine {
 		/// <summary>What this source is playing now: clip names with their volume.</summary>
 		public IEnumerable<string> Sounding () {
 			oneShots.RemoveAll(s => s.until < Time.time);
-			if (isPlaying && clip != null && !mute) yield return clip.name + " (volume " + volume.ToString("0.##") + ")";
-			foreach (var s in oneShots) if (!mute) yield return s.clip.name + " (volume " + s.volume.ToString("0.##") + ")";
+			if (isPlaying && clip != null) yield return clip.name + " (volume " + volume.ToString("0.##") + ")";
+			foreach (var s in oneShots) yield return s.clip.name + " (volume " + s.volume.ToString("0.##") + ")";
 		}
 		public static IEnumerable<AudioSource> All { get { return all.Where(a => a != null && a.isActiveAndEnabled).ToArray(); } }
 	}
 }
 
 namespace UnityStandardAssets.ImageEffects {
-	public class ColorCorrectionCurves : UnityEngine.MonoBehaviour { public float saturation = 1f; }
+	public class ColorCorrectionCurves : UnityEngine.MonoBehaviour { }
 }

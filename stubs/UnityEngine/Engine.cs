@@ -23,10 +23,9 @@ namespace UnityEngine {
 		internal static readonly List<AsyncOperation> loads = new List<AsyncOperation>();
 		static string pendingLoad;
 		public static string sceneName = "";
-		public static int sceneIndex = -1;
 		public static bool quitRequested;
 
-		internal class Invocation { public MonoBehaviour owner; public string method; public float at, repeat; }
+		internal class Invocation { public MonoBehaviour owner; public string method; public float at; }
 
 		// ---- what the host registers (the scene and prefab files' part) ----
 		public static void RegisterScene (string name, Action build) { scenes.Add((name, build)); }
@@ -42,7 +41,7 @@ namespace UnityEngine {
 		/// <summary>Forgets every object, scene, prefab and timer, for a new run in the same process.</summary>
 		public static void Reset () {
 			live.Clear(); awoken.Clear(); started.Clear(); coroutines.Clear(); invokes.Clear(); destroys.Clear();
-			scenes.Clear(); resources.Clear(); loads.Clear(); pendingLoad = null; sceneName = ""; sceneIndex = -1;
+			scenes.Clear(); resources.Clear(); loads.Clear(); pendingLoad = null; sceneName = "";
 			quitRequested = false; Time.Reset(); Input.Reset(); GUI.Reset(); Physics2D.Reset(); AudioSource.all.Clear();
 			EventSystems.EventSystem.pointerOver = null;
 		}
@@ -99,9 +98,7 @@ namespace UnityEngine {
 			Each("Update");
 			foreach (Coroutine co in coroutines.ToArray()) if (coroutines.Contains(co) && co.Ready()) co.Step();
 			foreach (Invocation i in invokes.Where(i => i.at <= Time.time + 1e-5f).ToArray()) {
-				if (!invokes.Contains(i)) continue;
-				if (i.repeat < 0f) invokes.Remove(i); else i.at += Math.Max(i.repeat, FrameTime);
-				if (i.owner.destroyed) { invokes.Remove(i); continue; }
+				if (!invokes.Remove(i) || i.owner.destroyed) continue;
 				Call(i.owner, i.method);
 			}
 			Each("LateUpdate");
@@ -119,7 +116,6 @@ namespace UnityEngine {
 				// a script made inactive earlier in this pass gets its Start when it is next active, as in Unity
 				foreach (MonoBehaviour b in toStart) if (!b.destroyed && b.isActiveAndEnabled && started.Add(b)) Call(b, "Start");
 		}
-		public static void Run (float seconds) { int n = (int)Math.Round(seconds / FrameTime); for (int i = 0; i < n && !quitRequested; i++) Step(); }
 
 		/// <summary>Carries out the destroys and scene loads asked for so far.</summary>
 		public static void EndOfFrame () {
@@ -167,14 +163,13 @@ namespace UnityEngine {
 
 		// ---- scenes ----
 		internal static int SceneIndex (string name) { return scenes.FindIndex(s => s.name == name); }
-		internal static string SceneName (int index) { return scenes[index].name; }
 		internal static void LoadLater (string name) { pendingLoad = name; }
 		public static void LoadNow (string name) { Load(name); }
 		static void Load (string name) {
 			int index = SceneIndex(name);
 			if (index < 0) { Debug.LogError("Scene '" + name + "' is not registered"); return; }
 			foreach (GameObject g in Live().Where(g => g.transform.parent == null && !g.keepOnLoad)) DestroyNow(g);
-			sceneName = name; sceneIndex = index;
+			sceneName = name;
 			Debug.Log("[scene] " + name);
 			List<GameObject> before = Live().ToList();
 			deferAwake = true;
@@ -186,7 +181,7 @@ namespace UnityEngine {
 		}
 
 		// ---- Instantiate ----
-		internal static Object Clone (Object original, Vector3? position, Quaternion? rotation) {
+		internal static Object Clone (Object original) {
 			GameObject src = original as GameObject ?? ((Component)original).gameObject;
 			var map = new Dictionary<Object, Object>();
 			bool was = deferAwake;
@@ -195,8 +190,6 @@ namespace UnityEngine {
 			try { copy = CloneTree(src, map); } finally { deferAwake = was; }
 			foreach (var pair in map.ToArray()) if (pair.Key is Component) CopyFields(pair.Key, pair.Value, map);
 			copy.name = src.name + "(Clone)";
-			if (position.HasValue) copy.transform.position = position.Value;
-			if (rotation.HasValue) copy.transform.rotation = rotation.Value;
 			if (!copy.isAsset && !deferAwake) {
 				foreach (Transform t in copy.transform.Walk()) t.gameObject.awoken = true;
 				Activated(copy);
@@ -286,13 +279,11 @@ namespace UnityEngine {
 
 	public class Coroutine : YieldInstruction {
 		internal readonly MonoBehaviour owner;
-		internal readonly string method;
 		readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		float resumeAt;
 		object waitingFor;
 		internal bool done;
-		internal Coroutine (MonoBehaviour owner, IEnumerator routine) { this.owner = owner; stack.Push(routine); method = routine.GetType().Name.Split('>')[0].TrimStart('<'); }
-		internal bool Holds (IEnumerator routine) { return stack.Contains(routine); }
+		internal Coroutine (MonoBehaviour owner, IEnumerator routine) { this.owner = owner; stack.Push(routine); }
 		internal bool Ready () {
 			if (waitingFor is Coroutine) return ((Coroutine)waitingFor).done || !Engine.coroutines.Contains((Coroutine)waitingFor);
 			if (waitingFor is AsyncOperation) return ((AsyncOperation)waitingFor).isDone;
@@ -320,12 +311,11 @@ namespace UnityEngine {
 	}
 
 	public static class Time {
-		static float _time, _unscaled;
+		static float _time;
 		public static float timeScale = 1f;
 		public static float time { get { return _time; } }
 		public static float deltaTime { get { return Engine.FrameTime * timeScale; } }
-		public static int frameCount;
-		internal static void Advance () { _time += deltaTime; _unscaled += Engine.FrameTime; frameCount++; }
-		internal static void Reset () { _time = 0f; _unscaled = 0f; frameCount = 0; timeScale = 1f; }
+		internal static void Advance () { _time += deltaTime; }
+		internal static void Reset () { _time = 0f; timeScale = 1f; }
 	}
 }

@@ -15,7 +15,6 @@ namespace UnityEngine {
 		string _name;
 		internal bool destroyed;
 		public virtual string name { get { return _name; } set { _name = value; } }
-		public int GetInstanceID () { return id; }
 		public HideFlags hideFlags;
 
 		static bool IsNull (Object o) { return ReferenceEquals(o, null) || o.destroyed; }
@@ -45,16 +44,7 @@ namespace UnityEngine {
 				.Where(c => type.IsInstanceOfType(c) && !c.destroyed).ToArray();
 		}
 
-		public static Object Instantiate (Object original) { return Engine.Clone(original, null, null); }
-		public static Object Instantiate (Object original, Vector3 position, Quaternion rotation) { return Engine.Clone(original, position, rotation); }
-		public static Object Instantiate (Object original, Transform parent) {
-			Object copy = Engine.Clone(original, null, null);
-			(copy as GameObject ?? (copy as Component).gameObject).transform.SetParent(parent, false);
-			return copy;
-		}
-		public static T Instantiate<T> (T original) where T : Object { return (T)Engine.Clone(original, null, null); }
-		public static T Instantiate<T> (T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Engine.Clone(original, position, rotation); }
-		public static T Instantiate<T> (T original, Transform parent) where T : Object { return (T)Instantiate((Object)original, parent); }
+		public static Object Instantiate (Object original) { return Engine.Clone(original); }
 	}
 
 	public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSave = 52 }
@@ -105,7 +95,6 @@ namespace UnityEngine {
 		public T AddComponent<T> () where T : Component { return (T)AddComponent(typeof(T)); }
 		public T GetComponent<T> () { return transform.GetComponent<T>(); }
 		public Component GetComponent (Type t) { return transform.GetComponent(t); }
-		public Component GetComponent (string typeName) { return components.FirstOrDefault(c => c.GetType().Name == typeName && !c.destroyed); }
 		public T[] GetComponents<T> () { return transform.GetComponents<T>(); }
 		public T GetComponentInChildren<T> (bool includeInactive = false) { return transform.GetComponentInChildren<T>(includeInactive); }
 		public T[] GetComponentsInChildren<T> (bool includeInactive = false) { return transform.GetComponentsInChildren<T>(includeInactive); }
@@ -165,14 +154,11 @@ namespace UnityEngine {
 		}
 		public Quaternion rotation { get { return localRotation; } set { localRotation = value; } }
 		public Vector3 eulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
-		public Vector3 localEulerAngles { get { return eulerAngles; } set { eulerAngles = value; } }
 		public Vector3 lossyScale { get { return _parent == null ? localScale : Scale(_parent.lossyScale, localScale); } }
 		static Vector3 Scale (Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
 
 		public Transform parent { get { return _parent; } set { SetParent(value, true); } }
 		public Transform root { get { return _parent == null ? this : _parent.root; } }
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild (int i) { return children[i]; }
 		public void SetParent (Transform p) { SetParent(p, true); }
 		public void SetParent (Transform p, bool worldPositionStays) {
 			Vector3 world = position;
@@ -197,9 +183,7 @@ namespace UnityEngine {
 		}
 		public Vector3 TransformPoint (Vector3 p) { Vector3 s = lossyScale; return position + new Vector3(p.x * s.x, p.y * s.y, p.z * s.z); }
 		public void Translate (Vector3 d) { localPosition += d; }
-		public void Translate (float x, float y, float z) { localPosition += new Vector3(x, y, z); }
 		public void Rotate (Vector3 e) { eulerAngles += e; }
-		public void Rotate (float x, float y, float z) { eulerAngles += new Vector3(x, y, z); }
 		public IEnumerator GetEnumerator () { return children.ToList().GetEnumerator(); }
 		internal IEnumerable<Transform> Walk () {
 			yield return this;
@@ -212,7 +196,6 @@ namespace UnityEngine {
 		public Vector2 anchoredPosition { get { return localPosition; } set { localPosition = new Vector3(value.x, value.y, localPosition.z); } }
 		public Vector2 sizeDelta = new Vector2(100, 100);
 		public Vector2 pivot = new Vector2(0.5f, 0.5f);
-		public Rect rect { get { return new Rect(-sizeDelta.x * pivot.x, -sizeDelta.y * pivot.y, sizeDelta.x, sizeDelta.y); } }
 	}
 
 	public class Behaviour : Component {
@@ -230,14 +213,12 @@ namespace UnityEngine {
 	}
 
 	public class MonoBehaviour : Behaviour {
-		public bool useGUILayout = true;
 		public static void print (object message) { Debug.Log(message); }
 
 		public Coroutine StartCoroutine (IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
 		public void StopAllCoroutines () { Engine.coroutines.RemoveAll(c => c.owner == this); }
 
-		public void Invoke (string methodName, float time) { Engine.invokes.Add(new Engine.Invocation { owner = this, method = methodName, at = Time.time + time, repeat = -1f }); }
-		public void CancelInvoke () { Engine.invokes.RemoveAll(i => i.owner == this); }
+		public void Invoke (string methodName, float time) { Engine.invokes.Add(new Engine.Invocation { owner = this, method = methodName, at = Time.time + time }); }
 		public void CancelInvoke (string methodName) { Engine.invokes.RemoveAll(i => i.owner == this && i.method == methodName); }
 	}
 

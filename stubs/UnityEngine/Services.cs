@@ -26,7 +26,6 @@ namespace UnityEngine {
 
 	public static class Application {
 		public static string loadedLevelName { get { return Engine.sceneName; } }
-		public static int loadedLevel { get { return Engine.sceneIndex; } }
 		public static string persistentDataPath {
 			get {
 				string dir = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
@@ -35,16 +34,13 @@ namespace UnityEngine {
 				return dir;
 			}
 		}
-		public static bool isPlaying { get { return true; } }
 		public static void LoadLevel (string name) { Engine.LoadLater(name); }
-		public static void LoadLevel (int index) { Engine.LoadLater(Engine.SceneName(index)); }
 		public static void OpenURL (string url) { Console.WriteLine("OpenURL: " + url); }
 	}
 
 	public static class Resources {
 		/// <summary>A prefab the host registered; art nobody drew is a blank placeholder named after the path.</summary>
 		public static Object Load (string path) { return Engine.Resource(path) ?? Missing(path); }
-		public static Object Load (string path, Type type) { return Engine.Resource(path) ?? Placeholder(path, type); }
 		public static T Load<T> (string path) where T : Object { return (Engine.Resource(path) as T) ?? (T)Placeholder(path, typeof(T)); }
 		static Object Missing (string path) { Debug.LogWarning("Resources.Load: nothing at '" + path + "'"); return null; }
 		static Object Placeholder (string path, Type type) {
@@ -56,8 +52,6 @@ namespace UnityEngine {
 	}
 
 	public class Sprite : Object { }
-	public class Texture : Object { }
-	public class Material : Object { public Color color = Color.white; }
 	public class AudioClip : Object { public float length = 1f; }
 
 	public static class PlayerPrefs {
@@ -75,9 +69,7 @@ namespace UnityEngine {
 		static void Set (string key, object v) { Values[key] = JsonSerializer.SerializeToElement(v); Save(); }
 		public static void Save () { File.WriteAllText(FilePath, JsonSerializer.Serialize(Values)); }
 		public static void SetInt (string key, int v) { Set(key, v); }
-		public static void SetFloat (string key, float v) { Set(key, v); }
 		public static int GetInt (string key, int d = 0) { JsonElement e; return Values.TryGetValue(key, out e) ? e.GetInt32() : d; }
-		public static string GetString (string key, string d = "") { JsonElement e; return Values.TryGetValue(key, out e) ? e.GetString() : d; }
 		public static bool HasKey (string key) { return Values.ContainsKey(key); }
 		public static void DeleteAll () { Values.Clear(); Save(); }
 	}
@@ -86,39 +78,30 @@ namespace UnityEngine {
 	public static class JsonUtility {
 		static readonly JsonSerializerOptions options = new JsonSerializerOptions { IncludeFields = true };
 		public static T FromJson<T> (string json) { return JsonSerializer.Deserialize<T>(json, options); }
-		public static object FromJson (string json, Type type) { return JsonSerializer.Deserialize(json, type, options); }
 		public static string ToJson (object obj) { return JsonSerializer.Serialize(obj, obj.GetType(), options); }
-		public static string ToJson (object obj, bool pretty) { return ToJson(obj); }
 	}
 
 	public class WWWForm {
 		internal readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
 		public void AddField (string name, string value) { fields.Add(new KeyValuePair<string, string>(name, value)); }
-		public void AddField (string name, int value) { AddField(name, value.ToString()); }
 	}
 
 	/// <summary>A real HTTP request; a coroutine that yields it resumes once the answer is in.</summary>
-	public class WWW : IDisposable {
+	public class WWW {
 		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(15) };
 		readonly Task task;
-		string _text = "", _error;
-		public string url;
+		string _text = "";
 		public WWW (string url) : this(url, (WWWForm)null) { }
 		public WWW (string url, WWWForm form) {
-			this.url = url;
 			task = Task.Run(async () => {
 				try {
 					HttpResponseMessage r = form == null ? await client.GetAsync(url) : await client.PostAsync(url, new FormUrlEncodedContent(form.fields));
 					_text = await r.Content.ReadAsStringAsync();
-					if (!r.IsSuccessStatusCode) _error = (int)r.StatusCode + " " + r.ReasonPhrase;
-				} catch (Exception e) { _error = e.Message; }
+				} catch (Exception) { }
 			});
 		}
 		internal void Wait () { task.Wait(); }
-		public bool isDone { get { return task.IsCompleted; } }
 		public string text { get { Wait(); return _text; } }
-		public string error { get { Wait(); return _error; } }
-		public void Dispose () { }
 	}
 
 	public class AsyncOperation : YieldInstruction {
@@ -126,7 +109,6 @@ namespace UnityEngine {
 		internal int frames;
 		public bool allowSceneActivation = true;
 		public bool isDone;
-		public float progress { get { return isDone ? 1f : frames >= 2 ? 0.9f : 0.45f * frames; } }
 	}
 
 	public static class RenderSettings {
@@ -167,7 +149,6 @@ namespace UnityEngine {
 		public static bool GetKeyDown (KeyCode k) { return down.Contains(k); }
 		public static bool GetKeyDown (string k) { return GetKeyDown(Parse(k)); }
 		public static bool GetKey (KeyCode k) { return held.ContainsKey(k) || down.Contains(k); }
-		public static bool GetKey (string k) { return GetKey(Parse(k)); }
 		public static bool GetMouseButtonDown (int button) { return button == 0 && mouseDown; }
 		public static bool GetMouseButton (int button) { return button == 0 && mouseDown; }
 		public static float GetAxis (string axis) {
@@ -218,18 +199,11 @@ namespace UnityEngine {
 			drawing.Add(key + " [" + text + "]");
 			return text;
 		}
-		public static string TextArea (Rect r, string text) { return TextArea(r, text, int.MaxValue); }
 	}
 }
 
 namespace UnityEngine.SceneManagement {
-	public struct Scene {
-		public string name;
-		public int buildIndex;
-	}
 	public static class SceneManager {
-		public static void LoadScene (string name) { Engine.LoadLater(name); }
-		public static void LoadScene (int index) { Engine.LoadLater(Engine.SceneName(index)); }
 		public static AsyncOperation LoadSceneAsync (string name) {
 			AsyncOperation op = new AsyncOperation { sceneName = name };
 			Engine.loads.Add(op);

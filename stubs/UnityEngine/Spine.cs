@@ -1,6 +1,6 @@
 // Stand-in of the Spine runtime (Spine, Spine.Unity) for running the game outside Unity: not the real
 // runtime. A skeleton's data (its animations, their length and events) is art, so the host gives it.
-// SkeletonAnimation keeps the animation, skin and attachments that were set; its AnimationState raises
+// SkeletonAnimation keeps the animation and attachments that were set; its AnimationState raises
 // Start at once, each Event at its time and Complete after the animation's length (every loop).
 using System.Collections.Generic;
 using UnityEngine;
@@ -35,9 +35,7 @@ namespace Spine {
 
 	public class Skeleton {
 		public SkeletonData Data = new SkeletonData();
-		public string Skin;
 		public Dictionary<string, string> Attachments = new Dictionary<string, string>();
-		public void SetSkin (string skinName) { Skin = skinName; }
 		public void SetAttachment (string slotName, string attachmentName) { Attachments[slotName] = attachmentName; }
 	}
 
@@ -57,7 +55,6 @@ namespace Spine {
 		readonly Skeleton skeleton;
 		TrackEntry current;
 		public AnimationState (Skeleton skeleton) { this.skeleton = skeleton; }
-		public TrackEntry GetCurrent (int trackIndex) { return current; }
 
 		/// <summary>An animation the data doesn't hold plays for no time (start and complete at the next update).</summary>
 		public TrackEntry SetAnimation (int trackIndex, string animationName, bool loop) {
@@ -93,18 +90,11 @@ namespace Spine {
 namespace Spine.Unity {
 	public class SkeletonRenderer : MonoBehaviour {
 		public Skeleton skeleton = new Skeleton();
-		public string initialSkinName;
 	}
 
 	public class SkeletonAnimation : SkeletonRenderer {
 		Spine.AnimationState _state;
 		public Spine.AnimationState state { get { return _state ?? (_state = new Spine.AnimationState(skeleton)); } }
-		public bool loop;
-		/// <summary>The name of the animation playing on track 0; setting it plays that animation.</summary>
-		public string AnimationName {
-			get { TrackEntry entry = state.GetCurrent(0); return entry == null ? null : entry.Animation.Name; }
-			set { state.SetAnimation(0, value, loop); }
-		}
 		void Update () { state.Update(Time.deltaTime); }
 	}
 

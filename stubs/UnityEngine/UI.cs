@@ -1,6 +1,6 @@
 // Stand-in of Unity's UI (UnityEngine.UI, UnityEngine.Events, UnityEngine.EventSystems) for running the
 // game outside Unity: not the real engine. Widgets keep the state the player reads; the EventSystem
-// sends pointer and drag events to the handlers of the object the host points at.
+// sends pointer and drag events to the handlers of the object the host points at, if the pointer reaches it.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -30,7 +30,6 @@ namespace UnityEngine.Events {
 		public void AddPersistentListener (Object target, string method, object argument = null) {
 			persistentCalls.Add(new PersistentCall { target = target, method = method, argument = argument });
 		}
-		public void RemoveAllListeners () { Runtime().Clear(); }
 		internal abstract System.Collections.IList Runtime ();
 	}
 
@@ -58,11 +57,10 @@ namespace UnityEngine.Events {
 namespace UnityEngine {
 	public class CanvasGroup : Behaviour {
 		public float alpha = 1f;
-		public bool interactable = true, blocksRaycasts = true, ignoreParentGroups;
+		public bool interactable = true, blocksRaycasts = true;
 	}
 	public class Canvas : Behaviour {
 		public int sortingOrder;
-		public string sortingLayerName = "Default";
 	}
 }
 
@@ -71,9 +69,6 @@ namespace UnityEngine.UI {
 
 	public class Graphic : Behaviour {
 		public Color color = Color.white;
-		public bool raycastTarget = true;
-		public Material material;
-		public RectTransform rectTransform { get { return transform as RectTransform; } }
 	}
 	public class MaskableGraphic : Graphic { }
 
@@ -90,8 +85,6 @@ namespace UnityEngine.UI {
 
 	public class Selectable : Behaviour {
 		public bool interactable = true;
-		public Graphic targetGraphic;
-		public Image image { get { return targetGraphic as Image; } set { targetGraphic = value; } }
 	}
 
 	public class Button : Selectable {
@@ -101,18 +94,14 @@ namespace UnityEngine.UI {
 
 	public class InputField : Selectable {
 		[Serializable] public class OnChangeEvent : UnityEvent<string> { }
-		[Serializable] public class SubmitEvent : UnityEvent<string> { }
 		string _text = "";
-		public int characterLimit;
 		public Text textComponent;
 		public OnChangeEvent onValueChanged = new OnChangeEvent();
-		public SubmitEvent onEndEdit = new SubmitEvent();
 		/// <summary>Setting the text shows it and raises onValueChanged, as typing does.</summary>
 		public string text {
 			get { return _text; }
 			set {
 				string v = value ?? "";
-				if (characterLimit > 0 && v.Length > characterLimit) v = v.Substring(0, characterLimit);
 				if (textComponent != null) textComponent.text = v;
 				if (v == _text) return;
 				_text = v;
@@ -131,13 +120,6 @@ namespace UnityEngine.UI {
 			set { float v = Mathf.Clamp(value, minValue, maxValue); if (v == _value) return; _value = v; onValueChanged.Invoke(v); }
 		}
 	}
-
-	public class Toggle : Selectable {
-		[Serializable] public class ToggleEvent : UnityEvent<bool> { }
-		bool _isOn;
-		public ToggleEvent onValueChanged = new ToggleEvent();
-		public bool isOn { get { return _isOn; } set { if (value == _isOn) return; _isOn = value; onValueChanged.Invoke(value); } }
-	}
 }
 
 namespace UnityEngine.EventSystems {
@@ -152,7 +134,6 @@ namespace UnityEngine.EventSystems {
 	public class BaseEventData { }
 	public class PointerEventData : BaseEventData {
 		public Vector2 position;
-		public GameObject pointerEnter, pointerDrag;
 		public PointerEventData (EventSystem eventSystem) { }
 	}
 	public struct RaycastResult {
