@@ -5,8 +5,10 @@ using UnityEngine.SceneManagement;
 public class GenericPopUp : MonoBehaviour {
 	void Start(){
 		AudioManager.Instance.playClip (AudioClip.slide);
-		// Clicks on the world stay blocked while the popup is shown.
+		// Clicks on the world stay blocked while the popup is shown, also against the delay of a
+		// popup closed just before.
 		GameManager.Instance.disableClickables =true;
+		GameManager.Instance.CancelInvoke ("EnableClicks");
 	}
 
 	public void ClickedOk(){

@@ -1,6 +1,6 @@
 // Stand-in of Unity's UI (UnityEngine.UI, UnityEngine.Events, UnityEngine.EventSystems) for running the
 // game outside Unity: not the real engine. Widgets keep the state the player reads; the EventSystem
-// sends pointer and drag events to the handlers of the object the host points at.
+// sends pointer and drag events to the handlers of the object the host points at, if the pointer reaches it.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -30,7 +30,6 @@ namespace UnityEngine.Events {
 		public void AddPersistentListener (Object target, string method, object argument = null) {
 			persistentCalls.Add(new PersistentCall { target = target, method = method, argument = argument });
 		}
-		public void RemoveAllListeners () { Runtime().Clear(); }
 		internal abstract System.Collections.IList Runtime ();
 	}
 
@@ -58,11 +57,10 @@ namespace UnityEngine.Events {
 namespace UnityEngine {
 	public class CanvasGroup : Behaviour {
 		public float alpha = 1f;
-		public bool interactable = true, blocksRaycasts = true, ignoreParentGroups;
+		public bool interactable = true, blocksRaycasts = true;
 	}
 	public class Canvas : Behaviour {
 		public int sortingOrder;
-		public string sortingLayerName = "Default";
 	}
 }
 
@@ -71,9 +69,6 @@ namespace UnityEngine.UI {
 
 	public class Graphic : Behaviour {
 		public Color color = Color.white;
-		public bool raycastTarget = true;
-		public Material material;
-		public RectTransform rectTransform { get { return transform as RectTransform; } }
 	}
 	public class MaskableGraphic : Graphic { }
 
@@ -90,8 +85,6 @@ namespace UnityEngine.UI {
 
 	public class Selectable : Behaviour {
 		public bool interactable = true;
-		public Graphic targetGraphic;
-		public Image image { get { return targetGraphic as Image; } set { targetGraphic = value; } }
 	}
 
 	public class Button : Selectable {
@@ -101,18 +94,14 @@ namespace UnityEngine.UI {
 
 	public class InputField : Selectable {
 		[Serializable] public class OnChangeEvent : UnityEvent<string> { }
-		[Serializable] public class SubmitEvent : UnityEvent<string> { }
 		string _text = "";
-		public int characterLimit;
 		public Text textComponent;
 		public OnChangeEvent onValueChanged = new OnChangeEvent();
-		public SubmitEvent onEndEdit = new SubmitEvent();
 		/// <summary>Setting the text shows it and raises onValueChanged, as typing does.</summary>
 		public string text {
 			get { return _text; }
 			set {
 				string v = value ?? "";
-				if (characterLimit > 0 && v.Length > characterLimit) v = v.Substring(0, characterLimit);
 				if (textComponent != null) textComponent.text = v;
 				if (v == _text) return;
 				_text = v;
@@ -131,13 +120,6 @@ namespace UnityEngine.UI {
 			set { float v = Mathf.Clamp(value, minValue, maxValue); if (v == _value) return; _value = v; onValueChanged.Invoke(v); }
 		}
 	}
-
-	public class Toggle : Selectable {
-		[Serializable] public class ToggleEvent : UnityEvent<bool> { }
-		bool _isOn;
-		public ToggleEvent onValueChanged = new ToggleEvent();
-		public bool isOn { get { return _isOn; } set { if (value == _isOn) return; _isOn = value; onValueChanged.Invoke(value); } }
-	}
 }
 
 namespace UnityEngine.EventSystems {
@@ -152,7 +134,6 @@ namespace UnityEngine.EventSystems {
 	public class BaseEventData { }
 	public class PointerEventData : BaseEventData {
 		public Vector2 position;
-		public GameObject pointerEnter, pointerDrag;
 		public PointerEventData (EventSystem eventSystem) { }
 	}
 	public struct RaycastResult {
@@ -171,7 +152,23 @@ namespace UnityEngine.EventSystems {
 		}
 
 		static PointerEventData Data (GameObject go) {
-			return new PointerEventData(current) { position = Camera.main == null ? (Vector2)go.transform.position : (Vector2)Camera.main.WorldToScreenPoint(go.transform.position), pointerEnter = go };
+			return new PointerEventData(current) { position = Camera.main == null ? (Vector2)go.transform.position : (Vector2)Camera.main.WorldToScreenPoint(go.transform.position) };
+		}
+		/// <summary>Whether the pointer on go reaches it: no CanvasGroup it sits in lets rays through, and no
+		/// canvas drawn over its own (a higher sortingOrder) has a CanvasGroup that blocks them (without
+		/// layout, such a canvas covers the screen).</summary>
+		static bool Reaches (GameObject go) {
+			for (Transform t = go.transform; t != null; t = t.parent)
+				if (t.GetComponent<CanvasGroup>() is CanvasGroup g && g.enabled && !g.blocksRaycasts) return false;
+			Canvas own = go.GetComponentInParent<Canvas>();
+			return !FindObjectsOfType<Canvas>().Any(c => c.enabled && c.sortingOrder > (own == null ? 0 : own.sortingOrder)
+				&& c.GetComponent<CanvasGroup>() is CanvasGroup g && g.enabled && g.blocksRaycasts);
+		}
+		/// <summary>A Selectable takes clicks when it and every CanvasGroup it sits in are interactable.</summary>
+		static bool Interactable (UI.Selectable s) {
+			for (Transform t = s.transform; t != null; t = t.parent)
+				if (t.GetComponent<CanvasGroup>() is CanvasGroup g && g.enabled && !g.interactable) return false;
+			return s.interactable;
 		}
 		/// <summary>Sends the event to the first object from go upwards that has a handler of T.</summary>
 		static bool Execute<T> (GameObject go, Action<T, PointerEventData> call, PointerEventData data) {
@@ -183,28 +180,36 @@ namespace UnityEngine.EventSystems {
 			}
 			return false;
 		}
+		/// <summary>The pointer moves onto go (null: off the UI, onto the world): the object it leaves gets its
+		/// exit before go its enter; go gets nothing if the pointer doesn't reach it.</summary>
 		public static void Enter (GameObject go) {
-			if (pointerOver != null && pointerOver != go) Execute<IPointerExitHandler>(pointerOver, (h, d) => h.OnPointerExit(d), Data(pointerOver));
-			pointerOver = go;
-			Input.mousePosition = Data(go).position;
-			Execute<IPointerEnterHandler>(go, (h, d) => h.OnPointerEnter(d), Data(go));
+			GameObject hit = go != null && Reaches(go) ? go : null;
+			if (pointerOver != null && pointerOver != hit) Execute<IPointerExitHandler>(pointerOver, (h, d) => h.OnPointerExit(d), Data(pointerOver));
+			pointerOver = hit;
+			if (go != null) Input.mousePosition = Data(go).position;
+			if (hit != null) Execute<IPointerEnterHandler>(hit, (h, d) => h.OnPointerEnter(d), Data(hit));
 		}
 		/// <summary>A click: the Button's onClick if it has one, else the pointer-click handler.</summary>
 		public static void Click (GameObject go) {
 			Enter(go);
+			if (pointerOver != go) return;
 			UI.Button b = go.GetComponent<UI.Button>();
-			if (b != null && b.isActiveAndEnabled) { if (b.interactable) b.onClick.Invoke(); return; }
+			if (b != null && b.isActiveAndEnabled) { if (Interactable(b)) b.onClick.Invoke(); return; }
 			Execute<IPointerClickHandler>(go, (h, d) => h.OnPointerClick(d), Data(go));
 		}
+		/// <summary>The dragged object follows the pointer and goes back to its place when dropped: then the
+		/// pointer leaves it for the object it was dropped on.</summary>
 		public static void Drag (GameObject from, GameObject to) {
 			Enter(from);
+			if (pointerOver != from) return;
 			PointerEventData data = Data(from);
-			data.pointerDrag = from;
 			Execute<IBeginDragHandler>(from, (h, d) => h.OnBeginDrag(d), data);
-			pointerOver = to;
+			pointerOver = Reaches(to) ? to : null;
 			data.position = Input.mousePosition = Data(to).position;
 			Execute<IDragHandler>(from, (h, d) => h.OnDrag(d), data);
 			Execute<IEndDragHandler>(from, (h, d) => h.OnEndDrag(d), data);
+			pointerOver = from;
+			Enter(to);
 		}
 	}
 }
