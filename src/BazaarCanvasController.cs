@@ -378,7 +378,6 @@ BazaarCanvasController : MonoBehaviour
         GameObject[] oldRows = GameObject.FindGameObjectsWithTag("ItemRow");
         foreach (GameObject go in oldRows)
         {
-            go.SetActive(false);
             Destroy(go);
         }
         if(followingMethod != null) followingMethod();
