@@ -3,12 +3,12 @@ using UnityEngine;
 using Xunit;
 
 public class BazaarTests {
-	/// <summary>A started game in Town with 100 pesos, the weapons given in the inventory and the bazaar open.</summary>
+	/// <summary>A started game in Town with 100 pesos, the weapons given in the inventory, and the bazaar and inventory open.</summary>
 	public static void OpenBazaar (Game g, params int[] weapons) {
 		g.Run("click ClickAnywhereToStart", "wait 1");
 		GameManager.Instance.incPesos(100);
 		foreach (int id in weapons) InventoryManager.Instance.addItem(InventoryManager.Instance.weaponsDB[id], true);
-		g.Run("click BazaarStall", "wait 0.5");
+		g.Run("click BazaarStall", "wait 0.5", "key i");
 	}
 
 	public static void List (Game g, int price) { g.Run("drag slot0 weapBox", "type Price " + price, "click Register", "wait 0.5", "click OK"); }

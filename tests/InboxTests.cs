@@ -18,7 +18,7 @@ public class InboxTests {
 				again.Run("click simpleItemIcon", "wait 0.1");
 				Assert.Contains("Your inventory is full!", again.Show());
 				Assert.Single(InboxController.Instance.weaponInbox);
-				again.Run("click slot1/sellBtn", "click simpleItemIcon", "wait 0.1");
+				again.Run("key i", "click slot1/sellBtn", "click simpleItemIcon", "wait 0.1");
 				Assert.Empty(InboxController.Instance.weaponInbox);
 				Assert.Contains(InventoryManager.Instance.weaponsOwned, w => w.name == "Iron Sword");
 				Assert.DoesNotContain("qty: 1", again.Show());

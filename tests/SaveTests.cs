@@ -10,7 +10,7 @@ public class SaveTests {
 	public void QuitSavesEveryFieldAndTheNextRunLoadsThemBack () {
 		using (Game g = new Game()) {
 			g.Run("click ClickAnywhereToStart", "wait 0.5", "key q", "type Number 0", "gui Add Item", "gui Add Item", "type Number 2", "gui Add Weapon",
-				"type Number 1", "gui Add Equipment", "key q", "drag slot2 armorslot0");
+				"type Number 1", "gui Add Equipment", "key q", "key e", "drag slot2 armorslot0");
 			GameManager gm = GameManager.Instance;
 			gm.unlockAdventurer(AdventurerType.SorceressZakira, true);
 			gm.addAdventurer(AdventurerPosition.one, "Sorceress Zakira");

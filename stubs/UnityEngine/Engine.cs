@@ -17,7 +17,7 @@ namespace UnityEngine {
 		static readonly HashSet<Component> started = new HashSet<Component>();
 		internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		internal static readonly List<Invocation> invokes = new List<Invocation>();
-		static readonly List<(Object obj, float at)> destroys = new List<(Object, float)>();
+		static readonly List<Object> destroys = new List<Object>();
 		static readonly List<(string name, Action build)> scenes = new List<(string, Action)>();
 		static readonly Dictionary<string, Object> resources = new Dictionary<string, Object>();
 		internal static readonly List<AsyncOperation> loads = new List<AsyncOperation>();
@@ -119,7 +119,7 @@ namespace UnityEngine {
 
 		/// <summary>Carries out the destroys and scene loads asked for so far.</summary>
 		public static void EndOfFrame () {
-			foreach (var d in destroys.Where(d => d.at <= Time.time + 1e-5f).ToArray()) { destroys.Remove(d); DestroyNow(d.obj); }
+			foreach (Object d in destroys.ToArray()) { destroys.Remove(d); DestroyNow(d); }
 			AsyncOperation head = loads.FirstOrDefault();
 			if (head != null) {
 				head.frames++;
@@ -130,9 +130,9 @@ namespace UnityEngine {
 		}
 
 		// ---- destroying ----
-		internal static void Destroy (Object obj, float t) {
+		internal static void Destroy (Object obj) {
 			if (obj == null) return;
-			destroys.Add((obj, Time.time + t));
+			destroys.Add(obj);
 		}
 		internal static void DestroyNow (Object obj) {
 			if (obj == null) return;

@@ -28,8 +28,7 @@ namespace UnityEngine {
 		public override int GetHashCode () { return id; }
 		public override string ToString () { return name + " (" + GetType().Name + ")"; }
 
-		public static void Destroy (Object obj) { Engine.Destroy(obj, 0f); }
-		public static void Destroy (Object obj, float t) { Engine.Destroy(obj, t); }
+		public static void Destroy (Object obj) { Engine.Destroy(obj); }
 		public static void DestroyImmediate (Object obj) { Engine.DestroyNow(obj); }
 		public static void DontDestroyOnLoad (Object target) {
 			GameObject go = target as GameObject ?? (target as Component).gameObject;
