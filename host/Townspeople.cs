@@ -45,7 +45,7 @@ public static partial class Data {
 	static void Townspeople (NPCManager npcs, InventoryManager inventory, QuestManager quests) {
 		Prefabs.Townspeople();
 		npcs.NPCInformation = new List<NPCInformation> {
-			Person("Old Tom", "Village Elder", true, "Ah, my favourite young adventurer!", "Good day to you, traveller.", "What do you want now?"),
+			Build.Set(Person("Old Tom", "Village Elder", true, "Ah, my favourite young adventurer!", "Good day to you, traveller.", "What do you want now?"), p => p.showAtNight = false),
 			Person("Farmer Rosa", "Farmer", false, "Welcome back, dear! The fields are greener with you around.", "Hello there! Mind the crows.", "Keep your boots off my crops."),
 			Build.Set(Person("Merchant Marco", "Merchant", false, "My best customer! Take a look.", "Welcome! The finest goods in the farmland.", "Buy something or move along."), p => p.includeShop = true),
 			Build.Set(Person("Watchman Sam", "Night Watch", false, "Evening, friend. All quiet.", "Stay in the light, stranger.", "Move along."), p => { p.showAtDay = false; p.showAtNight = true; }),

@@ -77,6 +77,15 @@ public class NPC : ClickableObject
         SetVisibility(true);
     }
 
+    private void OnEnable()
+    {
+        // A closed map ends the loop; Start runs the first check, this one each return.
+        if (npcinfo != null)
+        {
+            SetVisibility(true);
+        }
+    }
+
     private IEnumerator ShowDayNightLoop()
     {
         // Integer Random.Range excludes the max, so the wait is 5 to 9 seconds; SetVisibility

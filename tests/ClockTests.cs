@@ -57,12 +57,19 @@ public class ClockTests {
 			// 500 days of two minutes, ending on a day: at 1 in 101 a storm would come in all but 0.7% of runs
 			for (int minute = 0; minute < 1000; minute++) { MinutePasses(); g.Run("wait 0.02"); Assert.False(time.rain1.activeSelf); }
 
-			// dusk with the party 8 units from Sam: he stays hidden until the party walks out of view
+			// a door trip and back, then dusk with the party 8 units from Sam: he stays hidden until the party walks out of view
+			g.Run("hold d 6", "click TravelersRoadDoor", "wait 1", "hold a 4", "click EternalFarmlandDoor", "wait 1");
 			MinutePasses();
 			g.Run("wait 10");
 			Assert.False(watchman.enabled);
 			g.Run("hold a 15", "wait 10");
 			Assert.True(watchman.enabled);
+			MeshRenderer tom = GameObject.Find("Old Tom").GetComponent<MeshRenderer>(); // by day only, 23 units away
+			Assert.False(tom.enabled);
+			MinutePasses();
+			g.Run("wait 10");
+			Assert.False(watchman.enabled);
+			Assert.True(tom.enabled);
 		}
 	}
 }
