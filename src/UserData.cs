@@ -1,12 +1,25 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// The save file's content, written and read as XML by _GameSaveLoad. A new one is an empty save:
-/// four empty party slots and empty lists.
+/// The save file's content, written and read as XML by _GameSaveLoad. A new one holds a new game:
+/// Adventure Seeker Connor in slot 0 and owned, the AudioManager's starting levels and empty lists.
 /// </summary>
 public class UserData
 {
     public User _iUser = new User();
+
+    /// <summary>
+    /// XmlSerializer reads a save into a User of its own, so these values never add to a loaded
+    /// one.
+    /// </summary>
+    public UserData()
+    {
+        _iUser.adventurerSlotOccupied[0] = 1;
+        _iUser.adventurerTypeOccupied[0] = AdventurerType.AdventureSeekerConnor;
+        _iUser.adventurersOwned.Add(AdventurerType.AdventureSeekerConnor);
+        _iUser.soundLevel = AudioManager.Instance.soundLevel;
+        _iUser.musicLevel = AudioManager.Instance.musicLevel;
+    }
 
     public class User
     {

@@ -44,4 +44,21 @@ public class SaveTests {
 			Assert.Equal("Iron Sword", Host.Find("slot1").GetComponent<InventorySlot>().occupiedWeapon.name);
 		}
 	}
+
+	[Fact]
+	public void AnEmptySaveFileStartsANewGameThatSavesAndLoads () {
+		using (Game g = new Game()) {
+			float sound = AudioManager.Instance.soundLevel, music = AudioManager.Instance.musicLevel;
+			Host.Quit();
+			File.WriteAllText(Path.Combine(g.DataDir, "ToD_Data_v0.1.0.xml"), "");
+			Game again = new Game(dataDir: g.DataDir, server: g.Server);
+			again.Run("click ClickAnywhereToStart", "wait 1", "hold d 5", "click Old Tom", "wait 1");
+			Assert.Contains("message: Good day to you, traveller.", again.Show());
+			Assert.Equal(new[] { sound, music }, new[] { AudioManager.Instance.soundLevel, AudioManager.Instance.musicLevel });
+			for (int i = 0; i < 2; i++) again = again.Restart();
+			again.Run("click ClickAnywhereToStart", "wait 1");
+			Assert.Equal("Adventure Seeker Connor", GameManager.Instance.adventurer.formalName);
+			Assert.Equal(new[] { AdventurerType.AdventureSeekerConnor }, GameManager.Instance.adventurersOwned);
+		}
+	}
 }
