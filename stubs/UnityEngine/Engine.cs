@@ -119,7 +119,7 @@ namespace UnityEngine {
 
 		/// <summary>Carries out the destroys and scene loads asked for so far.</summary>
 		public static void EndOfFrame () {
-			foreach (Object d in destroys.ToArray()) { destroys.Remove(d); DestroyNow(d); }
+			Object[] due = destroys.ToArray(); destroys.Clear(); foreach (Object d in due) DestroyNow(d);
 			AsyncOperation head = loads.FirstOrDefault();
 			if (head != null) {
 				head.frames++;
