@@ -202,7 +202,7 @@ public class CameraManager : MonoBehaviour
     private IEnumerator CameraZoomIn(GameObject zoomTarget, float duration)
     {
         GameObject originalTarget = smoothFollow.target;
-        // A new GameObject is created on each call and is not destroyed afterwards.
+        // A new GameObject is created on each call and destroyed once the zoom is over.
         GameObject newTarget = new GameObject();
         // Sits 2 units above and 9 units toward the camera from the target. lockZ is cleared so
         // the camera can move in depth.
@@ -225,6 +225,7 @@ public class CameraManager : MonoBehaviour
         smoothFollow.lockZ = true;
         smoothFollow.enabled = false;
         scrollingCamera.enabled = true;
+        Destroy(newTarget);
 
 
 
@@ -272,6 +273,8 @@ public class CameraManager : MonoBehaviour
         yield return new WaitForSeconds(1.25f);
         smoothFollow.lockZ = true;
         smoothFollow.target = originalTarget;
+        Destroy(temporaryTarget);
+        Destroy(newTarget);
 
 
         GameManager.Instance.inputLocked = false;

@@ -93,7 +93,9 @@ public class Door : MonoBehaviour {
 		TownManager.Instance.CallBlackFadeIn();
 		GameManager.Instance.RandomizeAdventurerPositions();
 
-		// Saves this door's probe position as the return point for the next mini-room door.
+		// Saves this door's probe position as the return point for the next mini-room door, in
+		// place of the previous one.
+		if (TownManager.Instance.remoteLocationReturnSpawnPoint != null) Destroy (TownManager.Instance.remoteLocationReturnSpawnPoint.gameObject);
 		GameObject NPCContainer = new GameObject ();
 		NPCContainer.transform.position = new Vector3(locationProbe.transform.position.x, locationProbe.transform.position.y, 0);
 		TownManager.Instance.remoteLocationReturnSpawnPoint = NPCContainer.transform;

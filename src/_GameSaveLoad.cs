@@ -20,6 +20,8 @@ public class _GameSaveLoad : MonoBehaviour {
 	public bool isInit;
 	//Variable to check if the File is found
 	public bool isFileFound;
+	//Set when a save file is there but can't be read, so that it is not overwritten
+	public bool isFileUnreadable;
 	public UserData myData;	
 
 	private string _PlayerName;
@@ -252,6 +254,7 @@ public class _GameSaveLoad : MonoBehaviour {
 	//Here we create the XML File into the directory
 	void CreateXML()
 	{
+		if (isFileUnreadable) return;
 		StreamWriter writer;
 		FileInfo t = new FileInfo(_FileLocation+"/"+ _FileName);
 		// CreateText overwrites an existing file, so either branch replaces the whole previous
@@ -272,8 +275,8 @@ public class _GameSaveLoad : MonoBehaviour {
 	//Here we load the xml file from the directory
 	void LoadXML()
 	{
-		// Any read error counts as no save, not only a missing file, and _data keeps its earlier
-		// value.
+		// Any read error counts as no save and _data keeps its earlier value; a file that is there
+		// but can't be read (locked, for one) is also kept from CreateXML.
 		try 
 		{
 			StreamReader r = File.OpenText(_FileLocation+"/"+ _FileName);
@@ -283,9 +286,10 @@ public class _GameSaveLoad : MonoBehaviour {
 			isFileFound=true;
 			Debug.Log("File Read Success");
 		} 
-		catch 
+		catch (Exception e)
 		{
 			isFileFound =false;
+			isFileUnreadable = !(e is FileNotFoundException || e is DirectoryNotFoundException);
 			Debug.Log("Save File Not Found.");
 		}
 	}

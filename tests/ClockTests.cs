@@ -33,6 +33,9 @@ public class ClockTests {
 			Assert.True(time.rain1.activeSelf);
 			Assert.Equal("Night Storm", ClockCanvas.Instance.weatherIcon.sprite.name);
 			Assert.True(RenderSettings.ambientSkyColor.r < 0.5f);
+			g.Run("wait 30"); // the ambience checks the daylight every 30 s and fades the day bed out
+			Assert.DoesNotContain("ambience day", g.Show());
+			Assert.Contains("ambience night", g.Show());
 
 			MinutePasses();
 			g.Run("wait 0.1");

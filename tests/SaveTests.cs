@@ -46,6 +46,24 @@ public class SaveTests {
 	}
 
 	[Fact]
+	public void ASaveFileThatCantBeReadIsNotOverwrittenOnQuit () {
+		using (Game g = new Game()) {
+			g.Run("click ClickAnywhereToStart", "wait 1");
+			GameManager.Instance.incPesos(250);
+			Host.Quit();
+			Game again;
+			using (new FileStream(Path.Combine(g.DataDir, "ToD_Data_v0.1.0.xml"), FileMode.Open, FileAccess.Read, FileShare.None)) {
+				again = new Game(dataDir: g.DataDir, server: g.Server);
+				again.Run("click ClickAnywhereToStart", "wait 1");
+				Assert.Equal(0, GameManager.Instance.pesos);
+			}
+			again = again.Restart();
+			again.Run("click ClickAnywhereToStart", "wait 1");
+			Assert.Equal(250, GameManager.Instance.pesos);
+		}
+	}
+
+	[Fact]
 	public void AnEmptySaveFileStartsANewGameThatSavesAndLoads () {
 		using (Game g = new Game()) {
 			float sound = AudioManager.Instance.soundLevel, music = AudioManager.Instance.musicLevel;

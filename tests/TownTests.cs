@@ -33,6 +33,8 @@ public class TownTests {
 			// a room's door leads back to the door the party came in by
 			g.Run("click BellyOfTheBeastDoor", "wait 0.5", "click RanalongDoor", "wait 0.5");
 			At(Host.Find("BellyOfTheBeastDoor"), lead);
+			g.Run("wait 0.7"); // the first name's timer would have hidden the second one by now
+			Assert.Contains("MapText: Ranalong", g.Show());
 			g.Run("wait 1.5", "click TravelersRoadDoor", "wait 0.5");
 			Assert.Contains("MapText: Traveler's Road", g.Show());
 
