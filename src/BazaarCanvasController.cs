@@ -455,17 +455,17 @@ BazaarCanvasController : MonoBehaviour
         LoadNewPage(pageNumber);
         ToggleLoadingGear(true);
     }
+    /// <summary>
+    /// LoadNewPage stores the page it loads, so a press while a load is pending changes nothing.
+    /// </summary>
     public void PageUp()
     {
-        pageNumber++;
-        LoadNewPage(pageNumber);
+        LoadNewPage(pageNumber + 1);
     }
     public void PageDown()
     {
-        pageNumber--;
         // Paging never goes below page 0.
-        if (pageNumber < 0) pageNumber = 0;
-        LoadNewPage(pageNumber);
+        LoadNewPage(Math.Max(pageNumber - 1, 0));
     }
     public void LoadNewPage(int _page)
     {
