@@ -87,8 +87,13 @@ public class ItemAuctionManager : MonoBehaviour
 
         dbReadComplete = true;
         string JsonImport = www.text;
-        AuctionWeapon auctionWeaponBought = ParseAuctionWeaponFromJson(www.text);
-        InventoryManager.Instance.addItem(auctionWeaponBought.CreateWeapon(auctionWeaponBought), true);
+        // A cancel that fails or is refused (the listing was sold meanwhile) gives nothing back;
+        // the own rows are loaded again either way.
+        if (www.error == null)
+        {
+            AuctionWeapon auctionWeaponBought = ParseAuctionWeaponFromJson(www.text);
+            InventoryManager.Instance.addItem(auctionWeaponBought.CreateWeapon(auctionWeaponBought), true);
+        }
         BazaarCanvasController.Instance.SellClicked();
     }
 
@@ -109,12 +114,17 @@ public class ItemAuctionManager : MonoBehaviour
 
         dbReadComplete = true;
         string JsonImport = www.text;
-        AuctionWeapon auctionWeaponBought = ParseAuctionWeaponFromJson(www.text);
-        GameManager.Instance.incPesos(-auctionWeaponBought.cost);
-        Weapon newWeapon = auctionWeaponBought.CreateWeapon(auctionWeaponBought);
-        InboxController.Instance.AddSimpleItemIcon(newWeapon);
-        InboxController.Instance.weaponInbox.Add(newWeapon);
-       Debug.Log("Item bought officially!");
+        // A buy that fails or is refused (the listing is gone) takes no pesos and gives no weapon;
+        // the page is loaded again either way.
+        if (www.error == null)
+        {
+            AuctionWeapon auctionWeaponBought = ParseAuctionWeaponFromJson(www.text);
+            GameManager.Instance.incPesos(-auctionWeaponBought.cost);
+            Weapon newWeapon = auctionWeaponBought.CreateWeapon(auctionWeaponBought);
+            InboxController.Instance.AddSimpleItemIcon(newWeapon);
+            InboxController.Instance.weaponInbox.Add(newWeapon);
+            Debug.Log("Item bought officially!");
+        }
 
         BazaarCanvasController.Instance.LoadNewPage(BazaarCanvasController.Instance.pageNumber);
     }
@@ -135,7 +145,7 @@ public class ItemAuctionManager : MonoBehaviour
 
     public void GetItemsByUser(string userName)
     {
-        string query = "?username=" + userName;
+        string query = "?username=" + System.Uri.EscapeDataString(userName);
 
         dbReadComplete = false;
         StartCoroutine(HandleWWWGETItems(serverUrl + "/Main/GetAllBazaarItems.php" + query));
@@ -143,7 +153,7 @@ public class ItemAuctionManager : MonoBehaviour
 
     public void GetItemsFromInbox()
     {
-        string query = "?username=" +  GameManager.Instance.steamUserName;
+        string query = "?username=" +  System.Uri.EscapeDataString(GameManager.Instance.steamUserName);
 
         dbReadComplete = false;
         StartCoroutine(HandleWWWGETAllInboxWeapons(serverUrl + "/Main/GetAllInboxWeapons.php" + query));
@@ -266,7 +276,18 @@ public class ItemAuctionManager : MonoBehaviour
         WWW www = new WWW(url, form);
 
         yield return www;
-        GameObject registeredItemCanvas = (GameObject)Instantiate(Resources.Load("ItemRegisteredCanvas"));
+        if (www.error == null)
+        {
+            GameObject registeredItemCanvas = (GameObject)Instantiate(Resources.Load("ItemRegisteredCanvas"));
+        }
+        else
+        {
+            // Nothing was listed: the weapon that Register took out of the inventory goes back,
+            // and so does its 10% tax.
+            AuctionWeapon auctionWeapon = JsonUtility.FromJson<AuctionWeapon>(post["JsonData"]);
+            InventoryManager.Instance.addItem(auctionWeapon.CreateWeapon(auctionWeapon), true);
+            GameManager.Instance.incPesos(auctionWeapon.cost * 0.1f);
+        }
         GetItemsByUser(GameManager.Instance.steamUserName);
     }
 }

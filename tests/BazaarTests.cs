@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Linq;
+using System.Net.Http;
 using UnityEngine;
 using Xunit;
 
@@ -42,6 +44,43 @@ public class BazaarTests {
 		}
 	}
 
+	/// <summary>Another player at the same server: a GET of the address, or a POST of a listing.</summary>
+	static void OtherPlayer (Game g, string address, string listing = null) {
+		using (HttpClient c = new HttpClient()) {
+			string url = g.Server.Url + address;
+			(listing == null ? c.GetAsync(url) : c.PostAsync(url, new FormUrlEncodedContent(new Dictionary<string, string> { { "JsonData", listing } }))).Wait();
+		}
+	}
+
+	[Fact]
+	public void RequestsRefusedOrFailedTakeNothingAndGiveNothing () {
+		using (Game g = new Game()) {
+			OpenBazaar(g, 0, 2);
+			List(g, 40);
+			OtherPlayer(g, "/Main/BuyItem.php?uniqueid=1");
+			g.Run("click Cancel", "wait 0.5");
+			Assert.Equal("Iron Sword", InventoryManager.Instance.weaponsOwned.Single().name);
+			Assert.DoesNotContain("Text: Cancel", g.Show());
+			Assert.False(g.Get<BazaarCanvasController>().loadingGear.activeSelf);
+
+			OtherPlayer(g, "/Main/PostBazaarItems.php", "{\"cost\":30,\"name\":\"Oak Staff\",\"icon\":\"Weapons/OakStaff\",\"userName\":\"Rival\"}");
+			g.Run("click Purchase", "wait 0.5");
+			Assert.Contains("seller: Rival", g.Show());
+			OtherPlayer(g, "/Main/BuyItem.php?uniqueid=2");
+			g.Run("click Buy", "wait 0.5");
+			Assert.Equal(96, GameManager.Instance.pesos);
+			Assert.Empty(InboxController.Instance.weaponInbox);
+			Assert.DoesNotContain("seller: Rival", g.Show());
+			Assert.False(g.Get<BazaarCanvasController>().loadingGear.activeSelf);
+
+			g.Server.Stop();
+			g.Run("click Sell", "wait 0.5", "drag slot1 weapBox", "type Price 40", "click Register", "wait 0.5");
+			Assert.DoesNotContain("listed in the bazaar", g.Show());
+			Assert.Equal("Iron Sword", InventoryManager.Instance.weaponsOwned.Single().name);
+			Assert.Equal(96, GameManager.Instance.pesos);
+		}
+	}
+
 	[Fact]
 	public void TheMinimumShownIsAcceptedAndOwnListingsAreNumberedFromTheFirst () {
 		using (Game g = new Game()) {
@@ -64,6 +103,11 @@ public class BazaarTests {
 			}
 			g.Run("click Purchase", "wait 0.5");
 			Assert.Equal(8, g.Show().Split("cost: ").Length - 1);
+			// PageUp pressed twice before the first page's answer, which comes with the next frame
+			UnityEngine.EventSystems.EventSystem.Click(Host.Find("PageUp"));
+			UnityEngine.EventSystems.EventSystem.Click(Host.Find("PageUp"));
+			g.Run("wait 0.5", "click PageDown", "wait 0.5");
+			Assert.Contains("cost: 30", g.Show());
 			g.Run("click Page1", "wait 0.5", "click Buy", "wait 0.5");
 			string page = g.Show();
 			Assert.Contains("cost: 39", page);

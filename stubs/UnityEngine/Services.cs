@@ -89,18 +89,21 @@ namespace UnityEngine {
 	public class WWW {
 		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(15) };
 		readonly Task task;
-		string _text = "";
+		string _text = "", _error;
 		public WWW (string url) : this(url, (WWWForm)null) { }
 		public WWW (string url, WWWForm form) {
 			task = Task.Run(async () => {
 				try {
 					HttpResponseMessage r = form == null ? await client.GetAsync(url) : await client.PostAsync(url, new FormUrlEncodedContent(form.fields));
 					_text = await r.Content.ReadAsStringAsync();
-				} catch (Exception) { }
+					if (!r.IsSuccessStatusCode) _error = (int)r.StatusCode + " " + r.ReasonPhrase;
+				} catch (Exception e) { _error = e.Message; }
 			});
 		}
 		internal void Wait () { task.Wait(); }
 		public string text { get { Wait(); return _text; } }
+		/// <summary>Null on success; the HTTP status ("404 Not Found") or the failure's message otherwise.</summary>
+		public string error { get { Wait(); return _error; } }
 	}
 
 	public class AsyncOperation : YieldInstruction {
