@@ -80,7 +80,7 @@ public class InboxController : MonoBehaviour
     /// </summary>
     public void GetInboxPesos()
     {
-        StartCoroutine(HandleWWWGETInboxPesos(ItemAuctionManager.Instance.serverUrl + "/Main/GetAllInboxPesos.php?username=" + GameManager.Instance.steamUserName));
+        StartCoroutine(HandleWWWGETInboxPesos(ItemAuctionManager.Instance.serverUrl + "/Main/GetAllInboxPesos.php?username=" + System.Uri.EscapeDataString(GameManager.Instance.steamUserName)));
     }
 
     private IEnumerator HandleWWWGETInboxPesos(string url)
