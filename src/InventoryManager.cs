@@ -99,9 +99,10 @@ public class InventoryManager : MonoBehaviour
     public void addItem(Item _currentItem, bool shouldProcess)
     {
         // The inner call never reports to quests. Reporting happens here, once, after the slot
-        // update.
+        // update, and only for a unit that found a slot.
+        int owned = itemsOwned.Count;
         addItem(_currentItem, false, false);
-        if (shouldProcess) {
+        if (shouldProcess && itemsOwned.Count > owned) {
             QuestManager.Instance.ProcessQuestItem(ItemType.basic, _currentItem.ID);
         }
     }
@@ -110,9 +111,10 @@ public class InventoryManager : MonoBehaviour
     public void addItem(Item _currentItem, bool addToMenuOnly, bool shouldProcess) {
 
         // Items stack. The first unit takes an empty slot, and later units raise that slot's
-        // count. The quantity is read before adding, so 0 means no slot holds this ID yet.
+        // count. The quantity is read before adding; a unit already owned but shown in no slot
+        // (addToMenuOnly) takes an empty slot too.
         int qty = Instance.QTYInInventory(_currentItem.itemType, _currentItem.ID);
-        if (qty == 0) {
+        if (qty == 0 || getFirstOccupiedSlot(_currentItem.itemType, _currentItem.ID) == null) {
             GameObject slot = getFirstEmptyOrLockedSlot(SlotState.empty);
             // When there is no free slot, the item is also left out of the owned list.
             if (slot == null) {
@@ -137,8 +139,9 @@ public class InventoryManager : MonoBehaviour
     // form inventory
     public void addItem(Weapon _currentItem, bool shouldProcess)
     {
+        int owned = weaponsOwned.Count;
         addItem(_currentItem, false, false);
-        if (shouldProcess) {
+        if (shouldProcess && weaponsOwned.Count > owned) {
             QuestManager.Instance.ProcessQuestItem(ItemType.weapon, _currentItem.ID);
         }
     }
@@ -164,8 +167,9 @@ public class InventoryManager : MonoBehaviour
     // form inventory
     public void addItem(Equipment _currentItem, bool shouldProcess)
     {
+        int owned = equipmentsOwned.Count;
         addItem(_currentItem, false, false);
-        if (shouldProcess) {
+        if (shouldProcess && equipmentsOwned.Count > owned) {
             QuestManager.Instance.ProcessQuestItem(ItemType.equipment, _currentItem.ID);
         }
     }
