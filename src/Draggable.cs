@@ -280,13 +280,22 @@ public class Draggable : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDra
         {
             _newInvSlot.ep.adventurer.unequip(_newInvSlot.occupiedWeapon);
             this.inventorySlot.setItem(_newInvSlot.occupiedWeapon);
-            InventoryManager.Instance.weaponsOwned.Add(_newInvSlot.occupiedWeapon);
+            if (this.inventorySlot.invSlotType == InvSlotType.Inventory)
+                InventoryManager.Instance.weaponsOwned.Add(_newInvSlot.occupiedWeapon);
+            else
+                this.inventorySlot.ep.adventurer.equip(_newInvSlot.occupiedWeapon, this.inventorySlot.slotType);
         }
         else if(_newInvSlot.occupiedItemType == ItemType.equipment)
         {
             _newInvSlot.ep.adventurer.unequip(_newInvSlot.occupiedEquipment);
             this.inventorySlot.setItem(_newInvSlot.occupiedEquipment);
-            InventoryManager.Instance.equipmentsOwned.Add(_newInvSlot.occupiedEquipment);
+            if (this.inventorySlot.invSlotType == InvSlotType.Inventory)
+                InventoryManager.Instance.equipmentsOwned.Add(_newInvSlot.occupiedEquipment);
+            else
+            {
+                this.inventorySlot.ep.adventurer.unequip(occupiedEquipment);
+                this.inventorySlot.ep.adventurer.equip(_newInvSlot.occupiedEquipment);
+            }
         }
         else
         {
@@ -297,16 +306,18 @@ public class Draggable : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDra
         if(selectType == ItemType.weapon)
         {
             // The target's old item is unequipped before the dragged one is equipped, so the hero
-            // never holds both; the item then leaves the inventory list.
+            // never holds both; an item dragged from the inventory then leaves its list.
             _newInvSlot.ep.adventurer.equip(occupiedWeapon, _newInvSlot.slotType);
             _newInvSlot.setItem(occupiedWeapon);
-            InventoryManager.Instance.RemoveItem(ItemType.weapon, occupiedWeapon.ID, false);
+            if (this.inventorySlot.invSlotType == InvSlotType.Inventory)
+                InventoryManager.Instance.RemoveItem(ItemType.weapon, occupiedWeapon.ID, false);
         }
         else if(selectType == ItemType.equipment)
         {
             _newInvSlot.ep.adventurer.equip(occupiedEquipment);
             _newInvSlot.setItem(occupiedEquipment);
-            InventoryManager.Instance.RemoveItem(ItemType.equipment, occupiedEquipment.ID, false);
+            if (this.inventorySlot.invSlotType == InvSlotType.Inventory)
+                InventoryManager.Instance.RemoveItem(ItemType.equipment, occupiedEquipment.ID, false);
         }
         else
         {
@@ -347,14 +358,16 @@ public class Draggable : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDra
                     print(_newInvSlot.ep.adventurer.name);
                     _newInvSlot.ep.adventurer.equip(_newInvSlot.occupiedWeapon, _newInvSlot.slotType);
 
-                    InventoryManager.Instance.RemoveItem(ItemType.weapon, _newInvSlot.occupiedWeapon.ID, false);
+                    if (this.inventorySlot.invSlotType == InvSlotType.Inventory)
+                        InventoryManager.Instance.RemoveItem(ItemType.weapon, _newInvSlot.occupiedWeapon.ID, false);
                 }
             }
             else if(this.inventorySlot.occupiedItemType == ItemType.equipment)
             {
                 _newInvSlot.ep.adventurer.equip(_newInvSlot.occupiedEquipment);
 
-                InventoryManager.Instance.RemoveItem(ItemType.equipment, _newInvSlot.occupiedEquipment.ID, false);
+                if (this.inventorySlot.invSlotType == InvSlotType.Inventory)
+                    InventoryManager.Instance.RemoveItem(ItemType.equipment, _newInvSlot.occupiedEquipment.ID, false);
             }  
         }
         // When the source is an equipment slot, its item is unequipped from the source hero after

@@ -62,4 +62,21 @@ public class InventoryTests {
 			Assert.DoesNotContain("inventory is full", g.Show());
 		}
 	}
+
+	[Fact]
+	public void GearDraggedFromOneHeroToAnotherMovesWithoutTouchingTheInventory () {
+		using (Game g = new Game()) {
+			g.Run("click ClickAnywhereToStart", "wait 0.5");
+			GameManager gm = GameManager.Instance;
+			gm.unlockAdventurer(AdventurerType.SorceressZakira, true);
+			gm.addAdventurer(AdventurerPosition.one, "Sorceress Zakira");
+			g.Run("wait 2", "key q", "type Number 1", "gui Add Equipment", "gui Add Equipment", "type Number 0", "gui Add Equipment", "type Number 7", "gui Add Equipment", "key q", "key e",
+				"drag slot0 armorslot0", "drag armorslot0 armorslot1", // Connor's vest to Zakira, a second vest stays in slot1
+				"drag slot2 helmetslot0", "drag slot3 helmetslot1", "drag helmetslot0 helmetslot1"); // Connor's cap swaps with Zakira's helmet
+			Assert.Equal(new[] { "Iron Helmet" }, gm.adventurer.equippedEquipment.Select(e => e.name));
+			Assert.Equal(new[] { "Leather Vest", "Leather Cap" }, gm.adventurer1.equippedEquipment.Select(e => e.name));
+			Assert.Equal(new[] { "Leather Vest", "Iron Helmet", "Leather Cap" }, new[] { "slot1", "helmetslot0", "helmetslot1" }.Select(Held));
+			Assert.Equal(new[] { "Leather Vest" }, InventoryManager.Instance.equipmentsOwned.Select(e => e.name));
+		}
+	}
 }
