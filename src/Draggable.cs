@@ -43,6 +43,12 @@ public class Draggable : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDra
         {
             return;
         }
+        // With no free inventory slot the item stays equipped.
+        if (InventoryManager.Instance.getFirstEmptyOrLockedSlot(SlotState.empty) == null)
+        {
+            InventoryController.Instance.InventoryFull();
+            return;
+        }
         ItemType selectType;
         Weapon occupiedWeapon = null;
         Equipment occupiedEquipment = null;

@@ -60,6 +60,10 @@ public class InventoryTests {
 			Assert.Equal(new[] { 2, 23, 0 }, new[] { im.itemsOwned.Count, im.weaponsOwned.Count, im.equipmentsOwned.Count });
 			g.Run("wait 2.5");
 			Assert.DoesNotContain("inventory is full", g.Show());
+			g.Run("key e", "click hand1slot0"); // no slot to take the sword back: Connor keeps it
+			Assert.Contains("Message: Your inventory is full!", g.Show());
+			Assert.Equal("Wooden Sword", Held("hand1slot0"));
+			Assert.Equal("Wooden Sword", GameManager.Instance.adventurer.equippedWeapon.name);
 		}
 	}
 
