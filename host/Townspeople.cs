@@ -65,7 +65,9 @@ public static partial class Data {
 		told.triggersUnlockAdventurer = told.triggersQuestComplete = true; told.adventurerUnlocked = AdventurerType.SorceressZakira;
 		sorceress.startingConversation.Add(told);
 
+		// she asks again once it is done (repeatable)
 		Quest tomatoes = NewQuest(1, "Tomato Harvest", "Farmer Rosa", QuestType.ItemsToCollect, 1, "Rosa needs two ripe tomatoes.");
+		tomatoes.repeatable = true;
 		tomatoes.requiredItems.AddRange(new[] { 2, 2 });
 		Offer(tomatoes, "The crows ate my tomatoes! Could you bring me two ripe ones?", "I'll find some.", "Bless you! Two ripe tomatoes, please.");
 		During(tomatoes, "Any luck with those tomatoes, dear?", "Still no tomatoes?", "Where are my tomatoes?");
@@ -77,7 +79,8 @@ public static partial class Data {
 		tomatoes.completedConversation.Add(Node(1, "Come back any time!"));
 		Complete(tomatoes);
 
-		Quest wolves = NewQuest(2, "Crow Trouble", "Farmer Rosa", QuestType.EnemiesToDefeat, 2, "Defeat two crows by the railroad.");
+		// a quest ID need not be its place in questDB
+		Quest wolves = NewQuest(7, "Crow Trouble", "Farmer Rosa", QuestType.EnemiesToDefeat, 2, "Defeat two crows by the railroad.");
 		wolves.prereqQuests.Add(1);
 		wolves.requiredEnemies.AddRange(new[] { 1, 1 });
 		Offer(wolves, "Crows are after my seeds. Would you chase off two of them?", "Consider it done.", "Thank you! Be careful out there.");

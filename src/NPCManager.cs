@@ -214,11 +214,7 @@ public class NPCManager : MonoBehaviour {
                 {
                     if (QuestManager.Instance.acceptedQuests[index].questID == this.currentQuestID)
                     {
-                        if (QuestManager.Instance.acceptedQuests[index].repeatable == false)
-                        {
-                            indx = index;
-                        }
-                        
+                        indx = index;
                     }
                 }
                 QuestManager.Instance.acceptedQuests.RemoveAt(indx);
@@ -894,7 +890,7 @@ public class NPCManager : MonoBehaviour {
         this.currentMessageResponseRequired = false;
 
         //Determine who do I need to find in our database
-        string NPCtitle = QuestManager.Instance.questDB[this.currentQuestID].npcOwner;
+        string NPCtitle = QuestManager.Instance.questDB.Where(x => x.questID == this.currentQuestID).FirstOrDefault().npcOwner;
 
         //Get that NPC information 
         for (int inc = 0; inc < this.NPCInformation.Count; inc++)

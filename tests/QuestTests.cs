@@ -50,4 +50,27 @@ public class QuestTests {
 			Assert.DoesNotContain("Tomato", g.Show());
 		}
 	}
+
+	[Fact]
+	public void CrowQuestStartsAndTomatoesAskedAgainAreTurnedInBesideIt () {
+		using (Game g = new Game(withServer: false)) {
+			Random.InitState(8);
+			g.Run("click ClickAnywhereToStart", "wait 2", "key q", "type Number 1", "gui Add Quest", "key q"); // Tomato Harvest done once
+			TalkTests.WalkTo(g, "Farmer Rosa", "left");
+			// Crow Trouble's ID (7) is not its place in questDB
+			g.Run("click Farmer Rosa", "wait 1", "click Farmer Rosa", "wait 1", "click buttonContainer/Quests", "wait 1.5", "click ButtonQuest#2", "wait 1");
+			Assert.Contains("message: Crows are after my seeds. Would you chase off two of them?", g.Show());
+			g.Run("click Farmer Rosa", "wait 0.5", "click ButtonResponse", "wait 0.6", "click Farmer Rosa", "wait 4");
+			AskRosa(g);
+			g.Run("click Farmer Rosa", "wait 0.5", "click ButtonResponse", "wait 0.6", "click Farmer Rosa", "wait 4",
+				"key q", "type Number 2", "gui Add Item", "gui Add Item", "key q");
+			AskRosa(g);
+			g.Run("click Farmer Rosa", "wait 1", "click Farmer Rosa", "wait 1");
+			Assert.Contains("Header: Quest Complete!", g.Show());
+			g.Run("click QuestRedeemedCanvas/OK", "wait 2", "click MenuBar/Quests", "wait 0.5");
+			string journal = g.Show();
+			Assert.Contains("questName: Crow Trouble", journal);
+			Assert.DoesNotContain("Tomato", journal);
+		}
+	}
 }
