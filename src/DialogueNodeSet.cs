@@ -5,5 +5,5 @@ using UnityEngine;
 [System.Serializable]
 public struct DialogueNodeSet
 {
-    List<DialogueNode> dialogueNodes;
+    public List<DialogueNode> dialogueNodes;
 }

@@ -9,9 +9,9 @@ public class NPCFutureAdventurer : MonoBehaviour
     {
         //Turn off button if this advanturer isnt unlocked yet
 
-        bool unlocked = AdventurerManager.Instance.IsAdventurerLocked(at);
-        // Stays active only when IsAdventurerLocked returns true for at; otherwise it is
-        // deactivated.
+        bool unlocked = !AdventurerManager.Instance.IsAdventurerLocked(at);
+        // Stays active only when at is unlocked (IsAdventurerLocked returns false); otherwise it
+        // is deactivated.
         if(!unlocked)
         {
             Debug.Log("Turn off NPC");

@@ -28,7 +28,8 @@ public class NPCManager : MonoBehaviour {
     public NPCDialogueCanvas activeNPCDialogueCanvas;
 
     /// <summary>
-    /// Shown on the quest redeemed pop-up; set when a dialogue node pays pesos or XP.
+    /// Shown on the quest redeemed pop-up; set when a dialogue node pays pesos or XP, cleared when
+    /// a quest dialogue starts.
     /// </summary>
     [Header("Latest Reward")]
     public float currentRewardPesos;
@@ -156,6 +157,8 @@ public class NPCManager : MonoBehaviour {
         this.isQuestCompleteDialogue = isQuestComplete;
         currentNode = 0;
         this.currentQuestID = questID;
+        currentRewardPesos = 0.0f;
+        currentRewardXP = 0.0f;
         Quest thisQuest = QuestManager.Instance.questDB.Where(x => x.questID == this.currentQuestID).FirstOrDefault();
 
         if (isQuestCompleteDialogue)
@@ -502,7 +505,7 @@ public class NPCManager : MonoBehaviour {
         {
             // Assignment, not addition: rewardedPesos holds only the amount of the last node that
             // paid pesos. The int cast drops the fraction, so 12.9 becomes 12. currentRewardPesos
-            // keeps its value until a later node pays pesos.
+            // is cleared when a quest dialogue starts.
             currentRewardPesos = peosDroppedToPlayer = conversation[currentNode].pesosToPlayer;
             peosDropped = conversation[currentNode].pesosToPlayer;
             _quest.rewardedPesos = (int) peosDroppedToPlayer;            

@@ -243,8 +243,12 @@ public class QuestJournalCanvas : MonoBehaviour
     public void ClearOldObjectives()
     {
         // Destroy takes effect at the end of the frame, so the children are still present until
-        // then.
+        // then. The reward icons go with the objectives.
         foreach (Transform child in objectivesContainer.transform)
+        {
+            Destroy(child.gameObject);
+        }
+        foreach (Transform child in itemContainer.transform)
         {
             Destroy(child.gameObject);
         }
