@@ -274,8 +274,9 @@ public class Adventurer : MonoBehaviour
     }
 
     /// <summary>
-    /// The percent bonuses scale current hp and mp, not the maximum, and they are added to the
-    /// maximum. Example: hpMax 100, hpValue 20, hp 50, hpPerc 0.1 gives 100 + 20 + 5 = 125.
+    /// The percent bonuses scale the base maximum and are added to the maximum. Example: hpMax
+    /// 100, hpValue 20, hpPerc 0.1 gives 100 + 20 + 10 = 130. Current hp and mp are kept, cut
+    /// to the new maximum.
     /// </summary>
     private void ProcessStats()
     {
@@ -284,11 +285,13 @@ public class Adventurer : MonoBehaviour
         // mp = current_mp_max
         // mp_max = mp + mp_value + (mp * mp_perc%)
         currentStats.hpMax += currentStats.hpValue;
-        float percHP = currentStats.hp * currentStats.hpPerc;
+        float percHP = baseStats.hpMax * currentStats.hpPerc;
         currentStats.hpMax += percHP;
         currentStats.mpMax += currentStats.mpValue;
-        float percManaPoints = currentStats.mp * currentStats.mpPerc;
+        float percManaPoints = baseStats.mpMax * currentStats.mpPerc;
         currentStats.mpMax += percManaPoints;
+        currentStats.hp = Mathf.Min(currentStats.hp, currentStats.hpMax);
+        currentStats.mp = Mathf.Min(currentStats.mp, currentStats.mpMax);
     }
 
     private Stats combineStats(Stats returnedStat, ItemStat addedStat)
@@ -313,14 +316,13 @@ public class Adventurer : MonoBehaviour
     }
 
     /// <summary>
-    /// Overwrites every combinable field from base, so no gear bonus survives. xpMax is taken from
-    /// the level table, so xpLevel must be a valid index into XPPerLevel.
+    /// Overwrites every combinable field from base, so no gear bonus survives; current hp and mp
+    /// are left as they are. xpMax is taken from the level table, so xpLevel must be a valid index
+    /// into XPPerLevel.
     /// </summary>
     private Stats mirrorStats(Stats returnedStat, Stats addedStat)
     {
-        returnedStat.hp = addedStat.hp; 
         returnedStat.hpMax = addedStat.hpMax;
-        returnedStat.mp = addedStat.mp;
         returnedStat.mpMax = addedStat.mpMax;
         returnedStat.accPerc = addedStat.accPerc; //accuracy%
         returnedStat.atkMin = addedStat.atkMin; //attack
@@ -547,7 +549,7 @@ public class Adventurer : MonoBehaviour
     public void StartSkillSequence(int skillNumber, Target _target, bool isRanged)
     {
         BattleManager.Instance.AddCooldownSkill(activeSkills[skillNumber]);
-        GameObject tar = new GameObject();
+        GameObject tar;
         if(isRanged)
         {
             tar = this.gameObject;
@@ -691,8 +693,8 @@ public class Adventurer : MonoBehaviour
     public void QuickStrike()
     {
         Debug.Log("Quick strizzike");
-        // Always charges the cost of the skill in slot 0, whichever index started the sequence.
-        incMP(activeSkills[0].cost*-1,true);
+        // Charges the cost of the quick_strike skill, whichever slot it is in.
+        incMP(activeSkills.Find(s => s.name == "quick_strike").cost*-1,true);
         adventurerController.setAnimation(Animation.quick_strike,false);
     }
 
@@ -815,12 +817,12 @@ public class Adventurer : MonoBehaviour
     /// <summary>
     /// Returns defense minus the roll, so the result is negative for damage, in the form incHP
     /// expects. Example: a roll of 30 against defense 10 gives -20. A defense above the roll gives
-    /// a positive value, which heals the enemy.
+    /// 0, a hit that takes nothing.
     /// </summary>
     public float calculateAttackDamage(float _atkMin, float _atkMax, float enemyDefense)
     {
         float theHit = UnityEngine.Random.Range(_atkMin, _atkMax);
-        float mul = (theHit - enemyDefense)*-1;
+        float mul = Mathf.Min((theHit - enemyDefense)*-1, 0);
         return mul;
     }
 
@@ -947,9 +949,9 @@ public class Adventurer : MonoBehaviour
     IEnumerator delayedFadeOutEnemyLifebar(Enemy enemy)
     {
         yield return new WaitForSeconds(3f);
-        // Uses the field rather than the argument, so it acts on whichever enemy is targeted after
-        // the 3 s wait.
-        targettedEnemy.enemyCanvas.lockLifebarVisible = false;
+        // Uses the argument, the enemy targeted when the hero turned home, whatever is targeted
+        // after the 3 s wait.
+        enemy.enemyCanvas.lockLifebarVisible = false;
     }
 
     /// <summary>

@@ -637,9 +637,10 @@ public class BattleManager : MonoBehaviour {
             }
         }
 
-        // allEnemiesAreDone is never cleared in this class, so after its first true value this
-        // wait returns at once.
+        // allEnemiesAreDone is cleared before each check, so every enemy turn waits for its own
+        // small enemies.
         if (_desiredSize == EnemySize.small) {
+            allEnemiesAreDone = false;
             StartCoroutine(checkEnemiesDoneAttacking());
             //if small - check if all finished
             yield return allEnemiesReturned();

@@ -208,7 +208,8 @@ public class DevGUI : MonoBehaviour
                 if (GameManager.Instance.adventurerSlotOccupied[0] == 1)
                 {
                     // Base stats are overwritten, then calculateStats rebuilds the current stats
-                    // from them; skipping that call would leave the change without effect.
+                    // from them (current hp is only cut to the new maximum); skipping that call
+                    // would leave the change without effect.
                     GameManager.Instance.adventurer.baseStats.hp = 1;
                     GameManager.Instance.adventurer.baseStats.hpMax = 1;
                     GameManager.Instance.adventurer.baseStats.atkMin = 1;

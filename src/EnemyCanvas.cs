@@ -59,13 +59,15 @@ public class EnemyCanvas : MonoBehaviour
 	{
 		float fill = _oldFillAmount;
 		// The fill drops 0.01 per frame until it passes the new value, so going from 0.8 to 0.5
-		// takes about 30 frames. The loop only ever moves the fill down.
+		// takes about 30 frames. The loop only ever moves the fill down; the new value is set at the
+		// end, so a heal shows at once.
 		while(fill >= _newFillAmount)
 		{
 			yield return new WaitForSeconds (0);
 			filledHP.fillAmount = fill;
 			fill -= 0.01f;
 		}
+		filledHP.fillAmount = _newFillAmount;
 	}
 	
 	public void callFadeCanvas (float _desiredAlpha)

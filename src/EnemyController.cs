@@ -299,8 +299,8 @@ public class EnemyController : AnimationController {
 	{
 		//Generate base attack damage
 		float baseDamage = UnityEngine.Random.Range(_atkMin, _atkMax);
-		//Subtract adventurer defense for total damage
-		return (baseDamage - adventurerDefense) * -1;
+		//Subtract adventurer defense for total damage; a defense above the roll takes nothing
+		return Mathf.Min((baseDamage - adventurerDefense) * -1, 0);
 	}
 
 	private Animation getRandomAttack ()
@@ -638,8 +638,10 @@ public class EnemyController : AnimationController {
 
         // The delay lets the fade and death effects play before the objects are destroyed.
         yield return new WaitForSeconds(delay);
-        // The life bar object is destroyed on its own, as well as this game object.
+        // The life bar object and the home marker are destroyed on their own, as well as this game
+        // object.
         Destroy(enemy.enemyCanvas.LifebarParentObject);
+        Destroy(homePosition);
         Destroy(gameObject);
     }
 }

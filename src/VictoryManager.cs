@@ -43,10 +43,10 @@ public class VictoryManager : MonoBehaviour
     void ClickInput()
     {
         // Only the nearest collider under the cursor is hit, so loot behind another collider
-        // cannot be picked.
+        // cannot be picked; it is picked on the left button's press, not on hover.
         Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
         RaycastHit hit;
-        if (Physics.Raycast(ray, out hit))
+        if (Input.GetMouseButtonDown(0) && Physics.Raycast(ray, out hit))
         {
             if (hit.collider.gameObject.tag == "ItemPickup")
             {

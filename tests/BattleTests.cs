@@ -63,12 +63,13 @@ public class BattleTests {
 	}
 
 	[Fact]
-	public void AttackKillsAnEnemyForItsDropsAndXPAndAPotionHealsOncePerCooldown () {
+	public void AttackKillsAnEnemyForItsDropsAndXPAndAPotionHealsOncePerCooldownAndGearOffKeepsHP () {
 		using (Game g = Battle(BattleMap.DeveloperTestArea, 18)) {
 			InventoryManager.Instance.addItem(InventoryManager.Instance.itemsDB[0], false);
 			InventoryManager.Instance.addItem(InventoryManager.Instance.itemsDB[0], false);
 			Adventurer connor = NextHero(g);
 			connor.currentStats.xp = 350;
+			connor.equippedWeapon.itemStat.hpPerc = 0.5f;
 			Enemy tomato = Enemies().First();
 			Attack(g, tomato);
 			while (tomato.currentStats.hp > 0) { NextHero(g); Attack(g, tomato); }
@@ -76,6 +77,7 @@ public class BattleTests {
 			g.Run("wait 1");
 			Assert.Single(GameManager.Instance.enemyKillCounter, c => c.item == 0);
 			Assert.True(GameManager.Instance.pesos > 0 && connor.baseStats.xpLevel == 2f);
+			Assert.Equal(1.5f * 130f, connor.currentStats.hpMax); // the sword's +50% is of the new maximum
 			Assert.Contains("text: Tomato x1", g.Show());
 			Assert.Contains("Message: Level Up!", g.Show());
 
@@ -94,11 +96,16 @@ public class BattleTests {
 			g.Run("click ConsumableSlot", "wait 1.1");
 			Assert.Equal(hp, connor.currentStats.hp);
 			Assert.Equal(1, InventoryManager.Instance.QTYInInventory(ItemType.consumable, 0));
+			// the sword taken off mid-battle: the maxima lose its share, the HP and SP left stay
+			connor.currentStats.hp = 95; connor.currentStats.mp = 15;
+			g.Run("key e", "wait 1", "click hand1slot0");
+			Assert.Null(connor.equippedWeapon);
+			Assert.Equal(new[] { 130f, 95f, 45f, 15f }, new[] { connor.currentStats.hpMax, connor.currentStats.hp, connor.currentStats.mpMax, connor.currentStats.mp });
 		}
 	}
 
 	[Fact]
-	public void ACritOfZeroNeverDoublesAHerosOrAnEnemysHit () {
+	public void ACritOfZeroNeverDoublesAHerosOrAnEnemysHitAndADefenseAboveTheRollNeverHeals () {
 		using (Game g = Battle(BattleMap.TomatoBattlefield, 5)) {
 			Adventurer hero = NextHero(g);
 			Enemy enemy = Enemies()[0];
@@ -107,6 +114,10 @@ public class BattleTests {
 			hero.currentStats.atkMin = hero.currentStats.atkMax = enemy.currentStats.atkMin = enemy.currentStats.atkMax = 5;
 			hero.currentStats.hp = hero.currentStats.hpMax = enemy.currentStats.hp = 1e6f;
 			for (int i = 0; i < 500; i++) { hero.processHit(); enemy.enemyController.processHit(); }
+			Assert.Equal(1e6f - 2500, enemy.currentStats.hp);
+			Assert.Equal(1e6f - 2500, hero.currentStats.hp);
+			hero.currentStats.def = enemy.currentStats.def = 10;
+			for (int i = 0; i < 5; i++) { hero.processHit(); enemy.enemyController.processHit(); }
 			Assert.Equal(1e6f - 2500, enemy.currentStats.hp);
 			Assert.Equal(1e6f - 2500, hero.currentStats.hp);
 		}
@@ -252,6 +263,8 @@ public class BattleTests {
 			Until(g, () => Application.loadedLevelName == "Victory");
 			Assert.Contains(BattleMap.DeveloperTestArea, GameManager.Instance.battleCompletedCounter);
 			// a pickup for each drop: the two tomatoes' tomatoes and the scarecrow's sword
+			Assert.Equal(3, O.FindObjectsOfType<ItemPickup>().Length);
+			g.Run("hover ItemPickup", "wait 0.5"); // the pointer over loot takes nothing
 			Assert.Equal(3, O.FindObjectsOfType<ItemPickup>().Length);
 			int swords = InventoryManager.Instance.weaponsOwned.Count;
 			for (int i = 0; i < 3; i++) g.Run("click ItemPickup");
