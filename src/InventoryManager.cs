@@ -114,7 +114,8 @@ public class InventoryManager : MonoBehaviour
         // count. The quantity is read before adding; a unit already owned but shown in no slot
         // (addToMenuOnly) takes an empty slot too.
         int qty = Instance.QTYInInventory(_currentItem.itemType, _currentItem.ID);
-        if (qty == 0 || getFirstOccupiedSlot(_currentItem.itemType, _currentItem.ID) == null) {
+        GameObject occupiedSlot = getFirstOccupiedSlot(_currentItem.itemType, _currentItem.ID);
+        if (qty == 0 || occupiedSlot == null) {
             GameObject slot = getFirstEmptyOrLockedSlot(SlotState.empty);
             // When there is no free slot, the item is also left out of the owned list.
             if (slot == null) {
@@ -125,8 +126,7 @@ public class InventoryManager : MonoBehaviour
             iS.setItem(_currentItem);
             iS.incQuantity(1);
         } else {
-            GameObject slot = getFirstOccupiedSlot(_currentItem.itemType, _currentItem.ID);
-            InventorySlot iS = slot.GetComponent<InventorySlot>();
+            InventorySlot iS = occupiedSlot.GetComponent<InventorySlot>();
             iS.incQuantity(1);
         }
 
