@@ -361,9 +361,9 @@ public class BattleGrid : MonoBehaviour
     /// Stores value as given, with no range check. Values outside the four listed cases are
     /// ignored.
     /// </summary>
-    public void changeAdventurerGrid(BattleGridAdventurerPosition bagap, int value)
+    public void changeAdventurerGrid(BattleGridAdventurerPosition position, int value)
     {
-        switch(bagap)
+        switch(position)
         {
             case BattleGridAdventurerPosition.L0:
                 leftAdventurers[0] = value;
@@ -384,10 +384,10 @@ public class BattleGrid : MonoBehaviour
     /// True only for the fourteen left-side values. Every right-side value, and any value not
     /// listed, gives false.
     /// </summary>
-    public bool isLeftSide(BattleGridPositionExact bagpe)
+    public bool isLeftSide(BattleGridPositionExact position)
     {
         bool isLeftSide = false;
-        switch(bagpe)
+        switch(position)
         {
             case BattleGridPositionExact.LB0:
                 isLeftSide = true;

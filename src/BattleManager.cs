@@ -683,9 +683,9 @@ public class BattleManager : MonoBehaviour {
     /// Melee enemies only pick adventurers reachable from their side of the grid. Ranged enemies
     /// may pick any living adventurer.
     /// </summary>
-    private GameObject randomLivingAdventurer(BattleGridPositionExact bagpe, bool rangedAttack) {
+    private GameObject randomLivingAdventurer(BattleGridPositionExact position, bool rangedAttack) {
 
-        bool isLeftSide = BattleGrid.Instance.isLeftSide(bagpe);
+        bool isLeftSide = BattleGrid.Instance.isLeftSide(position);
 
         GameObject[] adventurers = GameObject.FindGameObjectsWithTag("Adventurer");
         List<GameObject> aliveAdventurers = new List<GameObject>();
