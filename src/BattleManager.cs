@@ -254,9 +254,9 @@ public class BattleManager : MonoBehaviour {
             leftSmall = currentMapWaves[trueWaveNumber()].leftSmall;
             rightSmall = currentMapWaves[trueWaveNumber()].rightSmall;
 
-        int totoalEnemiesAllowed = currentMapWaves[trueWaveNumber()].totalEnemiesAllowed;
+        int totalEnemiesAllowed = currentMapWaves[trueWaveNumber()].totalEnemiesAllowed;
 
-            Spawner.Instance.spawnBattleGrid(leftLarge, rightLarge, leftMedium, rightMedium, leftSmall, rightSmall, totoalEnemiesAllowed);
+            Spawner.Instance.spawnBattleGrid(leftLarge, rightLarge, leftMedium, rightMedium, leftSmall, rightSmall, totalEnemiesAllowed);
 
             // The camera side and the facing of the adventurers both follow from which sides have
             // any spawns.
@@ -371,9 +371,9 @@ public class BattleManager : MonoBehaviour {
     public bool AllAdventurersHome() {
 
         GameObject[] adventurers = GameObject.FindGameObjectsWithTag("Adventurer");
-        foreach (GameObject eO in adventurers) {
-            AdventurerController eC = eO.GetComponent<AdventurerController>();
-            if ((!eC.isHome)) {
+        foreach (GameObject advO in adventurers) {
+            AdventurerController advC = advO.GetComponent<AdventurerController>();
+            if ((!advC.isHome)) {
                 return false;
             }
         }
@@ -864,16 +864,16 @@ public class BattleManager : MonoBehaviour {
 
         }
         // Only living adventurers are watched for arrival, since dead ones never return to idle.
-        List<GameObject> AO = new List<GameObject>();
+        List<GameObject> livingAdventurers = new List<GameObject>();
         for(int i = 0;i<adventurers.Length;i++)
         {
             Adventurer A = adventurers[i].GetComponent<Adventurer>();
             if (A.currentStats.characterState != CharacterState.dead)
             {
-                AO.Add(A.gameObject);
+                livingAdventurers.Add(A.gameObject);
             }
         }
-        StartCoroutine(waitingForArrival(AO));
+        StartCoroutine(waitingForArrival(livingAdventurers));
     }
 
     private void moveAdventurersNoRunning() {
@@ -881,16 +881,16 @@ public class BattleManager : MonoBehaviour {
         GameObject[] adventurers = GameObject.FindGameObjectsWithTag("Adventurer");
         TurnOffAllSelectors(adventurers);
         adventurers = Utilities.shuffle(adventurers);
-        List<GameObject> AO = new List<GameObject>();
+        List<GameObject> livingAdventurers = new List<GameObject>();
         for (int i = 0; i < adventurers.Length; i++)
         {
             Adventurer A = adventurers[i].GetComponent<Adventurer>();
             if (A.currentStats.characterState != CharacterState.dead)
             {
-                AO.Add(A.gameObject);
+                livingAdventurers.Add(A.gameObject);
             }
         }
-        StartCoroutine(waitingForArrival(AO));
+        StartCoroutine(waitingForArrival(livingAdventurers));
     }
 
     public void TurnOffAllSelectors(GameObject[] adventurers) {
