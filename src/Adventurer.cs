@@ -593,9 +593,9 @@ public class Adventurer : MonoBehaviour
     IEnumerator StartSkill(float animationDelay, int skillNumber, Target _target, bool isRanged)
     {
         incMP(activeSkills[skillNumber].cost*-1,true);
-        GameObject targetPosition = null;
-        targetPosition = _target.targetObject;
-        FaceTarget(gameObject.transform.position, targetPosition.transform.position);
+        GameObject targetObject = null;
+        targetObject = _target.targetObject;
+        FaceTarget(gameObject.transform.position, targetObject.transform.position);
         //ANIMATION PLAYING HERE
         Skill _skill = activeSkills[skillNumber];
         adventurerController.setAnimation(activeSkills[skillNumber].customAnimation, false);
@@ -603,7 +603,7 @@ public class Adventurer : MonoBehaviour
         yield return new WaitForSeconds(animationDelay);
         //INSTANTIATE PARTICLES HERE
         GameObject particle = Instantiate(Resources.Load(_skill.name)) as GameObject;
-        particle.transform.position = skillParticlePositionAdjustments(_skill, targetPosition.transform.position);
+        particle.transform.position = skillParticlePositionAdjustments(_skill, targetObject.transform.position);
 
         // Only meteorite hands the turn back, after finishedDelay. Other ranged skills must end
         // the step elsewhere.
@@ -624,14 +624,14 @@ public class Adventurer : MonoBehaviour
     private Vector3 skillParticlePositionAdjustments(Skill _skill, Vector3 originalPosition)
     {
         Debug.Log("Warning: there is a capital M in meteorite which will need tochange!!!!");
-        Vector3 vv = new Vector3(0,0,0);
+        Vector3 offset = new Vector3(0,0,0);
         if(_skill.name == "meteorite")
         {
             // The meteorite spawns 10 units above and 1 unit left of the target so it can fall
             // onto it.
-            vv += new Vector3(-1,10,0);
+            offset += new Vector3(-1,10,0);
         }
-        return originalPosition + vv;
+        return originalPosition + offset;
     }
 
     public void startAttackSequence (Vector3 targetPosition, Enemy _enemy)
