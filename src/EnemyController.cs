@@ -306,9 +306,9 @@ public class EnemyController : AnimationController {
 	private Animation getRandomAttack ()
 	{
 		//Generate
-		int seed = UnityEngine.Random.Range (1, maxAttacks+1);
+		int randomInt = UnityEngine.Random.Range (1, maxAttacks+1);
 		//Select
-		switch (seed)
+		switch (randomInt)
 		{
             case 1:
                 return Animation.attack1;
