@@ -785,8 +785,7 @@ public class Adventurer : MonoBehaviour
 
     private void CustomAttackVisuals()
     {
-        AdventurerType _type = adventurerType;
-        switch(_type)
+        switch(adventurerType)
         {
             case AdventurerType.ScottGradog:
                 GameObject gs = Instantiate(Resources.Load("GunShot")) as GameObject;
@@ -822,8 +821,7 @@ public class Adventurer : MonoBehaviour
     public float calculateAttackDamage(float _atkMin, float _atkMax, float enemyDefense)
     {
         float theHit = UnityEngine.Random.Range(_atkMin, _atkMax);
-        float mul = Mathf.Min((theHit - enemyDefense)*-1, 0);
-        return mul;
+        return Mathf.Min((theHit - enemyDefense)*-1, 0);
     }
 
     private Animation getRandomAttack()

@@ -710,10 +710,8 @@ public class BattleManager : MonoBehaviour {
         }
 
 
-        GameObject _gameObj = null;
         if (aliveAdventurers.Count > 0) {
-            _gameObj = aliveAdventurers[Random.Range(0, aliveAdventurers.Count)];
-            return _gameObj;
+            return aliveAdventurers[Random.Range(0, aliveAdventurers.Count)];
         } else {
             // If no adventurer is reachable, the pick falls back to any living adventurer.
             return randomLivingAdventurerSimple();
