@@ -20,7 +20,7 @@ public class FilledImageFollower : MonoBehaviour {
 	/// </summary>
 	public void setPosition(float maxHP, float currentHP)
     {
-        float scale = (float)currentHP / (float)maxHP;
+        float scale = currentHP / maxHP;
         currentRectX = rectXMax * scale;
         rectTransform.anchoredPosition = new Vector2(currentRectX + rectXOffset, rectTransform.anchoredPosition.y);
     }
