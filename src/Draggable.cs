@@ -137,7 +137,7 @@ public class Draggable : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDra
     {
         // Stays true on every path, so the dragged visual always returns to its start even after a
         // successful drop or swap.
-        bool locScram = true;
+        bool returnToStart = true;
         PointerEventData pointer = new PointerEventData(EventSystem.current);
         pointer.position = Input.mousePosition;
         List<RaycastResult> raysastResults = new List<RaycastResult>();
@@ -158,7 +158,7 @@ public class Draggable : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDra
                         // swapped into.
                         if (newInvSlot.slotType == SlotType.weapon2)
                         {
-                            locScram = true;
+                            returnToStart = true;
                         }
                         else
                         {
@@ -182,7 +182,7 @@ public class Draggable : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDra
                 this.inventorySlot.setQuantity(0);
             }
         }
-        if (locScram)
+        if (returnToStart)
         {
             rt.localPosition = originalPosition;
         }
@@ -229,23 +229,23 @@ public class Draggable : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDra
     /// </summary>
     private bool checkCanSwap(InventorySlot _newInvSlot)
     {
-        bool locScram = true;
+        bool canSwap = true;
         if (_newInvSlot.invSlotType == InvSlotType.Equipment && DoSlotTypesMatch(this.inventorySlot.slotType,_newInvSlot.slotType))
         {
             if (_newInvSlot.occupiedItemType == ItemType.weapon)//reverse the swap
             {
-                locScram = _newInvSlot.ep.adventurer.checkCanEquip(this.inventorySlot.occupiedWeapon);
+                canSwap = _newInvSlot.ep.adventurer.checkCanEquip(this.inventorySlot.occupiedWeapon);
             }
             else if (_newInvSlot.occupiedItemType == ItemType.equipment)
             {
-                locScram = _newInvSlot.ep.adventurer.checkCanEquip(this.inventorySlot.occupiedEquipment);
+                canSwap = _newInvSlot.ep.adventurer.checkCanEquip(this.inventorySlot.occupiedEquipment);
             }
         }
         else
         {
-            locScram = false;
+            canSwap = false;
         }
-        return locScram;
+        return canSwap;
     }
 
     private void swapSlots(InventorySlot _newInvSlot)
