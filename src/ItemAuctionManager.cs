@@ -86,7 +86,6 @@ public class ItemAuctionManager : MonoBehaviour
         yield return www;
 
         dbReadComplete = true;
-        string JsonImport = www.text;
         // A cancel that fails or is refused (the listing was sold meanwhile) gives nothing back;
         // the own rows are loaded again either way.
         if (www.error == null)
@@ -113,7 +112,6 @@ public class ItemAuctionManager : MonoBehaviour
         yield return www;
 
         dbReadComplete = true;
-        string JsonImport = www.text;
         // A buy that fails or is refused (the listing is gone) takes no pesos and gives no weapon;
         // the page is loaded again either way.
         if (www.error == null)
@@ -165,8 +163,7 @@ public class ItemAuctionManager : MonoBehaviour
         yield return www;
 
         dbReadComplete = true;
-        string JsonImport = www.text;
-        userAuctionWeapons = ParseAuctionWeaponsFromJson(JsonImport);
+        userAuctionWeapons = ParseAuctionWeaponsFromJson(www.text);
         EventManager.Instance.CallUserAuctionWeaponsLoaded();
     }
 
@@ -176,8 +173,7 @@ public class ItemAuctionManager : MonoBehaviour
         yield return www;
 
         dbReadComplete = true;
-        string JsonImport = www.text;
-        userInboxAuctionWeapons = ParseAuctionWeaponsFromJson(JsonImport);
+        userInboxAuctionWeapons = ParseAuctionWeaponsFromJson(www.text);
         EventManager.Instance.CallInboxWeaponsLoaded();
         Debug.Log("JsonImport:" + www.text);
     }
@@ -188,8 +184,7 @@ public class ItemAuctionManager : MonoBehaviour
         yield return www;
 
         dbReadComplete = true;
-        string JsonImport = www.text;
-        allAuctionWeapons = ParseAuctionWeaponsFromJson(JsonImport);
+        allAuctionWeapons = ParseAuctionWeaponsFromJson(www.text);
         EventManager.Instance.CallAuctionWeaponsLoaded();
     }
 
@@ -225,9 +220,7 @@ public class ItemAuctionManager : MonoBehaviour
     private AuctionWeapon ParseAuctionWeaponFromJson(string source)
     {
         Debug.Log(source);
-        AuctionWeapon auctionWeapon = JsonUtility.FromJson<AuctionWeapon>(source);
-
-        return auctionWeapon;
+        return JsonUtility.FromJson<AuctionWeapon>(source);
     }
 
     public void ClearItems()
