@@ -300,8 +300,7 @@ BazaarCanvasController : MonoBehaviour
         }
         // The tax is 10% of the asking price, paid up front: 250 costs 25 pesos. It is taken only
         // when the balance covers it, and before the row is added.
-        float tax = (float)weaponPriceInt;
-        float taxCalc = tax * 0.1f;
+        float taxCalc = weaponPriceInt * 0.1f;
 
         Debug.Log("TAX WAS:"+taxCalc);
         if (GameManager.Instance.pesos >= taxCalc)
@@ -355,8 +354,7 @@ BazaarCanvasController : MonoBehaviour
     {
 
         GameObject[] oldRows = GameObject.FindGameObjectsWithTag("SellRow");
-        int amountOfWeaponsUsers = oldRows.Length;
-        return amountOfWeaponsUsers;
+        return oldRows.Length;
     }
     /// <summary>
     /// followingMethod may be null; it runs after the Destroy calls. The rows are hidden first, so
