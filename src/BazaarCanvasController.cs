@@ -6,8 +6,7 @@ using UnityEngine.UI;
 /// Lists weapons for sale, shows paged listings, and manages the player's own listings. Instance
 /// finds the scene object on first use and stays null if there is none.
 /// </summary>
-public class
-BazaarCanvasController : MonoBehaviour
+public class BazaarCanvasController : MonoBehaviour
 {
 
     public Text minPrice;
