@@ -288,13 +288,13 @@ public class BazaarCanvasController : MonoBehaviour
 
         if (this.weaponInBox == null)
         {
-            GameObject go = (GameObject)Instantiate(Resources.Load("Bazaar/PleaseChooseItem"));
+            Instantiate(Resources.Load("Bazaar/PleaseChooseItem"));
             return;
         }
         if (weaponPriceInt < minPriceAllowed)
         {
             // A price under the minimum shows the same prompt as an empty box.
-            GameObject go = (GameObject)Instantiate(Resources.Load("Bazaar/PleaseChooseItem"));
+            Instantiate(Resources.Load("Bazaar/PleaseChooseItem"));
             return;
         }
         // The tax is 10% of the asking price, paid up front: 250 costs 25 pesos. It is taken only
@@ -308,7 +308,7 @@ public class BazaarCanvasController : MonoBehaviour
         }
         else
         {
-            GameObject go = (GameObject)Instantiate(Resources.Load("Bazaar/NotEnoughPesos"));
+            Instantiate(Resources.Load("Bazaar/NotEnoughPesos"));
             return;
         }
 
@@ -417,7 +417,7 @@ public class BazaarCanvasController : MonoBehaviour
             }
             else
             {
-                GameObject go = (GameObject)Instantiate(Resources.Load("Bazaar/PleaseDownload"));
+                Instantiate(Resources.Load("Bazaar/PleaseDownload"));
                 return;
             }
         }

@@ -271,7 +271,7 @@ public class ItemAuctionManager : MonoBehaviour
         yield return www;
         if (www.error == null)
         {
-            GameObject registeredItemCanvas = (GameObject)Instantiate(Resources.Load("ItemRegisteredCanvas"));
+            Instantiate(Resources.Load("ItemRegisteredCanvas"));
         }
         else
         {

@@ -134,7 +134,7 @@ public class QuantityCanvas : MonoBehaviour
         // and only a notice is shown.
         if (GameManager.Instance.pesos < calculatedCost)
         {
-            GameObject notEnoughPesos = (GameObject)Instantiate(Resources.Load("Merchant/NotEnoughPesos"));
+            Instantiate(Resources.Load("Merchant/NotEnoughPesos"));
         }
         else
         {
