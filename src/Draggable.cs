@@ -140,9 +140,9 @@ public class Draggable : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDra
         bool returnToStart = true;
         PointerEventData pointer = new PointerEventData(EventSystem.current);
         pointer.position = Input.mousePosition;
-        List<RaycastResult> raysastResults = new List<RaycastResult>();
-        EventSystem.current.RaycastAll(pointer, raysastResults);
-        foreach (RaycastResult ray in raysastResults)
+        List<RaycastResult> raycastResults = new List<RaycastResult>();
+        EventSystem.current.RaycastAll(pointer, raycastResults);
+        foreach (RaycastResult ray in raycastResults)
         {
             // Slots are recognized by the substring "slot" in their name, skipping this object;
             // any hit so named must carry an InventorySlot.
