@@ -6,8 +6,7 @@ using UnityEngine.UI;
 /// Lists weapons for sale, shows paged listings, and manages the player's own listings. Instance
 /// finds the scene object on first use and stays null if there is none.
 /// </summary>
-public class
-BazaarCanvasController : MonoBehaviour
+public class BazaarCanvasController : MonoBehaviour
 {
 
     public Text minPrice;
@@ -289,19 +288,18 @@ BazaarCanvasController : MonoBehaviour
 
         if (this.weaponInBox == null)
         {
-            GameObject go = (GameObject)Instantiate(Resources.Load("Bazaar/PleaseChooseItem"));
+            Instantiate(Resources.Load("Bazaar/PleaseChooseItem"));
             return;
         }
         if (weaponPriceInt < minPriceAllowed)
         {
             // A price under the minimum shows the same prompt as an empty box.
-            GameObject go = (GameObject)Instantiate(Resources.Load("Bazaar/PleaseChooseItem"));
+            Instantiate(Resources.Load("Bazaar/PleaseChooseItem"));
             return;
         }
         // The tax is 10% of the asking price, paid up front: 250 costs 25 pesos. It is taken only
         // when the balance covers it, and before the row is added.
-        float tax = (float)weaponPriceInt;
-        float taxCalc = tax * 0.1f;
+        float taxCalc = weaponPriceInt * 0.1f;
 
         Debug.Log("TAX WAS:"+taxCalc);
         if (GameManager.Instance.pesos >= taxCalc)
@@ -310,7 +308,7 @@ BazaarCanvasController : MonoBehaviour
         }
         else
         {
-            GameObject go = (GameObject)Instantiate(Resources.Load("Bazaar/NotEnoughPesos"));
+            Instantiate(Resources.Load("Bazaar/NotEnoughPesos"));
             return;
         }
 
@@ -355,8 +353,7 @@ BazaarCanvasController : MonoBehaviour
     {
 
         GameObject[] oldRows = GameObject.FindGameObjectsWithTag("SellRow");
-        int amountOfWeaponsUsers = oldRows.Length;
-        return amountOfWeaponsUsers;
+        return oldRows.Length;
     }
     /// <summary>
     /// followingMethod may be null; it runs after the Destroy calls. The rows are hidden first, so
@@ -420,7 +417,7 @@ BazaarCanvasController : MonoBehaviour
             }
             else
             {
-                GameObject go = (GameObject)Instantiate(Resources.Load("Bazaar/PleaseDownload"));
+                Instantiate(Resources.Load("Bazaar/PleaseDownload"));
                 return;
             }
         }
