@@ -394,8 +394,8 @@ public class NPCManager : MonoBehaviour {
 
         List<DialogueNode> conversation = new List<DialogueNode>();
         List<ItemDrop> itemsDroppedFromNPC = new List<ItemDrop>();
-        List<ItemDrop> equipmentDroppedFromNPC = new List<ItemDrop>();
         List<ItemDrop> weaponsDroppedFromNPC = new List<ItemDrop>();
+        List<ItemDrop> equipmentDroppedFromNPC = new List<ItemDrop>();
         
 
         float peosDropped = 0.0f;
@@ -465,7 +465,7 @@ public class NPCManager : MonoBehaviour {
                     {
                         Debug.Log("Drop the equipment:" + conversation[currentNode].equipmentToPlayer[inc].ID);
                         _quest.rewardedEquipment.Add(conversation[currentNode].equipmentToPlayer[inc].ID);
-                        weaponsDroppedFromNPC.Add(conversation[currentNode].equipmentToPlayer[inc]);
+                        equipmentDroppedFromNPC.Add(conversation[currentNode].equipmentToPlayer[inc]);
                         
                         //Search if we have the item in the db first
                         Equipment equip = InventoryManager.Instance.equipmentsDB.Where(x => x.ID == conversation[currentNode].equipmentToPlayer[inc].ID).FirstOrDefault();
@@ -488,7 +488,7 @@ public class NPCManager : MonoBehaviour {
                     {
                         Debug.Log("Drop the weapon:" + conversation[currentNode].weaponsToPlayer[inc].ID);
                         _quest.rewardedWeapons.Add(conversation[currentNode].weaponsToPlayer[inc].ID);
-                        equipmentDroppedFromNPC.Add(conversation[currentNode].weaponsToPlayer[inc]);                        
+                        weaponsDroppedFromNPC.Add(conversation[currentNode].weaponsToPlayer[inc]);                        
                         //Search if we have the item in the db first
                         Weapon weapon = InventoryManager.Instance.weaponsDB.Where(x => x.ID == conversation[currentNode].weaponsToPlayer[inc].ID).FirstOrDefault();
                         InventoryManager.Instance.addItem(weapon, true);                        
@@ -570,8 +570,8 @@ public class NPCManager : MonoBehaviour {
 
         //Call ItempDropCanvas
         ItemDropCanvas.Instance.DropItemsPesosXP(itemsDroppedFromNPC,
-                                                    equipmentDroppedFromNPC, 
                                                     weaponsDroppedFromNPC, 
+                                                    equipmentDroppedFromNPC, 
                                                     peosDropped, 
                                                     peosDroppedToPlayer, 
                                                     xpDropped, 
