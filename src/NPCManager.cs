@@ -44,7 +44,7 @@ public class NPCManager : MonoBehaviour {
     /// Set by the text getters and read by SpeechBubble to choose the bubble style.
     /// </summary>
     public bool currentMessageResponseRequired;
-    private int activeQuestID;
+    private int activeQuestIndex;
 
     public List<NPCInformation> NPCInformation = new List<NPCInformation>();
     public List<string> NPCsMet = new List<string>();    
@@ -853,7 +853,7 @@ public class NPCManager : MonoBehaviour {
 
     /// <summary>
     /// Matches on the current NPC's title and the quest ID, and stores the matching list index in
-    /// activeQuestID. Returns NotStarted when no accepted quest matches.
+    /// activeQuestIndex. Returns NotStarted when no accepted quest matches.
     /// </summary>
     public QuestStatus CheckQuestStatus(string NPCtitle, int requestedQuestID)
     {         
@@ -862,7 +862,7 @@ public class NPCManager : MonoBehaviour {
             if (QuestManager.Instance.acceptedQuests[inc].npcOwner == (this.currentNPC.title) &&
                 (requestedQuestID == QuestManager.Instance.acceptedQuests[inc].questID))
             {                
-                activeQuestID = inc;
+                activeQuestIndex = inc;
                 return QuestManager.Instance.acceptedQuests[inc].questStatus;
             }            
         }
