@@ -398,10 +398,10 @@ public class NPCManager : MonoBehaviour {
         List<ItemDrop> equipmentDroppedFromNPC = new List<ItemDrop>();
         
 
-        float peosDropped = 0.0f;
+        float pesosDropped = 0.0f;
         float xpDropped = 0.0f;
 
-        float peosDroppedToPlayer = 0.0f;
+        float pesosDroppedToPlayer = 0.0f;
         float xpDroppedToPlayer = 0.0f;
                 
         if (!isQuestCompleteDialogue)
@@ -506,9 +506,9 @@ public class NPCManager : MonoBehaviour {
             // Assignment, not addition: rewardedPesos holds only the amount of the last node that
             // paid pesos. The int cast drops the fraction, so 12.9 becomes 12. currentRewardPesos
             // is cleared when a quest dialogue starts.
-            currentRewardPesos = peosDroppedToPlayer = conversation[currentNode].pesosToPlayer;
-            peosDropped = conversation[currentNode].pesosToPlayer;
-            _quest.rewardedPesos = (int) peosDroppedToPlayer;            
+            currentRewardPesos = pesosDroppedToPlayer = conversation[currentNode].pesosToPlayer;
+            pesosDropped = conversation[currentNode].pesosToPlayer;
+            _quest.rewardedPesos = (int) pesosDroppedToPlayer;            
             Debug.Log("Check for peos");
         }
 
@@ -572,8 +572,8 @@ public class NPCManager : MonoBehaviour {
         ItemDropCanvas.Instance.DropItemsPesosXP(itemsDroppedFromNPC,
                                                     weaponsDroppedFromNPC, 
                                                     equipmentDroppedFromNPC, 
-                                                    peosDropped, 
-                                                    peosDroppedToPlayer, 
+                                                    pesosDropped, 
+                                                    pesosDroppedToPlayer, 
                                                     xpDropped, 
                                                     xpDroppedToPlayer);
     }
@@ -623,7 +623,7 @@ public class NPCManager : MonoBehaviour {
     /// completion. The first true one picks the text. Only the during-quest case ends the dialogue
     /// itself; every other case calls followingMethod after the click.
     /// </summary>
-    IEnumerator SpeechBubble(System.Action followingMethod, bool isGreeting, bool isQuest, bool isConversationOnly, bool isDuringQUest)
+    IEnumerator SpeechBubble(System.Action followingMethod, bool isGreeting, bool isQuest, bool isConversationOnly, bool isDuringQuest)
     {
 
         //Destroy any existing speech bubble
@@ -651,7 +651,7 @@ public class NPCManager : MonoBehaviour {
         }
         else if (isConversationOnly)
         {
-        }else if (isDuringQUest)
+        }else if (isDuringQuest)
         {
             speechbubbleText.message.text = GetActiveQuestGreeting(currentQuestID);
             speechbubbleText.SetResponseType(false);
