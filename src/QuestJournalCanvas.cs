@@ -102,7 +102,7 @@ public class QuestJournalCanvas : MonoBehaviour
         ClearOldObjectives();
 
         //anytime the descrip source changes, need to cleanup old stuff
-        Quest originalQuest = QuestManager.Instance.acceptedQuests
+        Quest acceptedQuest = QuestManager.Instance.acceptedQuests
             .Where(x => x.questID == displayedQuest.questID)
             .FirstOrDefault();
 
@@ -165,7 +165,7 @@ public class QuestJournalCanvas : MonoBehaviour
             //For each item you have in the basic quest thats the same item as requested, store it
             //then iterate over the current quest and see whats defined
 
-            int killsRequiredModified = originalQuest.requiredEnemies
+            int killsRequiredModified = acceptedQuest.requiredEnemies
                 .Where(x => x == enemyIndex.id)
                 .Count();
 
@@ -175,9 +175,9 @@ public class QuestJournalCanvas : MonoBehaviour
 
             // If the base quest lists an enemy 3 times and the accepted quest still lists it once,
             // this shows 2/3.
-            int killsRequired = killsRequiredBase - killsRequiredModified;
+            int killsDone = killsRequiredBase - killsRequiredModified;
 
-            killText.text = "Defeat " + enemyIndex.enemyName + " " + killsRequired + "/" + killsRequiredBase;
+            killText.text = "Defeat " + enemyIndex.enemyName + " " + killsDone + "/" + killsRequiredBase;
             enemiesAdded.Add(enemyIndex.id);
 
         }
@@ -196,13 +196,13 @@ public class QuestJournalCanvas : MonoBehaviour
                 .Where(x => x == displayedQuest.requiredMapsCompleted[inc])
                 .Count();
 
-            int mapsRequiredModified = originalQuest.requiredMapsCompleted
+            int mapsRequiredModified = acceptedQuest.requiredMapsCompleted
                 .Where(x => x == baseQuestInfo.requiredMapsCompleted[inc])
                 .Count();
 
             // If the base lists a map twice and the accepted quest still lists it twice, this
             // shows 0/2.
-            int mapsRequired = mapsRequiredBase - mapsRequiredModified;
+            int mapsDone = mapsRequiredBase - mapsRequiredModified;
 
             //create a new quest request display
             GameObject questLabel = (GameObject)Instantiate(Resources.Load("ObjectiveSummary"));
@@ -211,7 +211,7 @@ public class QuestJournalCanvas : MonoBehaviour
             questLabel.transform.localScale = new Vector3(1, 1, 1);
 
             Text completeText = questLabel.GetComponent<Text>();
-            completeText.text = "Complete Battle Map: " + GameManager.Instance.formalMapName(displayedQuest.requiredMapsCompleted[inc]) + " " + mapsRequired + "/" + mapsRequiredBase;
+            completeText.text = "Complete Battle Map: " + GameManager.Instance.formalMapName(displayedQuest.requiredMapsCompleted[inc]) + " " + mapsDone + "/" + mapsRequiredBase;
             mapsAdded.Add(displayedQuest.requiredMapsCompleted[inc].ToString());
         }
         //show icons for the rewarded items
