@@ -197,15 +197,15 @@ public class NPCController : AnimationController
     {
         // Facing becomes 0 when the target lies at smaller x and 1 at larger x; equal x keeps the
         // current facing.
-        if (target.transform.position.x < transform.position.x && facing != 0)
+        if (target.transform.position.x < transform.position.x && facing != Movement.left)
         {
 
-            setFacing(0);
+            setFacing(Movement.left);
         }
 
-        if (target.transform.position.x > transform.position.x && facing != 1)
+        if (target.transform.position.x > transform.position.x && facing != Movement.right)
         {
-            setFacing(1);
+            setFacing(Movement.right);
         }
     }
 
