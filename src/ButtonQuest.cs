@@ -31,7 +31,7 @@ public class ButtonQuest : MonoBehaviour {
 			return;	
 		StartCoroutine(Cooldown());
 		AudioManager.Instance.playClip(AudioClip.click);
-		// Only Unassigned and InProgress statuses act; any other status just plays the click.
+		// Only NotStarted and InProgress statuses act; any other status just plays the click.
 		QuestStatus status = NPCManager.Instance.CheckQuestStatus(NPCManager.Instance.currentNPC.title, questID);
 
 		
