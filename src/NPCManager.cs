@@ -44,7 +44,7 @@ public class NPCManager : MonoBehaviour {
     /// Set by the text getters and read by SpeechBubble to choose the bubble style.
     /// </summary>
     public bool currentMessageResponseRequired;
-    private int activeQuestID;
+    private int activeQuestIndex;
 
     public List<NPCInformation> NPCInformation = new List<NPCInformation>();
     public List<string> NPCsMet = new List<string>();    
@@ -394,14 +394,14 @@ public class NPCManager : MonoBehaviour {
 
         List<DialogueNode> conversation = new List<DialogueNode>();
         List<ItemDrop> itemsDroppedFromNPC = new List<ItemDrop>();
-        List<ItemDrop> equipmentDroppedFromNPC = new List<ItemDrop>();
         List<ItemDrop> weaponsDroppedFromNPC = new List<ItemDrop>();
+        List<ItemDrop> equipmentDroppedFromNPC = new List<ItemDrop>();
         
 
-        float peosDropped = 0.0f;
+        float pesosDropped = 0.0f;
         float xpDropped = 0.0f;
 
-        float peosDroppedToPlayer = 0.0f;
+        float pesosDroppedToPlayer = 0.0f;
         float xpDroppedToPlayer = 0.0f;
                 
         if (!isQuestCompleteDialogue)
@@ -465,7 +465,7 @@ public class NPCManager : MonoBehaviour {
                     {
                         Debug.Log("Drop the equipment:" + conversation[currentNode].equipmentToPlayer[inc].ID);
                         _quest.rewardedEquipment.Add(conversation[currentNode].equipmentToPlayer[inc].ID);
-                        weaponsDroppedFromNPC.Add(conversation[currentNode].equipmentToPlayer[inc]);
+                        equipmentDroppedFromNPC.Add(conversation[currentNode].equipmentToPlayer[inc]);
                         
                         //Search if we have the item in the db first
                         Equipment equip = InventoryManager.Instance.equipmentsDB.Where(x => x.ID == conversation[currentNode].equipmentToPlayer[inc].ID).FirstOrDefault();
@@ -488,7 +488,7 @@ public class NPCManager : MonoBehaviour {
                     {
                         Debug.Log("Drop the weapon:" + conversation[currentNode].weaponsToPlayer[inc].ID);
                         _quest.rewardedWeapons.Add(conversation[currentNode].weaponsToPlayer[inc].ID);
-                        equipmentDroppedFromNPC.Add(conversation[currentNode].weaponsToPlayer[inc]);                        
+                        weaponsDroppedFromNPC.Add(conversation[currentNode].weaponsToPlayer[inc]);                        
                         //Search if we have the item in the db first
                         Weapon weapon = InventoryManager.Instance.weaponsDB.Where(x => x.ID == conversation[currentNode].weaponsToPlayer[inc].ID).FirstOrDefault();
                         InventoryManager.Instance.addItem(weapon, true);                        
@@ -506,9 +506,9 @@ public class NPCManager : MonoBehaviour {
             // Assignment, not addition: rewardedPesos holds only the amount of the last node that
             // paid pesos. The int cast drops the fraction, so 12.9 becomes 12. currentRewardPesos
             // is cleared when a quest dialogue starts.
-            currentRewardPesos = peosDroppedToPlayer = conversation[currentNode].pesosToPlayer;
-            peosDropped = conversation[currentNode].pesosToPlayer;
-            _quest.rewardedPesos = (int) peosDroppedToPlayer;            
+            currentRewardPesos = pesosDroppedToPlayer = conversation[currentNode].pesosToPlayer;
+            pesosDropped = conversation[currentNode].pesosToPlayer;
+            _quest.rewardedPesos = (int) pesosDroppedToPlayer;            
             Debug.Log("Check for peos");
         }
 
@@ -570,10 +570,10 @@ public class NPCManager : MonoBehaviour {
 
         //Call ItempDropCanvas
         ItemDropCanvas.Instance.DropItemsPesosXP(itemsDroppedFromNPC,
-                                                    equipmentDroppedFromNPC, 
                                                     weaponsDroppedFromNPC, 
-                                                    peosDropped, 
-                                                    peosDroppedToPlayer, 
+                                                    equipmentDroppedFromNPC, 
+                                                    pesosDropped, 
+                                                    pesosDroppedToPlayer, 
                                                     xpDropped, 
                                                     xpDroppedToPlayer);
     }
@@ -623,7 +623,7 @@ public class NPCManager : MonoBehaviour {
     /// completion. The first true one picks the text. Only the during-quest case ends the dialogue
     /// itself; every other case calls followingMethod after the click.
     /// </summary>
-    IEnumerator SpeechBubble(System.Action followingMethod, bool isGreeting, bool isQuest, bool isConversationOnly, bool isDuringQUest)
+    IEnumerator SpeechBubble(System.Action followingMethod, bool isGreeting, bool isQuest, bool isConversationOnly, bool isDuringQuest)
     {
 
         //Destroy any existing speech bubble
@@ -651,7 +651,7 @@ public class NPCManager : MonoBehaviour {
         }
         else if (isConversationOnly)
         {
-        }else if (isDuringQUest)
+        }else if (isDuringQuest)
         {
             speechbubbleText.message.text = GetActiveQuestGreeting(currentQuestID);
             speechbubbleText.SetResponseType(false);
@@ -853,7 +853,7 @@ public class NPCManager : MonoBehaviour {
 
     /// <summary>
     /// Matches on the current NPC's title and the quest ID, and stores the matching list index in
-    /// activeQuestID. Returns NotStarted when no accepted quest matches.
+    /// activeQuestIndex. Returns NotStarted when no accepted quest matches.
     /// </summary>
     public QuestStatus CheckQuestStatus(string NPCtitle, int requestedQuestID)
     {         
@@ -862,7 +862,7 @@ public class NPCManager : MonoBehaviour {
             if (QuestManager.Instance.acceptedQuests[inc].npcOwner == (this.currentNPC.title) &&
                 (requestedQuestID == QuestManager.Instance.acceptedQuests[inc].questID))
             {                
-                activeQuestID = inc;
+                activeQuestIndex = inc;
                 return QuestManager.Instance.acceptedQuests[inc].questStatus;
             }            
         }
