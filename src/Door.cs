@@ -28,9 +28,9 @@ public class Door : MonoBehaviour {
 	private IEnumerator CheckDistance(){
 
 		Vector2 calcPlayer = new Vector2(leadAdventurer.gameObject.transform.position.x, leadAdventurer.gameObject.transform.position.y);
-		Vector2 calcNPC = new Vector2 (locationProbe.position.x,locationProbe.position.y);
+		Vector2 calcDoor = new Vector2 (locationProbe.position.x,locationProbe.position.y);
 
-		float calcDist = Vector2.Distance (calcPlayer, calcNPC);
+		float calcDist = Vector2.Distance (calcPlayer, calcDoor);
 		// An exact tie with showingDistance triggers neither fade and keeps the current alpha.
 		if(calcDist < showingDistance){
 			callFadeCanvas (1f);
@@ -96,9 +96,9 @@ public class Door : MonoBehaviour {
 		// Saves this door's probe position as the return point for the next mini-room door, in
 		// place of the previous one.
 		if (TownManager.Instance.remoteLocationReturnSpawnPoint != null) Destroy (TownManager.Instance.remoteLocationReturnSpawnPoint.gameObject);
-		GameObject NPCContainer = new GameObject ();
-		NPCContainer.transform.position = new Vector3(locationProbe.transform.position.x, locationProbe.transform.position.y, 0);
-		TownManager.Instance.remoteLocationReturnSpawnPoint = NPCContainer.transform;
+		GameObject returnSpawnPoint = new GameObject ();
+		returnSpawnPoint.transform.position = new Vector3(locationProbe.transform.position.x, locationProbe.transform.position.y, 0);
+		TownManager.Instance.remoteLocationReturnSpawnPoint = returnSpawnPoint.transform;
 
 		MapNameCanvas.Instance.playMapText (GameManager.Instance.formalMapName(townMap));
 
