@@ -435,12 +435,12 @@ public class AudioManager : MonoBehaviour
         {
             case "Ashley Flair":
                 // Range(0, 2) yields 0 or 1, giving an even split between the two greetings.
-                int header = Random.Range(0, 2);
-                if (header == 0)
+                int greeting = Random.Range(0, 2);
+                if (greeting == 0)
                 {
                     playClip(AudioClip.ashley1);
                 }
-                else if (header == 1)
+                else if (greeting == 1)
                 {
                     playClip(AudioClip.ashley2);
                 }
