@@ -123,14 +123,14 @@ public class CameraManager : MonoBehaviour
     }
 
     // Camera follow
-    public void followTarget(GameObject target, bool _b)
+    public void followTarget(GameObject target, bool _follow)
     {
         // Does nothing until setCurrentCamera has found both components on the camera.
         if (smoothFollow == null) return;
         if (scrollingCamera == null) return;
 
         // Only one of the two camera controllers is enabled at a time.
-        if (_b)
+        if (_follow)
         {
             smoothFollow.enabled = true;
             scrollingCamera.enabled = false;
