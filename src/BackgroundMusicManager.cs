@@ -109,8 +109,7 @@ public class BackgroundMusicManager : MonoBehaviour
 	{
 		// At least one clip of the requested type is required; with none, index 0 of an empty list
 		// throws.
-		var t =clips.Where(x => x.bgmType == backgroundMusicType);
-		var clipsArray = t.ToList();
+		var clipsArray = clips.Where(x => x.bgmType == backgroundMusicType).ToList();
 
 		var r = Random.Range(0, clipsArray.Count ());
 
