@@ -142,9 +142,7 @@ public class AdventurerManager : MonoBehaviour {
     public Weapon GetDefaultWeaponForAdventurer(Adventurer adventurer)
     {
         var adventIndex = adventurerIndex.Where(t => t.adventurerType == adventurer.adventurerType).FirstOrDefault();
-        var wep = InventoryManager.Instance.weaponsDB.Where(t => t.ID == adventIndex.defaultWeaponID).FirstOrDefault();
-      
-        return wep;
+        return InventoryManager.Instance.weaponsDB.Where(t => t.ID == adventIndex.defaultWeaponID).FirstOrDefault();
     }
     void AssignToSlot(Adventurer adventurer, Equipment item)
     {
