@@ -15,8 +15,8 @@ public class DevGUI : MonoBehaviour
     /// Only declared here; nothing in this class reads it.
     /// </summary>
     public InventorySlot slot0;
-    private string sampleText = string.Empty;
-    private string sampleText2 = string.Empty;
+    private string idText = string.Empty;
+    private string nameText = string.Empty;
     // Use this for initialization
     void Start()
     {
@@ -51,17 +51,17 @@ public class DevGUI : MonoBehaviour
         {
             GUI.Label(new Rect(70, 15, 420, 100), "Number:");
             // The 200 caps the number of characters kept in the field.
-            this.sampleText = GUI.TextArea(new Rect(130, 10, 120, 30), this.sampleText, 200);
+            this.idText = GUI.TextArea(new Rect(130, 10, 120, 30), this.idText, 200);
             GUI.Label(new Rect(70, 45, 420, 100), "Name:");
-            this.sampleText2 = GUI.TextArea(new Rect(130, 40, 120, 30), this.sampleText2, 200);
+            this.nameText = GUI.TextArea(new Rect(130, 40, 120, 30), this.nameText, 200);
             // The lookups run only once something is typed; the Add buttons below still run with
             // an empty field and then use id 0.
-            if (sampleText != string.Empty)
+            if (idText != string.Empty)
             {
                 int id = 0;
                 // On non-numeric or overflowing text TryParse leaves id at 0, so "abc" looks up
                 // and adds the entry with ID 0.
-                int.TryParse(sampleText, out id);
+                int.TryParse(idText, out id);
                 Weapon w = InventoryManager.Instance.weaponsDB.Where(t => t.ID == id).FirstOrDefault();
                 if (w != null)
                 {
@@ -70,21 +70,21 @@ public class DevGUI : MonoBehaviour
                 // Each block re-parses the same text; the reset to 0 keeps a failed parse from
                 // reusing an earlier value.
                 id = 0;
-                int.TryParse(sampleText, out id);
+                int.TryParse(idText, out id);
                 Equipment e = InventoryManager.Instance.equipmentsDB.Where(t => t.ID == id).FirstOrDefault();
                 if (e != null)
                 {
                     GUI.Label(new Rect(130, 100, 420, 100), "Equip:" + e.name);
                 }
                 id = 0;
-                int.TryParse(sampleText, out id);
+                int.TryParse(idText, out id);
                 Item i = InventoryManager.Instance.itemsDB.Where(t => t.ID == id).FirstOrDefault();
                 if (i != null)
                 {
                     GUI.Label(new Rect(130, 130, 420, 100), "Item:" + i.name);
                 }
                 id = 0;
-                int.TryParse(sampleText, out id);
+                int.TryParse(idText, out id);
                 // The enemyName check, not a null check, marks a miss here: the result is read as
                 // a value whose name stays null when no entry matches.
                 EnemyIndex enemy = EnemyManager.Instance.enemyIndex.Where(t => t.id == id).FirstOrDefault();
@@ -94,7 +94,7 @@ public class DevGUI : MonoBehaviour
                 }
 
                 id = 0;
-                int.TryParse(sampleText, out id);
+                int.TryParse(idText, out id);
                 // As with enemies, a missing quest is detected by a null questTitle.
                 Quest quest = QuestManager.Instance.questDB.Where(t => t.questID == id).FirstOrDefault();
                 if (quest.questTitle != null)
@@ -106,7 +106,7 @@ public class DevGUI : MonoBehaviour
             if (GUI.Button(new Rect(300, 0, 120, 30), "Add Weapon"))
             {
                 int id = 0;
-                int.TryParse(sampleText, out id);
+                int.TryParse(idText, out id);
                 Weapon w = InventoryManager.Instance.weaponsDB.Where(t => t.ID == id).FirstOrDefault();
                 // addItem receives whatever the lookup gives, including null when no weapon has
                 // that ID.
@@ -115,21 +115,21 @@ public class DevGUI : MonoBehaviour
             if (GUI.Button(new Rect(300, 30, 120, 30), "Add Equipment"))
             {
                 int id = 0;
-                int.TryParse(sampleText, out id);
+                int.TryParse(idText, out id);
                 Equipment w = InventoryManager.Instance.equipmentsDB.Where(t => t.ID == id).FirstOrDefault();
                 InventoryManager.Instance.addItem(w, true);
             }
              if (GUI.Button(new Rect(300, 60, 120, 30), "Add Item"))
              {
                 int id = 0;
-                int.TryParse(sampleText, out id);
+                int.TryParse(idText, out id);
                 Item w = InventoryManager.Instance.itemsDB.Where(t => t.ID == id).FirstOrDefault();
                 InventoryManager.Instance.addItem(w, true);
             }
             if (GUI.Button(new Rect(300, 90, 120, 30), "Add EnemyDeath"))
             {
                 int enemy = 0;
-                int.TryParse(sampleText, out enemy);
+                int.TryParse(idText, out enemy);
                 // The raw number goes straight in as the enemy id with no lookup, so any integer,
                 // including 0 on bad text, is recorded as a kill.
                 GameManager.Instance.registerEnemyDeath(enemy);
@@ -137,7 +137,7 @@ public class DevGUI : MonoBehaviour
             if (GUI.Button(new Rect(300, 120, 120, 30), "Add Quest"))
             {
                 int quest = 0;
-                int.TryParse(sampleText, out quest);
+                int.TryParse(idText, out quest);
                 // Appends without checking for an existing entry, so pressing twice records the
                 // same quest id twice.
                 GameManager.Instance.questCompleteCounter.Add(new Counter { item = quest, itemName = string.Empty });
