@@ -29,7 +29,7 @@ public class Adventurer : MonoBehaviour
     public Enemy targettedEnemy;
     public Adventurer targettedAdventurer;
     public GameObject attackParticles;
-    public int facing = 1;
+    public int facing = Movement.right;
     private bool isCrit;
     public bool isLead;
     public AdventurerPanel adventurerPanel;
@@ -705,11 +705,11 @@ public class Adventurer : MonoBehaviour
         target += new Vector3(0,-2f,0);
         if(source.x < target.x)
         {
-            setFacing(1);
+            setFacing(Movement.right);
         }
         if(source.x > target.x)
         {
-            setFacing(0);
+            setFacing(Movement.left);
         }
     }
 

@@ -34,8 +34,8 @@ public class AdventurerSmoothFollow : MonoBehaviour
         {
             Vector3 goal = transform.position + toTarget - toTarget.normalized * gap;
             transform.position = Vector3.MoveTowards(transform.position, goal, speed * Time.deltaTime);
-            if (toTarget.x > 0f) adventurer.setFacing(1);
-            if (toTarget.x < 0f) adventurer.setFacing(0);
+            if (toTarget.x > 0f) adventurer.setFacing(Movement.right);
+            if (toTarget.x < 0f) adventurer.setFacing(Movement.left);
         }
 
         if (walking != isWalking)

@@ -128,7 +128,7 @@ public class BattleManager : MonoBehaviour {
             // Each adventurer gets a random offset of up to 2 units either side of the run
             // distance, so the party does not arrive in one line.
             adv.gameObject.transform.position += new Vector3(Random.Range(runDistance - 2f, runDistance + 2f), 0, 0);
-            adv.setFacing(1);
+            adv.setFacing(Movement.right);
             adv.selector.SetActive(false);
             // Adventurers start behind the wave and run forward; AllAdventurersInPlace waits for
             // adventurersArrivedToBattle to count them in.
@@ -855,7 +855,7 @@ public class BattleManager : MonoBehaviour {
         adventurers = Utilities.shuffle(adventurers);
         foreach (GameObject advO in adventurers) {
             Adventurer adv = advO.GetComponent<Adventurer>();
-            adv.setFacing(1);
+            adv.setFacing(Movement.right);
             adv.selector.SetActive(false);
             adv.callMoveToPosition();
 
@@ -984,23 +984,23 @@ public class BattleManager : MonoBehaviour {
             // Facing 0 means left and 1 means right. When both sides have enemies the position
             // rules below override the facing set above.
             if (isLeft) {
-                adv.setFacing(0);
+                adv.setFacing(Movement.left);
             }
             if (isRight) {
-                adv.setFacing(1);
+                adv.setFacing(Movement.right);
             }
             if (isBoth) {
                 if (adv.adventurerPosition == AdventurerPosition.zero) {
-                    adv.setFacing(0);
+                    adv.setFacing(Movement.left);
                 }
                 if (adv.adventurerPosition == AdventurerPosition.two) {
-                    adv.setFacing(0);
+                    adv.setFacing(Movement.left);
                 }
                 if (adv.adventurerPosition == AdventurerPosition.one) {
-                    adv.setFacing(1);
+                    adv.setFacing(Movement.right);
                 }
                 if (adv.adventurerPosition == AdventurerPosition.three) {
-                    adv.setFacing(1);
+                    adv.setFacing(Movement.right);
                 }
             }
 

@@ -24,8 +24,8 @@ public class LeadingAdventurer : MonoBehaviour
 
         transform.position += moveDir * speed * Time.deltaTime;
 
-        if (moveDir.x > 0f) adventurer.setFacing(1);
-        if (moveDir.x < 0f) adventurer.setFacing(0);
+        if (moveDir.x > 0f) adventurer.setFacing(Movement.right);
+        if (moveDir.x < 0f) adventurer.setFacing(Movement.left);
 
         bool walking = moveDir != Vector3.zero;
         if (walking != isWalking)

@@ -23,7 +23,7 @@ public class NPCController : AnimationController
     private Vector3 targetPos;
     public float specialIdleMaxTimeInterval = 30f; //30 seconds seems good..
     public float specialIdleMaxPlayTime = 10f; //10 seconds seems good..
-    public int facing = 1;
+    public int facing = Movement.right;
     public List<GameObject> waypoints = new List<GameObject>();
 
     public float speed = .1f;
