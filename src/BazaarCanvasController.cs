@@ -75,13 +75,13 @@ public class BazaarCanvasController : MonoBehaviour
     /// </summary>
     void OnEnable()
     {
-        EventManager.OnUserAuctioNWeaponsLoaded += OnUserAuctioNWeaponsLoaded;
+        EventManager.OnUserAuctionWeaponsLoaded += OnUserAuctionWeaponsLoaded;
         EventManager.OnAuctionWeaponsLoaded += OnAuctionWeaponsLoaded;
     }
 
     void OnDisable()
     {
-        EventManager.OnUserAuctioNWeaponsLoaded -= OnUserAuctioNWeaponsLoaded;
+        EventManager.OnUserAuctionWeaponsLoaded -= OnUserAuctionWeaponsLoaded;
         EventManager.OnAuctionWeaponsLoaded -= OnAuctionWeaponsLoaded;
     }
 
@@ -192,7 +192,7 @@ public class BazaarCanvasController : MonoBehaviour
     #endregion
 
     #region LISTENERS
-    public void OnUserAuctioNWeaponsLoaded()
+    public void OnUserAuctionWeaponsLoaded()
     {
         pageButtonCool = true;
         // Old rows are removed before the new ones are added. Object.Destroy takes effect at the

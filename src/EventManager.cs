@@ -137,15 +137,12 @@ public class EventManager : MonoBehaviour {
 		}
 	}
 
-	/// <summary>
-	/// Subscribers must use this exact event spelling. Its raiser is CallUserAuctionWeaponsLoaded.
-	/// </summary>
-	public delegate void UserAuctioNWeaponsLoaded();
-	public static event UserAuctioNWeaponsLoaded OnUserAuctioNWeaponsLoaded;
+	public delegate void UserAuctionWeaponsLoaded();
+	public static event UserAuctionWeaponsLoaded OnUserAuctionWeaponsLoaded;
 
 	public void CallUserAuctionWeaponsLoaded(){
-		if(OnUserAuctioNWeaponsLoaded != null){
-			OnUserAuctioNWeaponsLoaded ();
+		if(OnUserAuctionWeaponsLoaded != null){
+			OnUserAuctionWeaponsLoaded ();
 		}
 	}
 
@@ -168,14 +165,11 @@ public class EventManager : MonoBehaviour {
 	}
 
 	public delegate void InboxWeaponsLoaded();
-	/// <summary>
-	/// The event name starts with "ON", so subscribers must match that casing.
-	/// </summary>
-	public static event InboxWeaponsLoaded ONInboxWeaponsLoaded;
+	public static event InboxWeaponsLoaded OnInboxWeaponsLoaded;
 
 	public void CallInboxWeaponsLoaded(){
-		if(ONInboxWeaponsLoaded!=null){
-			ONInboxWeaponsLoaded();
+		if(OnInboxWeaponsLoaded!=null){
+			OnInboxWeaponsLoaded();
 		}
 	}
 

@@ -34,12 +34,12 @@ public class InboxController : MonoBehaviour
 
     void OnEnable()
     {
-        EventManager.ONInboxWeaponsLoaded += OnInboxWeaponsLoaded;
+        EventManager.OnInboxWeaponsLoaded += OnInboxWeaponsLoaded;
     }
 
     void OnDisable()
     {
-        EventManager.ONInboxWeaponsLoaded -= OnInboxWeaponsLoaded;
+        EventManager.OnInboxWeaponsLoaded -= OnInboxWeaponsLoaded;
     }
 
     public void toggleMenu()
