@@ -277,7 +277,7 @@ public class ItemAuctionManager : MonoBehaviour
         {
             // Nothing was listed: the weapon that Register took out of the inventory goes back,
             // and so does its 10% tax.
-            AuctionWeapon auctionWeapon = JsonUtility.FromJson<AuctionWeapon>(post["JsonData"]);
+            AuctionWeapon auctionWeapon = ParseAuctionWeaponFromJson(post["JsonData"]);
             InventoryManager.Instance.addItem(auctionWeapon.CreateWeapon(auctionWeapon), true);
             GameManager.Instance.incPesos(auctionWeapon.cost * 0.1f);
         }
